@@ -221,7 +221,7 @@ namespace depthMonitorPC
             uint bAux;
             uint retries = 3;
             byte[] bufferIn = new byte[20];
-            ProtocoloGartato.PA_enviarCMD(ProtocoloGartato.RN_DIVIDERMULTIPLIER);
+            ProtocoloGartato.PA_enviarCMD(ProtocoloArriba.RN_DIVIDERMULTIPLIER);
             bAux = esperarRespuesta(bufferIn, retries);
             if (bAux > 0)
             {
@@ -244,7 +244,7 @@ namespace depthMonitorPC
             uint bAux;
             uint retries = 3;
             byte[] bufferIn = new byte[20];
-            ProtocoloGartato.PA_enviarCMD(ProtocoloGartato.RN_GENERALINFO);
+            ProtocoloGartato.PA_enviarCMD(ProtocoloArriba.RN_GENERALINFO);
             bAux = esperarRespuesta(bufferIn, retries);
             if (bAux > 0)
             {
@@ -272,7 +272,7 @@ namespace depthMonitorPC
             uint bAux;
             uint retries = 3;
             byte[] bufferIn = new byte[20];
-            ProtocoloGartato.PA_enviarCMD(ProtocoloGartato.RN_OFFSETINFO);
+            ProtocoloGartato.PA_enviarCMD(ProtocoloArriba.RN_OFFSETINFO);
             bAux = esperarRespuesta(bufferIn, retries);
             if (bAux > 0)
             {
@@ -299,7 +299,7 @@ namespace depthMonitorPC
             uint bAux;
             uint retries = 3;
             byte[] bufferIn = new byte[20];
-            ProtocoloGartato.PA_enviarCMD(ProtocoloGartato.RN_CALIBRATEINFO);
+            ProtocoloGartato.PA_enviarCMD(ProtocoloArriba.RN_CALIBRATEINFO);
             bAux = esperarRespuesta(bufferIn, retries);
             if (bAux > 0)
             {

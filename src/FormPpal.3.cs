@@ -1,14 +1,11 @@
 using InTheHand.Bluetooth;
-using PrecisionTimer;
 using System;
 using System.Windows.Forms;
 using System.Windows.Forms.DataVisualization.Charting;
 using System.Threading.Tasks;
-using Windows.Storage.Streams;
 using System.Threading;
 using System.Linq;
 using System.Management;
-using AGaugeApp;
 using System.Drawing.Drawing2D;
 
 namespace depthMonitorPC
@@ -1006,6 +1003,11 @@ namespace depthMonitorPC
         {
             // Connects as soon as the operator commits a choice in the list, without a separate
             // confirm step.
+            connectDepthDevice();
+        }
+
+        private void btnConnect_Click(object sender, EventArgs e)
+        {
             connectDepthDevice();
         }
 

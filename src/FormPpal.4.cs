@@ -2,13 +2,7 @@ using System;
 using System.Windows.Forms;
 using System.IO.Ports;
 using System.Drawing;
-using Windows.Storage.Streams;
-using InTheHand.Net.Sockets;
-using InTheHand.Net;
-using InTheHand.Net.Bluetooth;
-using InTheHand.Net.Bluetooth.AttributeIds;
 using InTheHand.Bluetooth;
-using InTheHand.Net.Bluetooth.Factory;
 using System.Threading;
 using System.Media;
 

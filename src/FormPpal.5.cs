@@ -8,7 +8,6 @@ using System.IO;
 using System.IO.Ports;
 using Windows.Devices.Bluetooth;
 using InTheHand.Bluetooth;
-using Windows.Storage.Streams;
 using System.Security.Cryptography;
 using System.Linq;
 using System.Management;
@@ -88,11 +87,57 @@ namespace depthMonitorPC
             alarmasDepth.ShowDialog();
         }
 
+        private void btnMenu_Click(object sender, EventArgs e)
+        {
+            if (DTRnumber == 0)
+            {
+                MessageBox.Show("There is no DTR selected.", "ERROR");
+                return;
+            }
+
+            // Not modal, so the 1 ms loop keeps answering the menu's requests; FormMenu disables
+            // buttonMenu itself and enables it again when it closes.
+            Form menu = new FormMenu();
+            menu.StartPosition = FormStartPosition.Manual;
+            menu.Left = this.Left + this.Width;
+            menu.Top = this.Top;
+            menu.Show();
+        }
+
+        private void btnDepthZero_Click(object sender, EventArgs e)
+        {
+            if (DTRnumber == 0)
+            {
+                MessageBox.Show("There is no DTR selected.", "ERROR");
+                return;
+            }
+
+            Form sendDepth = new FormSendDepth();
+            sendDepth.StartPosition = FormStartPosition.Manual;
+            sendDepth.Left = this.Left + 150;
+            sendDepth.Top = this.Top + 50;
+            sendDepth.ShowDialog();
+        }
+
         private void btnRelay_Click(object sender, EventArgs e)
         {
             // Resets the resend count so this command gets its full number of tries.
             retryCount = 0;
             AddCommandToQueue(0x4E);            //LE--MANDO LOS COMANDOS PARA CTRL DEL RELE
+        }
+
+        private void btnSendtime_Click(object sender, EventArgs e)
+        {
+            if (DTRnumber == 0)
+            {
+                MessageBox.Show("There is no DTR selected.", "ERROR");
+                return;
+            }
+
+            // Same layout FormSyncGist sends the GIST: second, minute, hour, day, month, year - 2000.
+            DateTime ahora = DateTime.Now;
+            byte[] hora = new byte[] { (byte)ahora.Second, (byte)ahora.Minute, (byte)ahora.Hour, (byte)ahora.Day, (byte)ahora.Month, (byte)(ahora.Year - 2000) };
+            AddCommandToQueue(UsbCommands.USB_CMD_SYNC_GIST, hora);
         }
 
         /// <summary>
@@ -499,6 +544,14 @@ namespace depthMonitorPC
         }
 
         /// <summary>
+        /// Sets the value kept within the control's minimum and maximum.
+        /// </summary>
+        public static void setNumericSeguro(NumericUpDown control, float valor)
+        {
+            control.Value = Math.Min(Math.Max((decimal)valor, control.Minimum), control.Maximum);
+        }
+
+        /// <summary>
         /// Converts the AN575 layout to IEEE 754 single precision, in little-endian byte order. The
         /// sign moves from bit 7 of byte 2 to bit 7 of byte 3, and the exponent's low bit moves
         /// into bit 7 of byte 2. The caller's array is changed in place. Example: 00 00 00 7F
@@ -778,6 +831,31 @@ namespace depthMonitorPC
 
             // Only resume scan after the link is fully gone
             iniciarEscaneoBLE();
+        }
+
+        /// <summary>
+        /// Scanning stops while the unit is linked: its GATT server is connected, the serial
+        /// characteristic subscribed and its notifications started. On failure scanning resumes.
+        /// </summary>
+        private async void conectarBLE(int id)
+        {
+            detenerEscaneoBLE();
+            try
+            {
+                DepthDevice dispositivo = ListaDepthDevices.First(d => d.Id == id);
+                BluetoothDevice bleDevice = await BluetoothDevice.FromIdAsync(dispositivo.BluetoothAddress.ToString("X12"));
+                gattUsed = bleDevice.Gatt;
+                await gattUsed.ConnectAsync();
+                GattService servicio = await gattUsed.GetPrimaryServiceAsync(BluetoothUuid.FromShortId(0xFFE0));
+                characteristicUsed = await servicio.GetCharacteristicAsync(BluetoothUuid.FromShortId(0xFFE1));
+                characteristicUsed.CharacteristicValueChanged += Characteristic_CharacteristicValueChanged;
+                await characteristicUsed.StartNotificationsAsync();
+            }
+            catch (Exception ex)
+            {
+                MessageBox.Show("Could not connect to the BLE device: " + ex.Message, "BLE");
+                iniciarEscaneoBLE();
+            }
         }
 
         /// <summary>
@@ -1081,6 +1159,11 @@ namespace depthMonitorPC
             }
 
             base.OnFormClosing(e);
+        }
+
+        private void Form1_FormClosed(object sender, FormClosedEventArgs e)
+        {
+            // OnFormClosing already stops the timers and closes the USB and BLE links.
         }
 
         private void setOutputPathToolStripMenuItem_Click(object sender, EventArgs e)

@@ -8,11 +8,8 @@ using System.Security.Cryptography;
 using System.Threading;
 using System.Windows.Forms;
 using System.Windows.Forms.DataVisualization.Charting;
-using InTheHand.Net;
-using InTheHand.Net.Bluetooth;
 using Windows.Devices.Bluetooth;
 using Windows.Devices.Bluetooth.Advertisement;
-using Windows.Storage.Streams;
 using Timer = System.Windows.Forms.Timer;
 
 namespace depthMonitorPC
@@ -896,5 +893,64 @@ namespace depthMonitorPC
             this.PerformLayout();
 
         }
+
+        private System.ComponentModel.IContainer components = null;
+        private System.Windows.Forms.Button btnMenu;
+        private System.Windows.Forms.Button btnSetDepth;
+        private System.Windows.Forms.Label lblDepthValue;
+        private System.Windows.Forms.Label lblTensionValue;
+        private System.Windows.Forms.Label lblSpeedValue;
+        private System.Windows.Forms.Label lblDepthUnit;
+        private System.Windows.Forms.Label lblSpeedUnit;
+        private System.Windows.Forms.Label lblTensionUnit;
+        private System.Windows.Forms.GroupBox gbDepth;
+        private System.Windows.Forms.Label lblGaugeTensionUnit;
+        private System.Windows.Forms.Timer tmr100ms;
+        private System.Windows.Forms.GroupBox gbTension;
+        private System.Windows.Forms.Label lblDiferencialUnit;
+        private System.Windows.Forms.Button btnZoomOut;
+        private System.Windows.Forms.Button btnZoomIn;
+        private System.Windows.Forms.HScrollBar sbValueDiferencial;
+        private System.Windows.Forms.Label lblDiferencial;
+        private System.Windows.Forms.AGauge gaugeDiferencial;
+        private System.Windows.Forms.AGauge gaugeTension;
+        private System.IO.FileSystemWatcher fileSystemWatcher1;
+        private System.Windows.Forms.Timer tim200ms;
+        private System.Windows.Forms.Button btnSendTime;
+        private System.Windows.Forms.Button btnTest;
+        private System.Windows.Forms.Button btnConnect;
+        private System.Windows.Forms.Label lblDate;
+        private System.Windows.Forms.Label lblLoggingSD;
+        private System.Windows.Forms.Label lblDataIn;
+        private System.Windows.Forms.Button btnLogging;
+        private System.Windows.Forms.Label lblLoggingPC;
+        private System.Windows.Forms.ComboBox cbDTRList;
+        private System.Windows.Forms.Label lblDTRSelect;
+        private System.Windows.Forms.Label lblBattery;
+        private System.Windows.Forms.Label lblVersion;
+        private System.Windows.Forms.GroupBox gbAlarms;
+        private System.Windows.Forms.Button btnRelay;
+        private System.Windows.Forms.Button btnMute;
+        private System.Windows.Forms.CheckBox cbEnableAlarm;
+        private System.Windows.Forms.Button btnMenuAlarmas;
+        private System.Windows.Forms.GroupBox gbSettings;
+        private System.Windows.Forms.PictureBox pbAlarmas;
+        private System.Windows.Forms.Label lblAlertas;
+        private System.Windows.Forms.PictureBox pbLowBatteryLed;
+        private System.Windows.Forms.PictureBox pbLedDataIn;
+        private System.Windows.Forms.PictureBox pbPCLoggingLed;
+        private System.Windows.Forms.PictureBox pbSDLogginLed;
+        private System.Windows.Forms.Timer timerBLE;
+        private System.Windows.Forms.MenuStrip menuPpal;
+        private System.Windows.Forms.ToolStripMenuItem toolsToolStripMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem simulateDepthToolStripMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem simulateDepthOnPCToolStripMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem setOutputPathToolStripMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem helpToolStripMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem installDriverToolStripMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem checkUpdatesToolStripMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem aboutToolStripMenuItem;
+        private System.Windows.Forms.TextBox tbWellName;
+        private System.Windows.Forms.Label lblWellName;
     }
 }

@@ -10,11 +10,201 @@ using System.Threading;
 using PrecisionTiming;
 
 using InTheHand.Bluetooth;
+using Windows.Devices.Bluetooth.Advertisement;
 
 namespace depthMonitorPC
 {
     public partial class FormPpal : Form
     {
+        //Constantes
+        public const string SoftwareVersion = "1.0.0";
+        public const int DEVICE_TYPE_DTR = 1;
+        public const int DEVICE_TYPE_DWMT = 2;
+        public const int BLE_TIEMPO_SIN_ANUNCIO_SEG = 15;
+        public const int BLE_TIMEOUT_RESPUESTA_MS = 500;
+        public const byte finTrama = 0xAB;
+
+        public static FormPpal instance;
+        public static PrecisionTimer Timer1ms = new PrecisionTimer();
+
+        //USB
+        public static IntPtr m_hUSBDevice = IntPtr.Zero;
+        private static IntPtr oAux = IntPtr.Zero;
+        public static bool OpenedUSB = false;
+        private bool arrancarLectura = false;
+        public static string serial = "";
+        public static byte[] dato = new byte[1000];
+        private uint bytesWritten;
+        private Queue<uint> bufferDatos = new Queue<uint>();
+        private Queue<uint> packetXBEE = new Queue<uint>();
+        private int packetXBEEStatus = 0;
+        private uint tiempo_ms = 0;
+
+        //BLE
+        private BluetoothLEAdvertisementWatcher bleWatcher;
+        private bool bluetoothEnabled = false;
+        private int contadorInitBLE = 0;
+        private RemoteGattServer gattUsed;
+        public static GattCharacteristic characteristicUsed;
+        private Queue<uint> packetBLE = new Queue<uint>();
+        private int packetBLEStatus = 0;
+        private int packetBLELength = 0;
+
+        //Cola de comandos y respuestas
+        private static Queue<(byte, byte[], uint)> commandQueue = new Queue<(byte, byte[], uint)>();
+        private byte cmdEnviado;
+        private byte[] datoEnviado;
+        private uint bytesDatoEnviado;
+        private bool esperandoRespuesta = false;
+        public static bool esperandoRespuestaBLE = false;
+        private bool flagRespuestaRecibida = false;
+        private byte[] datoRespuesta = new byte[1000];
+        private int lengthRespuesta = 0;
+        public static int contador1ms = 0;
+        public static int retryCount = 0;
+        private int intentosRespuesta = 0;
+        private int delayComandoFirmware = 0;
+        private int delayComandoFilenumber = 0;
+
+        //Dispositivos
+        private List<DepthDevice> ListaDepthDevices = new List<DepthDevice>();
+        private List<DepthDevice> ListaDepthDevicesPrevia = new List<DepthDevice>();
+        private DepthDevice selectedDevice;
+        public static int DTRnumber = 0;
+        public static ushort newDTRnumber = 0;
+        public static int device = 0;
+        public static bool fg_DTRVersionAnterior = false;
+        public string DTRname = "";
+        private string nameDevice = "";
+        public float firmware = 0.0f;
+        public int multiplier = 0;
+        public short divider = 0;
+        public short offset = 0;
+        public float gainTension = 0;
+        public static bool flagGISTPresent = false;
+        public static bool simulandoDepth = false;
+        private FormSimulation formSimulation;
+        private FormSimulacionPC formSimulationPC;
+
+        //Datos recibidos
+        private byte[] depth4b = new byte[4];
+        private byte[] speed4b = new byte[4];
+        private byte[] time4b = new byte[4];
+        private byte[] tension2b = new byte[2];
+        private byte[] pulsos4b = new byte[4];
+        private byte[] diffPulsos4b = new byte[4];
+        private byte[] wheelFactor4b = new byte[4];
+        private byte[] encoderFactor2b = new byte[2];
+        private byte[] batteryVoltage = new byte[2];
+        private byte status1 = 0;
+        private byte status2 = 0;
+        private byte flagsAlarmas = 0;
+        public static float depth = 0;
+        public static float speed = 0;
+        public int tension = 0;
+        private int[] bkTension = new int[25];
+        private int diferencial = 0;
+        public static float wheelFactor = 0;
+        public static int encoderFactor = 0;
+        private Queue<float> speedQueue = new Queue<float>();
+        private Queue<float> batteryVoltageQueue = new Queue<float>();
+        private float fBatteryVoltage = 0;
+        private float fBatteryPercentage = 0;
+        private bool actualizarDatos = false;
+        private bool nuevoDatoARegistrar = false;
+        private bool receivingData = false;
+
+        //Alarmas
+        public static int TDA, BDA, HDA, HTA, LTA, TDW, BDW, HDW, HTW, LTW;
+        public static bool RespuestaDTR = false;
+        private bool habilitarGbAlarmas = false;
+        private bool alarmasTensionDisparadas = false;
+        private bool alarmasDepthDisparadas = false;
+        private bool flagCartelAlarma = false;
+        private bool flagCartelAlarmaAbierto = false;
+        private bool flagCartelRelay = false;
+        private bool flagNuevaCondicionAlarmaTension = false;
+        private bool flagNuevaCondicionAlarmaDepth = false;
+        private bool alarmChangedByCode = false;
+        private int delayCartelAlarma = 0;
+        private int delay_1seg_ALARMAS = 0;
+        private System.Media.SoundPlayer player = new System.Media.SoundPlayer();
+
+        //Archivo LAS
+        public static string filePath = "";
+        public static string fileName = "";
+        public bool loggingPC = false;
+        private bool loggingDTR = false;
+        private bool SD_Ready = false;
+        private bool intentoArchivoSD = false;
+        private bool fileWithoutFileNumber = false;
+        private bool flagPedirFilenumber = false;
+        private int filenumber = 0;
+        private bool primerDato = false;
+        private bool sincronizarTiempo = false;
+        private long tiempoInicial = 0;
+        private long tiempoActual = 0;
+        private int retardoCerrarArchivo = 0;
+        private int delaySD_ms = 0;
+        private DateTime datePC;
+        private DateTime dateFile;
+        private System.Globalization.CultureInfo enEN = new System.Globalization.CultureInfo("en-US");
+
+        //Pantalla y temporizadores
+        private System.Drawing.Size screenSize;
+        private System.Drawing.Size screenSizePrevio;
+        private bool flag_LowBattery = false;
+        private int delayLowBattery_ms = 0;
+        private bool flag_SincronizarGIST = false;
+        private bool ledsEncendidos = false;
+        private int contador1seg = 0;
+        private int contador1segAux = 0;
+        private int contador5seg = 0;
+        private bool pasaron5seg = false;
+        private int contadorTiempoMuestras = 0;
+        private int timeoutDesconexion = 0;
+
+        // Nombres con que FormMenu y OnFormClosing usan los controles del diseñador.
+        public Button buttonMenu { get { return btnMenu; } }
+        public System.Windows.Forms.Timer timer100ms { get { return tmr100ms; } }
+        public System.Windows.Forms.Timer timer200ms { get { return tim200ms; } }
+
+        [StructLayout(LayoutKind.Sequential)]
+        public struct FLASHWINFO
+        {
+            public uint cbSize;
+            public IntPtr hwnd;
+            public uint dwFlags;
+            public uint uCount;
+            public uint dwTimeout;
+        }
+
+        [DllImport("user32.dll")]
+        private static extern bool FlashWindowEx(ref FLASHWINFO pwfi);
+
+        public FormPpal()
+        {
+            InitializeComponent();
+            instance = this;
+            lblVersion.Text = "v" + SoftwareVersion;
+            flagGISTPresent = Properties.Settings.Default.GIST;
+            Microsoft.Win32.RegistryKey key = Microsoft.Win32.Registry.CurrentUser.OpenSubKey("SOFTWARE\\Gartato Technologies\\DepthMonitorPC V" + SoftwareVersion + "\\Program Folders");
+            if (key != null)
+                tbWellName.Text = key.GetValue("WellName", "").ToString();
+
+            Timer1ms.SetInterval(lecturaUSB, 1);
+            Timer1ms.Start();
+
+            bluetoothEnabled = System.Threading.Tasks.Task.Run(() => Bluetooth.GetAvailabilityAsync()).Result;
+            contadorInitBLE = 30; //3 segundos
+            iniciarEscaneoBLE();
+            timerBLE.Enabled = true;
+        }
+
+        private static float ToFloat(byte[] bytes)
+        {
+            return BitConverter.ToSingle(bytes, 0);
+        }
 
         private void tmr100msec_Tick(object sender, EventArgs e)
         {
@@ -851,6 +1041,21 @@ namespace depthMonitorPC
                 OpenedUSB = true;
             }
        
+        }
+
+        // Abre la primera interfaz, guarda su número de serie, pone la radio en el canal de los DTR
+        // y recién entonces deja leer a lecturaUSB. Devuelve 1 si la interfaz quedó abierta.
+        private int openUSB()
+        {
+            byte[] serialBytes = new byte[64];
+            if (SIUSBXP.SI_Open(0, ref m_hUSBDevice) != SIUSBXP.SI_SUCCESS)
+                return 0;
+            if (SIUSBXP.SI_GetProductString(0, serialBytes, SIUSBXP.SI_RETURN_SERIAL_NUMBER) == SIUSBXP.SI_SUCCESS)
+                serial = System.Text.Encoding.ASCII.GetString(serialBytes).TrimEnd('\0');
+            OpenedUSB = true;
+            inicializarXbee();
+            arrancarLectura = true;
+            return 1;
         }
 
         //Devuelve los bytes disponibles en el buffer
