@@ -1,0 +1,179 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace depthMonitorPC.Tests
+{
+	/// <summary>
+	/// Starts the program's main window as Program.Main does, with the stand-ins' variables set,
+	/// answers its dialogs by button text and reaches its private members.
+	/// </summary>
+	internal static class App
+	{
+		public static readonly List<string> Dialogs = new List<string>();
+		static readonly Queue<string> answers = new Queue<string>();
+		static readonly Dictionary<Form, DateTime> seen = new Dictionary<Form, DateTime>();
+		static System.Windows.Forms.Timer answerer;
+
+		public static FormPpal Start(string usbUnits = null, string bleNames = null)
+		{
+			CloseAll();
+			Environment.SetEnvironmentVariable("STANDIN_USB_UNITS", usbUnits);
+			Environment.SetEnvironmentVariable("STANDIN_BLE_NAMES", bleNames);
+			Control.CheckForIllegalCrossThreadCalls = false;
+			FormPpal.DTRnumber = 0;
+			FormPpal.device = 0;
+			FormPpal.depth = FormPpal.speed = 0;
+			FormPpal.simulandoDepth = false;
+			FormPpal.fg_DTRVersionAnterior = false;
+			FormPpal.esperandoRespuestaBLE = false;
+			FormPpal.retryCount = 0;
+			Field<Queue<(byte, byte[], uint)>>(typeof(FormPpal), "commandQueue").Clear();
+			lock (answers) { answers.Clear(); Dialogs.Clear(); }
+			if (answerer == null)
+			{
+				answerer = new System.Windows.Forms.Timer { Interval = 50 };
+				answerer.Tick += (s, e) => AnswerDialogs();
+				answerer.Start();
+			}
+			FormPpal form = new FormPpal();
+			form.Show();
+			return form;
+		}
+
+		/// <summary>Closes every window, answering Yes to any closing question.</summary>
+		public static void CloseAll()
+		{
+			foreach (Form f in Application.OpenForms.Cast<Form>().Reverse().ToList())
+			{
+				Answer("Yes", "Yes", "Yes");
+				f.Close();
+				f.Dispose();
+			}
+			lock (answers) answers.Clear();
+			Pump(300);
+		}
+
+		/// <summary>The coming dialogs are answered with these buttons, in order.</summary>
+		public static void Answer(params string[] buttons)
+		{
+			lock (answers)
+				foreach (string b in buttons)
+					answers.Enqueue(b);
+		}
+
+		static void AnswerDialogs()
+		{
+			foreach (Form f in Application.OpenForms.Cast<Form>().ToList())
+			{
+				bool dialog = f is FormMessageBox || f.GetType().Name == "MessageBoxForm";
+				if (!dialog || f.IsDisposed)
+					continue;
+				if (!seen.ContainsKey(f))
+				{
+					seen[f] = DateTime.Now;
+					lock (answers) Dialogs.Add(DialogText(f));
+				}
+				string answer = null;
+				lock (answers)
+					if (answers.Count > 0)
+						answer = answers.Dequeue();
+				if (answer == null && (DateTime.Now - seen[f]).TotalSeconds > 20)
+					answer = "No";
+				Button button = answer == null ? null : Buttons(f).FirstOrDefault(b => b.Text == answer) ?? Buttons(f).FirstOrDefault();
+				if (button != null)
+					f.BeginInvoke(new Action(() => button.PerformClick()));
+			}
+		}
+
+		static IEnumerable<Button> Buttons(Control c)
+		{
+			foreach (Control child in c.Controls)
+			{
+				if (child is Button b)
+					yield return b;
+				foreach (Button inner in Buttons(child))
+					yield return inner;
+			}
+		}
+
+		public static string DialogText(Form f)
+		{
+			return f is FormMessageBox ? Field<Label>(f, "lblMensaje").Text : Field<string>(f, "msgbox_text");
+		}
+
+		/// <summary>Runs the message loop until the condition holds or the time is up.</summary>
+		public static bool WaitFor(Func<bool> condition, int milliseconds = 15000)
+		{
+			DateTime end = DateTime.Now.AddMilliseconds(milliseconds);
+			while (DateTime.Now < end)
+			{
+				Application.DoEvents();
+				if (condition())
+					return true;
+				Thread.Sleep(10);
+			}
+			return condition();
+		}
+
+		public static void Pump(int milliseconds)
+		{
+			WaitFor(() => false, milliseconds);
+		}
+
+		public static bool DialogShown(string text)
+		{
+			lock (answers)
+				return Dialogs.Any(d => d != null && d.Contains(text));
+		}
+
+		static MemberInfo Member(Type type, string name)
+		{
+			const BindingFlags all = BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic;
+			for (Type t = type; t != null; t = t.BaseType)
+			{
+				MemberInfo m = (MemberInfo)t.GetField(name, all) ?? t.GetProperty(name, all);
+				if (m != null)
+					return m;
+			}
+			throw new MissingMemberException(type.Name, name);
+		}
+
+		/// <summary>A field or property of an object, or a static one when target is a Type.</summary>
+		public static T Field<T>(object target, string name)
+		{
+			Type type = target as Type ?? target.GetType();
+			object owner = target is Type ? null : target;
+			MemberInfo m = Member(type, name);
+			return (T)(m is FieldInfo f ? f.GetValue(owner) : ((PropertyInfo)m).GetValue(owner));
+		}
+
+		public static void SetField(object target, string name, object value)
+		{
+			Type type = target as Type ?? target.GetType();
+			object owner = target is Type ? null : target;
+			MemberInfo m = Member(type, name);
+			if (m is FieldInfo f) f.SetValue(owner, value); else ((PropertyInfo)m).SetValue(owner, value);
+		}
+
+		public static object Call(object target, string method, params object[] args)
+		{
+			Type type = target as Type ?? target.GetType();
+			MethodInfo m = type.GetMethods(BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic)
+				.First(x => x.Name == method && x.GetParameters().Length == args.Length);
+			return m.Invoke(target is Type ? null : target, args);
+		}
+
+		/// <summary>Clicks a button of a form, as the user would.</summary>
+		public static void Click(object form, string button)
+		{
+			Field<Control>(form, button).Invoke(new Action(() => ((IButtonControl)Field<Control>(form, button)).PerformClick()));
+		}
+	}
+}

@@ -1,0 +1,25 @@
+using System;
+using System.Windows.Forms;
+using Xunit;
+
+namespace depthMonitorPC.Tests
+{
+	public class StartTests
+	{
+		[Fact]
+		public void StartShowsTheMainWindowThenScansForBleUnits()
+		{
+			FormPpal form = App.Start();
+			Assert.True(App.WaitFor(() => form.Text == "DepthMonitorPC - BLE Initializing", 2000));
+			string date = App.Field<Label>(form, "lblDate").Text;
+			Assert.True(App.WaitFor(() => form.Text == "DepthMonitorPC - BLE Scanning", 6000));
+			Assert.NotEqual(date, App.Field<Label>(form, "lblDate").Text);
+
+			GroupBox gbDepth = App.Field<GroupBox>(form, "gbDepth");
+			int width = gbDepth.Width;
+			form.Width += 300;
+			Assert.True(App.WaitFor(() => gbDepth.Width != width, 2000));
+			App.CloseAll();
+		}
+	}
+}
