@@ -46,7 +46,8 @@ namespace Stubs
 			HasSdCard = hasSdCard;
 			Encoding.ASCII.GetBytes((isDwmt ? "Encoder " : "Truck ") + number).CopyTo(Name, 0);
 			Clock = DateTime.Now;
-			nextStep = DateTime.UtcNow;
+			// Each unit keeps its own phase, so units on one radio do not send at the same moment.
+			nextStep = DateTime.UtcNow.AddMilliseconds(number * 53 % FramePeriodMs);
 		}
 
 		/// <summary>Runs the unit's clock up to now and returns the data frames it sent meanwhile.</summary>
