@@ -154,7 +154,7 @@ namespace depthMonitorPC
                             if (areaEfectiva >= mayorAreaEfectiva)
                             {
                                 mayorAreaEfectiva = areaEfectiva;
-                                puntoAGraficar = pActual;
+                                puntoAGraficar = new PuntoGrafico(pActual.X, pActual.Y);
                             }
                         }
                         //Cuando ya cumpla las iteraciones, inserto el mayor punto al dtGrafico.

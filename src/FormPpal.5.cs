@@ -155,10 +155,12 @@ namespace depthMonitorPC
                         loggingDTR = true;
                     else
                     {
-                        // When SD logging stops, PC logging stops too and the file number is asked
-                        // for again, so the next session follows the new SD file.
+                        // When SD logging stops, PC logging that follows the SD file stops too and
+                        // the file number is asked for again, so the next session follows the new
+                        // SD file. A PC file without file number (no SD card) goes on until Stop.
                         loggingDTR = false;
-                        loggingPC = false;
+                        if (!fileWithoutFileNumber)
+                            loggingPC = false;
                         lblLoggingSD.Text = "SD: Not Logging";
                         flagPedirFilenumber = true;
                         filenumber = 0;

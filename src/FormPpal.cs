@@ -1337,6 +1337,7 @@ namespace depthMonitorPC
                         {
                             AddCommandToQueue(33); //Iniciar log
                             filenumber = 0;
+                            fileWithoutFileNumber = false;
                             // The SD start is given the BLE response timeout before the file
                             // handling in archivoPC goes ahead.
                             delaySD_ms = BLE_TIMEOUT_RESPUESTA_MS;
