@@ -123,8 +123,8 @@ namespace depthMonitorPC
         private bool flagCartelAlarma = false;
         private bool flagCartelAlarmaAbierto = false;
         private bool flagCartelRelay = false;
-        private bool flagNuevaCondicionAlarmaTension = false;
-        private bool flagNuevaCondicionAlarmaDepth = false;
+        private bool flagNuevaCondicionAlarmaTension = true;
+        private bool flagNuevaCondicionAlarmaDepth = true;
         private bool alarmChangedByCode = false;
         private int delayCartelAlarma = 0;
         private int delay_1seg_ALARMAS = 0;

@@ -26,7 +26,7 @@ namespace Stubs
 		public short EncoderFactor = 1000;
 		public short LTA, HTA, HDA, LTW, HTW, TDW, BDW, HDW;
 		public int TDA, BDA;
-		public bool AlarmsOn, RelayOpen, Logging;
+		public bool AlarmsOn, RelayOpen, Silenced, Logging;
 		public byte SdFileNumber;
 		public DateTime Clock;
 
@@ -97,6 +97,8 @@ namespace Stubs
 				if (HDA != 0 && Math.Abs(Tension - tensionLast5s.Peek()) > HDA) tripped |= 32;
 				if ((tripped & 38) != 0 && (flags & 38) == 0)
 					RelayOpen = true;
+				if ((tripped & ~flags) != 0)
+					Silenced = false;
 			}
 			flags = (byte)((AlarmsOn ? 1 : 0) | tripped | (RelayOpen ? 64 : 0));
 		}
@@ -212,6 +214,7 @@ namespace Stubs
 				case (byte)'T': HDW = BitConverter.ToInt16(d, 0); break;
 				case 0x45: AlarmsOn = true; break;
 				case 0x46: AlarmsOn = false; RelayOpen = false; break;
+				case 76: Silenced = true; break;
 				case 78: RelayOpen = false; break;
 				case 251:
 					if (IsDwmt) Pulses = (int)BitConverter.ToUInt32(d, 0);

@@ -19,7 +19,9 @@ namespace depthMonitorPC.Tests
 		public static readonly List<string> Dialogs = new List<string>();
 		static readonly Queue<string> answers = new Queue<string>();
 		static readonly Dictionary<Form, DateTime> seen = new Dictionary<Form, DateTime>();
+		static readonly List<Func<bool>> whenOpen = new List<Func<bool>>();
 		static System.Windows.Forms.Timer answerer;
+		static Exception failure;
 
 		public static FormPpal Start(string usbUnits = null, string bleNames = null)
 		{
@@ -36,6 +38,7 @@ namespace depthMonitorPC.Tests
 			FormPpal.retryCount = 0;
 			Field<Queue<(byte, byte[], uint)>>(typeof(FormPpal), "commandQueue").Clear();
 			lock (answers) { answers.Clear(); Dialogs.Clear(); }
+			whenOpen.Clear();
 			if (answerer == null)
 			{
 				answerer = new System.Windows.Forms.Timer { Interval = 50 };
@@ -68,8 +71,43 @@ namespace depthMonitorPC.Tests
 					answers.Enqueue(b);
 		}
 
+		/// <summary>
+		/// Runs the action once a window of that type is open, posted to the message loop so it can
+		/// work a modal window while dialogs are still answered; Rethrow passes on what it threw.
+		/// </summary>
+		public static void WhenOpen<T>(Action<T> action) where T : Form
+		{
+			whenOpen.Add(() =>
+			{
+				T form = Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Visible);
+				if (form == null)
+					return false;
+				form.BeginInvoke(new Action(() =>
+				{
+					try { action(form); }
+					catch (Exception ex) { failure = ex; }
+					finally { form.Close(); }
+				}));
+				return true;
+			});
+		}
+
+		public static void Rethrow()
+		{
+			Exception ex = failure;
+			failure = null;
+			if (ex != null)
+				throw new Exception("In an open window: " + ex.Message, ex);
+		}
+
 		static void AnswerDialogs()
 		{
+			foreach (Func<bool> pending in whenOpen.ToList())
+			{
+				whenOpen.Remove(pending);
+				if (!pending())
+					whenOpen.Add(pending);
+			}
 			foreach (Form f in Application.OpenForms.Cast<Form>().ToList())
 			{
 				bool dialog = f is FormMessageBox || f.GetType().Name == "MessageBoxForm";
