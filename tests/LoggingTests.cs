@@ -160,5 +160,26 @@ namespace depthMonitorPC.Tests
 			Assert.Contains(plotted.Rows.Cast<DataRow>(), r => (double)r["tension"] == 5000 && Math.Abs((double)r["time"] - 300) < 0.01);
 			graph.Dispose();
 		}
+	
+		[Fact]
+		public void TheChosenOutputFolderIsKeptAndNewFilesGoThere()
+		{
+			FormPpal form = App.Start("23");
+			string chosen = Path.Combine(output, "elegida");
+			App.WhenOpen<FormSetOutputPath>(dialog =>
+			{
+				Assert.Equal(output, App.Field<TextBox>(dialog, "txtPath").Text);
+				App.Field<TextBox>(dialog, "txtPath").Text = chosen;
+				App.Click(dialog, "btnSave");
+			});
+			App.Field<ToolStripMenuItem>(form, "setOutputPathToolStripMenuItem").PerformClick();
+			App.Rethrow();
+			using (RegistryKey key = Registry.CurrentUser.OpenSubKey(Key))
+				Assert.Equal(chosen, key.GetValue("Output"));
+
+			Assert.True(App.WaitFor(() => FormPpal.DTRnumber == 23 && form.firmware > 0));
+			App.Click(form, "btnLogging");
+			Assert.True(App.WaitFor(() => File.Exists(Path.Combine(chosen, "DTR_023-Job001.LAS"))));
+		}
 	}
 }

@@ -21,5 +21,19 @@ namespace depthMonitorPC.Tests
 			Assert.True(App.WaitFor(() => gbDepth.Width != width, 2000));
 			App.CloseAll();
 		}
+	
+		[Fact]
+		public void TheDifferentialSliderSetsTheGaugeRangeInStepsOfFifty()
+		{
+			FormPpal form = App.Start();
+			AGauge gauge = App.Field<AGauge>(form, "gaugeDiferencial");
+			App.Field<HScrollBar>(form, "sbValueDiferencial").Value = 237;
+			Assert.True(App.WaitFor(() => gauge.MaxValue == 200, 1000));
+			Assert.Equal(-200, gauge.MinValue);
+			Assert.Equal(50, gauge.ScaleLinesMajorStepValue);
+			App.Field<HScrollBar>(form, "sbValueDiferencial").Value = 300;
+			Assert.True(App.WaitFor(() => gauge.MaxValue == 300 && gauge.ScaleLinesMajorStepValue == 75, 1000));
+			App.CloseAll();
+		}
 	}
 }
