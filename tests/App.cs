@@ -19,9 +19,11 @@ namespace depthMonitorPC.Tests
 		public static readonly List<string> Dialogs = new List<string>();
 		static readonly Queue<string> answers = new Queue<string>();
 		static readonly Dictionary<Form, DateTime> seen = new Dictionary<Form, DateTime>();
+		static readonly HashSet<Form> answered = new HashSet<Form>();
 		static readonly List<Func<bool>> whenOpen = new List<Func<bool>>();
 		static System.Windows.Forms.Timer answerer;
 		static Exception failure;
+		static bool closing;
 
 		public static FormPpal Start(string usbUnits = null, string bleNames = null)
 		{
@@ -50,17 +52,32 @@ namespace depthMonitorPC.Tests
 			return form;
 		}
 
-		/// <summary>Closes every window, answering Yes to any closing question.</summary>
+		/// <summary>
+		/// Closes every window, answering Yes to any question. Dialogs that other threads show are
+		/// left to close on their own threads first: Mono's X11 driver deadlocks when one thread
+		/// closes another's window.
+		/// </summary>
 		public static void CloseAll()
 		{
-			foreach (Form f in Application.OpenForms.Cast<Form>().Reverse().ToList())
+			closing = true;
+			WaitFor(() => !OpenForms().Any(f => f.InvokeRequired), 5000);
+			foreach (Form f in OpenForms().Where(f => !f.InvokeRequired).Reverse())
 			{
-				Answer("Yes", "Yes", "Yes");
 				f.Close();
 				f.Dispose();
 			}
-			lock (answers) answers.Clear();
 			Pump(300);
+			closing = false;
+			lock (answers) answers.Clear();
+		}
+
+		static List<Form> OpenForms()
+		{
+			while (true)
+			{
+				try { return Application.OpenForms.Cast<Form>().ToList(); }
+				catch (InvalidOperationException) { }
+			}
 		}
 
 		/// <summary>The coming dialogs are answered with these buttons, in order.</summary>
@@ -108,25 +125,30 @@ namespace depthMonitorPC.Tests
 				if (!pending())
 					whenOpen.Add(pending);
 			}
-			foreach (Form f in Application.OpenForms.Cast<Form>().ToList())
+			foreach (Form f in OpenForms())
 			{
 				bool dialog = f is FormMessageBox || f.GetType().Name == "MessageBoxForm";
-				if (!dialog || f.IsDisposed)
+				if (!dialog || f.IsDisposed || answered.Contains(f))
 					continue;
 				if (!seen.ContainsKey(f))
 				{
 					seen[f] = DateTime.Now;
 					lock (answers) Dialogs.Add(DialogText(f));
 				}
+				if (!Buttons(f).Any())
+					continue;
 				string answer = null;
 				lock (answers)
 					if (answers.Count > 0)
 						answer = answers.Dequeue();
-				if (answer == null && (DateTime.Now - seen[f]).TotalSeconds > 20)
-					answer = "No";
+				if (answer == null && (closing || (DateTime.Now - seen[f]).TotalSeconds > 20))
+					answer = "Yes";
 				Button button = answer == null ? null : Buttons(f).FirstOrDefault(b => b.Text == answer) ?? Buttons(f).FirstOrDefault();
 				if (button != null)
+				{
+					answered.Add(f);
 					f.BeginInvoke(new Action(() => button.PerformClick()));
+				}
 			}
 		}
 

@@ -82,6 +82,14 @@ namespace depthMonitorPC.Tests
 			return form;
 		}
 
+		static byte[] FirstFrame(StandInUnit unit)
+		{
+			List<byte[]> frames;
+			while ((frames = unit.Advance()).Count == 0)
+				System.Threading.Thread.Sleep(10);
+			return frames[0];
+		}
+
 		static Queue<uint> Packet(IEnumerable<byte> bytes)
 		{
 			return new Queue<uint>(bytes.Select(b => (uint)b));
@@ -93,14 +101,14 @@ namespace depthMonitorPC.Tests
 			FormPpal form = Idle();
 			App.Field<ComboBox>(form, "cbDTRList").Items.Add("DTR-5");
 			FormPpal.DTRnumber = 5;
-			byte[] good = new StandInUnit(5, false).Advance()[0];
+			byte[] good = FirstFrame(new StandInUnit(5, false));
 			var broken = new List<byte[]>
 			{
 				new byte[] { 0xAB }.Concat(good.Skip(1)).ToArray(),
 				good.Take(2).Concat(new byte[] { (byte)(good[2] + 1) }).Concat(good.Skip(3)).ToArray(),
 				good.Concat(new byte[] { 0xBB }).ToArray(),
 				good.Take(good.Length - 1).Concat(new byte[] { 0xBC }).ToArray(),
-				new StandInUnit(6, false).Advance()[0],
+				FirstFrame(new StandInUnit(6, false)),
 			};
 			foreach (byte[] frame in broken)
 			{
