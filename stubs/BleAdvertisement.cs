@@ -84,14 +84,14 @@ namespace Windows.Devices.Bluetooth.Advertisement
 		}
 
 		/// <summary>The names in STANDIN_BLE_NAMES.</summary>
-		public static IEnumerable<string> AdvertisedNames()
+		internal static IEnumerable<string> AdvertisedNames()
 		{
 			return (Environment.GetEnvironmentVariable("STANDIN_BLE_NAMES") ?? "")
 				.Split(',').Select(n => n.Trim()).Where(n => n != "").ToList();
 		}
 
 		/// <summary>A fixed address for each name: D7… for a DTR, E7… for a DWMT, then the number.</summary>
-		public static ulong AddressOf(string name)
+		internal static ulong AddressOf(string name)
 		{
 			string[] parts = name.Split('-');
 			ulong number = parts.Length > 1 && ulong.TryParse(parts[1], out ulong n) ? n : 0;

@@ -47,7 +47,7 @@ namespace InTheHand.Bluetooth
 		public RemoteGattServer Gatt { get; private set; }
 
 		/// <summary>The unit behind an advertised name, kept for the whole run.</summary>
-		public static StandInUnit UnitNamed(string name)
+		internal static StandInUnit UnitNamed(string name)
 		{
 			lock (units)
 			{

@@ -31,13 +31,6 @@ namespace depthMonitorPC
 		static string channel = "";
 		static TimeSpan gistClockOffset = new DateTime(2001, 1, 1) - DateTime.Now;
 
-		/// <summary>The units on the radio, by number; a test may look at what a unit holds.</summary>
-		public static StandInUnit Unit(ushort number)
-		{
-			lock (sync)
-				return heardUnits.FirstOrDefault(u => u.Number == number);
-		}
-
 		static string UnitList()
 		{
 			return (Environment.GetEnvironmentVariable("STANDIN_USB_UNITS") ?? "").Trim();

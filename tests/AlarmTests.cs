@@ -13,7 +13,7 @@ namespace depthMonitorPC.Tests
 		{
 			FormPpal form = App.Start("17");
 			Assert.True(App.WaitFor(() => form.Text.Contains("DTR 17") && form.firmware > 0));
-			StandInUnit unit = SIUSBXP.Unit(17);
+			StandInUnit unit = App.UsbUnit(17);
 			CheckBox enable = App.Field<CheckBox>(form, "cbEnableAlarm");
 			Label warnings = App.Field<Label>(form, "lblAlertas");
 			enable.Checked = true;
@@ -46,7 +46,7 @@ namespace depthMonitorPC.Tests
 		{
 			FormPpal form = App.Start(null, "EW-10030");
 			Assert.True(App.WaitFor(() => FormPpal.device == FormPpal.DEVICE_TYPE_DWMT && form.firmware > 0));
-			StandInUnit unit = BluetoothDevice.UnitNamed("EW-10030");
+			StandInUnit unit = App.BleUnit("EW-10030");
 			unit.Pulses = 5000;
 			unit.BDA = 2000;
 			App.Answer("Yes");
@@ -65,7 +65,7 @@ namespace depthMonitorPC.Tests
 		{
 			FormPpal form = App.Start("18");
 			Assert.True(App.WaitFor(() => form.Text.Contains("DTR 18") && form.firmware > 0));
-			StandInUnit unit = SIUSBXP.Unit(18);
+			StandInUnit unit = App.UsbUnit(18);
 			for (int i = 0; i < limits.Length; i++)
 				SetLimit(unit, limits[i], 100 * (i + 1));
 
@@ -98,7 +98,7 @@ namespace depthMonitorPC.Tests
 		{
 			FormPpal form = App.Start(null, "EW-10031");
 			Assert.True(App.WaitFor(() => FormPpal.device == FormPpal.DEVICE_TYPE_DWMT && FormPpal.encoderFactor > 0));
-			StandInUnit unit = BluetoothDevice.UnitNamed("EW-10031");
+			StandInUnit unit = App.BleUnit("EW-10031");
 			unit.TDA = 2000;
 			unit.BDA = 40000;
 			App.WhenOpen<FormMenuAlarmas>(menu =>

@@ -230,6 +230,18 @@ namespace depthMonitorPC.Tests
 			return m.Invoke(target is Type ? null : target, args);
 		}
 
+		/// <summary>The stand-in unit heard on the USB radio with that number.</summary>
+		public static Stubs.StandInUnit UsbUnit(int number)
+		{
+			return Field<List<Stubs.StandInUnit>>(typeof(SIUSBXP), "heardUnits").First(u => u.Number == number);
+		}
+
+		/// <summary>The stand-in unit behind a BLE name.</summary>
+		public static Stubs.StandInUnit BleUnit(string name)
+		{
+			return (Stubs.StandInUnit)Call(typeof(InTheHand.Bluetooth.BluetoothDevice), "UnitNamed", name);
+		}
+
 		/// <summary>Clicks a button of a form, as the user would.</summary>
 		public static void Click(object form, string button)
 		{

@@ -52,7 +52,7 @@ namespace depthMonitorPC.Tests
 		{
 			FormPpal form = App.Start(null, "EW-10027");
 			Assert.True(App.WaitFor(() => FormPpal.device == FormPpal.DEVICE_TYPE_DWMT && form.Text.Contains("DWMT 27")));
-			StandInUnit unit = BluetoothDevice.UnitNamed("EW-10027");
+			StandInUnit unit = App.BleUnit("EW-10027");
 			unit.Pulses = 20000;
 			unit.PulsesPerFrame = 100;
 			Label depth = App.Field<Label>(form, "lblDepthValue");
@@ -85,7 +85,7 @@ namespace depthMonitorPC.Tests
 
 			App.Answer("Yes", "Yes");
 			simulation.Close();
-			StandInUnit unit = BluetoothDevice.UnitNamed("EW-10028");
+			StandInUnit unit = App.BleUnit("EW-10028");
 			Assert.True(App.WaitFor(() => !FormPpal.simulandoDepth));
 			Assert.True(App.DialogShown("Do you want to set the simulation depth in the device?"));
 			Assert.Equal(0, unit.PulsesPerFrame);

@@ -27,7 +27,7 @@ namespace depthMonitorPC.Tests
 			bool gist = Properties.Settings.Default.GIST;
 			FormPpal form = App.Start("19");
 			Assert.True(App.WaitFor(() => form.Text.Contains("DTR 19 - Truck 19")));
-			StandInUnit unit = SIUSBXP.Unit(19);
+			StandInUnit unit = App.UsbUnit(19);
 			FormMenu menu = OpenMenu(form);
 			Assert.False(form.buttonMenu.Enabled);
 			Assert.True(App.WaitFor(() => App.Field<Label>(menu, "lblFirmware").Text == "2.15" && Value(menu, "numGainTension") == 2.5m));
@@ -87,7 +87,7 @@ namespace depthMonitorPC.Tests
 			});
 			App.Click(form, "btnSetDepth");
 			App.Rethrow();
-			StandInUnit unit = BluetoothDevice.UnitNamed("EW-10032");
+			StandInUnit unit = App.BleUnit("EW-10032");
 			Assert.True(App.WaitFor(() => unit.Pulses == 25000 && App.Field<Label>(form, "lblDepthValue").Text == "12.50"));
 			App.CloseAll();
 		}
@@ -119,7 +119,7 @@ namespace depthMonitorPC.Tests
 			App.Answer("OK");
 			App.Click(form, "btnSendTime");
 			Assert.True(App.WaitFor(() => App.DialogShown("DTR Synchronized.")));
-			Assert.InRange((DateTime.Now - SIUSBXP.Unit(21).Clock).TotalSeconds, -1, 5);
+			Assert.InRange((DateTime.Now - App.UsbUnit(21).Clock).TotalSeconds, -1, 5);
 			App.CloseAll();
 		}
 

@@ -60,7 +60,7 @@ namespace depthMonitorPC.Tests
 			App.Call(form, "cbDTRLIST_SelectionChangeCommitted", list, EventArgs.Empty);
 			Assert.True(App.WaitFor(() => form.Text.Contains("DTR 28 - Truck 28") && form.firmware == 2.15f));
 
-			SIUSBXP.Unit(27).Depth = 500;
+			App.UsbUnit(27).Depth = 500;
 			list.SelectedIndex = list.FindStringExact("DTR-27");
 			App.Call(form, "cbDTRLIST_SelectionChangeCommitted", list, EventArgs.Empty);
 			Assert.True(App.WaitFor(() => form.Text.Contains("DTR 27 - Truck 27") && FormPpal.depth >= 500));
