@@ -128,12 +128,6 @@ namespace depthMonitorPC
 
         private void btnSendtime_Click(object sender, EventArgs e)
         {
-            if (DTRnumber == 0)
-            {
-                MessageBox.Show("There is no DTR selected.", "ERROR");
-                return;
-            }
-
             // Same layout FormSyncGist sends the GIST: second, minute, hour, day, month, year - 2000.
             DateTime ahora = DateTime.Now;
             byte[] hora = new byte[] { (byte)ahora.Second, (byte)ahora.Minute, (byte)ahora.Hour, (byte)ahora.Day, (byte)ahora.Month, (byte)(ahora.Year - 2000) };

@@ -15,16 +15,16 @@ namespace Windows.Foundation
 
 namespace Windows.Devices.Bluetooth
 {
-	public enum BluetoothError { Success, RadioNotAvailable, ResourceInUse, DeviceNotConnected, OtherError }
+	public enum BluetoothError { Success }
 }
 
 namespace Windows.Devices.Bluetooth.Advertisement
 {
 	using Windows.Foundation;
 
-	public enum BluetoothLEScanningMode { Passive, Active }
+	public enum BluetoothLEScanningMode { Active }
 
-	public enum BluetoothLEAdvertisementWatcherStatus { Created, Started, Stopping, Stopped, Aborted }
+	public enum BluetoothLEAdvertisementWatcherStatus { Created, Started, Stopped }
 
 	public class BluetoothLEAdvertisement
 	{

@@ -15,8 +15,8 @@ namespace depthMonitorPC
 	public static class SIUSBXP
 	{
 		public const int SI_SUCCESS = 0x00;
-		public const int SI_INVALID_HANDLE = 0x01;
-		public const int SI_DEVICE_NOT_FOUND = 0xFF;
+		const int SI_INVALID_HANDLE = 0x01;
+		const int SI_DEVICE_NOT_FOUND = 0xFF;
 		public const uint SI_RETURN_SERIAL_NUMBER = 0x00;
 
 		const string SerialNumber = "100342";
