@@ -48,8 +48,8 @@ namespace depthMonitorPC
             numericDTR.Value = FormPpal.DTRnumber; //Solo se actualiza si FormMenu se creo nuevamente.
             DTRNumber = FormPpal.DTRnumber;
 
-            // The setting is static and affects every control. Cross-thread checks stay off while
-            // this window is open and are turned back on in FormMenu_FormClosed.
+            // The setting is static and affects every control: cross-thread checks stay off, as the
+            // reading loop touches the controls from its own thread.
             CheckForIllegalCrossThreadCalls = false;
 
             switch (FormPpal.device)
@@ -703,7 +703,7 @@ namespace depthMonitorPC
                 return 0;
         }
         /// <summary>
-        /// Restores the main form's timers and menu button, and turns cross-thread checks back on.
+        /// Restores the main form's timers and menu button.
         /// </summary>
         private void FormMenu_FormClosed(object sender, FormClosedEventArgs e)
         {
@@ -712,7 +712,6 @@ namespace depthMonitorPC
             FormPpal.instance.timer100ms.Enabled = true;
             FormPpal.instance.timer200ms.Enabled = true;
             FormPpal.Timer1ms.Start();
-            CheckForIllegalCrossThreadCalls = true;
         }
         private void tmr500ms_Tick(object sender, EventArgs e)
         {

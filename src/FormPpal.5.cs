@@ -99,8 +99,8 @@ namespace depthMonitorPC
             // buttonMenu itself and enables it again when it closes.
             Form menu = new FormMenu();
             menu.StartPosition = FormStartPosition.Manual;
-            menu.Left = this.Left + this.Width;
-            menu.Top = this.Top;
+            menu.Left = this.Left + 150;
+            menu.Top = this.Top + 50;
             menu.Show();
         }
 

@@ -41,7 +41,11 @@ namespace depthMonitorPC
 		{
 			using (RegistryKey key = Registry.CurrentUser.CreateSubKey(registryPath))
 			{
-				key.SetValue("Output", this.txtPath.Text.Trim());
+				// An emptied path goes back to the default folder.
+				if (this.txtPath.Text.Trim() == "")
+					key.DeleteValue("Output", false);
+				else
+					key.SetValue("Output", this.txtPath.Text.Trim());
 			}
 			this.Close();
 		}

@@ -30,7 +30,6 @@ namespace depthMonitorPC.Tests
 			CloseAll();
 			Environment.SetEnvironmentVariable("STANDIN_USB_UNITS", usbUnits);
 			Environment.SetEnvironmentVariable("STANDIN_BLE_NAMES", bleNames);
-			Control.CheckForIllegalCrossThreadCalls = false;
 			FormPpal.DTRnumber = 0;
 			FormPpal.device = 0;
 			FormPpal.depth = FormPpal.speed = 0;

@@ -180,6 +180,17 @@ namespace depthMonitorPC.Tests
 			Assert.True(App.WaitFor(() => FormPpal.DTRnumber == 23 && form.firmware > 0));
 			App.Click(form, "btnLogging");
 			Assert.True(App.WaitFor(() => File.Exists(Path.Combine(chosen, "DTR_023-Job001.LAS"))));
+
+			// An emptied path is not kept, so new files go to the default folder again.
+			App.WhenOpen<FormSetOutputPath>(dialog =>
+			{
+				App.Field<TextBox>(dialog, "txtPath").Text = " ";
+				App.Click(dialog, "btnSave");
+			});
+			App.Field<ToolStripMenuItem>(form, "setOutputPathToolStripMenuItem").PerformClick();
+			App.Rethrow();
+			using (RegistryKey key = Registry.CurrentUser.OpenSubKey(Key))
+				Assert.Null(key.GetValue("Output"));
 		}
 	}
 }

@@ -126,9 +126,12 @@ namespace depthMonitorPC.Tests
 		[Fact]
 		public void TheGistSyncSetsTheLoggersTimeAndReturnsTheRadioToTheDtrChannel()
 		{
+			bool gist = Properties.Settings.Default.GIST;
 			FormPpal form = App.Start("22");
-			FormPpal.flagGISTPresent = true;
 			Assert.True(App.WaitFor(() => form.Text.Contains("DTR 22")));
+			FormMenu menu = OpenMenu(form);
+			App.Field<CheckBox>(menu, "cbGIST").Checked = true;
+			menu.Close();
 			App.Answer("Yes");
 			App.Click(form, "btnSendTime");
 			Assert.True(App.WaitFor(() => Application.OpenForms.OfType<FormSyncGist>().Any()));
@@ -140,7 +143,8 @@ namespace depthMonitorPC.Tests
 			Assert.True(sync.IsDisposed);
 			float depth = FormPpal.depth;
 			Assert.True(App.WaitFor(() => FormPpal.depth > depth + 0.1f));
-			FormPpal.flagGISTPresent = false;
+			Properties.Settings.Default.GIST = gist;
+			Properties.Settings.Default.Save();
 			App.CloseAll();
 		}
 

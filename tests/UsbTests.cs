@@ -48,6 +48,20 @@ namespace depthMonitorPC.Tests
 			App.CloseAll();
 		}
 
+		/// <summary>
+		/// Chooses a list entry as the user does, once the 1 ms loop holds that unit: every 5 s the
+		/// loop empties its unit list and refills it as frames arrive, and a choice made meanwhile
+		/// finds no unit and asks to try again.
+		/// </summary>
+		static void Choose(FormPpal form, int number)
+		{
+			ComboBox list = App.Field<ComboBox>(form, "cbDTRList");
+			List<DepthDevice> units = App.Field<List<DepthDevice>>(form, "ListaDepthDevices");
+			Assert.True(App.WaitFor(() => !App.Field<bool>(form, "pasaron5seg") && units.FindIndex(d => d != null && d.Id == number) >= 0));
+			list.SelectedIndex = list.FindStringExact("DTR-" + number);
+			App.Call(form, "cbDTRLIST_SelectionChangeCommitted", list, EventArgs.Empty);
+		}
+
 		[Fact]
 		public void ChoosingAUnitSwitchesTheReadingsAndAsksItsFirmwareAndName()
 		{
@@ -56,13 +70,11 @@ namespace depthMonitorPC.Tests
 			Assert.True(App.WaitFor(() => Listed(form, "DTR-27") && Listed(form, "DTR-28")));
 			Assert.Equal(0, FormPpal.DTRnumber);
 
-			list.SelectedIndex = list.FindStringExact("DTR-28");
-			App.Call(form, "cbDTRLIST_SelectionChangeCommitted", list, EventArgs.Empty);
+			Choose(form, 28);
 			Assert.True(App.WaitFor(() => form.Text.Contains("DTR 28 - Truck 28") && form.firmware == 2.15f));
 
 			App.UsbUnit(27).Depth = 500;
-			list.SelectedIndex = list.FindStringExact("DTR-27");
-			App.Call(form, "cbDTRLIST_SelectionChangeCommitted", list, EventArgs.Empty);
+			Choose(form, 27);
 			Assert.True(App.WaitFor(() => form.Text.Contains("DTR 27 - Truck 27") && FormPpal.depth >= 500));
 
 			list.Items.Add("DTR");
