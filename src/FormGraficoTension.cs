@@ -71,7 +71,8 @@ namespace depthMonitorPC
 
         /// <summary>
         /// Runs every 200 ms and samples only while logging. Once logging stops graficoActivo stays
-        /// false, because nothing here sets it back, so dtDatos gets no further samples.
+        /// false, because nothing here sets it back, so the chart gets no further points; a new
+        /// logging session opens its own chart.
         /// </summary>
         private void tmr200ms_Tick(object sender, EventArgs e)
         {
@@ -89,7 +90,7 @@ namespace depthMonitorPC
             int cantDatos = 0;
 
             //No grafica si no esta logging
-            if (!FormPpal.instance.loggingPC)
+            if (!FormPpal.instance.loggingPC || !graficoActivo)
             {
                 graficoActivo = false;
                 return;

@@ -56,7 +56,7 @@ namespace depthMonitorPC
             {
                 case 1: //DTR
                     numMultiplier.DecimalPlaces = 0;
-                    numMultiplier.Maximum = 99999;
+                    numMultiplier.Maximum = 255; //El multiplier del DTR viaja en un solo byte
                     numMultiplier.Minimum = 0;
                     lblMultiplier.Text = "DTR Multiplier";
                     lblDivider.Text = "DTR Divider";
@@ -553,20 +553,20 @@ namespace depthMonitorPC
 
             tiempo_ms = 0;
 
-            // Only reads that find bytes waiting use up an attempt. While the receive queue stays
-            // empty, the loop keeps polling with no time limit.
+            // Every poll uses up an attempt; an empty receive queue gets 100 ms before the next
+            // poll.
             while (intentos > 0)
             {
                 SIUSBXP.SI_CheckRXQueue(FormPpal.m_hUSBDevice, ref bR1, ref rxC);
+                intentos--;
                 if (bR1 > 0)
                 {
-                    SIUSBXP.SI_Read(FormPpal.m_hUSBDevice, buffer, bR1, ref rBytes, oAux); //Leo el COM
-                    intentos--;
-                    // Reads of 0, 1 or 18 bytes are skipped but still use up an attempt. A read
-                    // longer than the buffer is flushed and the loop goes on.
+                    SIUSBXP.SI_Read(FormPpal.m_hUSBDevice, buffer, Math.Min(bR1, (uint)buffer.Length), ref rBytes, oAux); //Leo el COM
+                    // Reads of 0, 1 or 18 bytes are skipped but still use up an attempt. When more
+                    // bytes wait than the buffer holds, the queues are flushed and the loop goes on.
                     if ((rBytes != 18) && (rBytes != 0x00) && (rBytes >= 2))
                     {
-                        if (buffer.Length < rBytes)
+                        if (buffer.Length < bR1)
                         {
                             SIUSBXP.SI_FlushBuffers(FormPpal.m_hUSBDevice, 1, 1);
                         }
@@ -577,6 +577,8 @@ namespace depthMonitorPC
                         }
                     }
                 }
+                else
+                    System.Threading.Thread.Sleep(100);
             }
             // After the last attempt, the driver queues are cleared so the next command starts
             // from an empty buffer.
@@ -592,17 +594,17 @@ namespace depthMonitorPC
             if (bR1 > 0)
             {
                 Console.WriteLine("Bytes en la respuesta:" + bR1);
-                SIUSBXP.SI_Read(FormPpal.m_hUSBDevice, buffer, bR1, ref rBytes, oAux); //Leo el COM
+                SIUSBXP.SI_Read(FormPpal.m_hUSBDevice, buffer, Math.Min(bR1, (uint)buffer.Length), ref rBytes, oAux); //Leo el COM
 
                 // Unlike the retrying overload, this one also skips a 23-byte read. A lone
                 // end-of-frame byte returns 1 instead of 0.
                 if ((rBytes != 18) && (rBytes != 0x00) && (rBytes !=0x17) && (rBytes >= 2))
                 {
-                    if (buffer.Length < rBytes)
+                    if (buffer.Length < bR1)
                     {
                         SIUSBXP.SI_FlushBuffers(FormPpal.m_hUSBDevice, 1, 1);
                     }
-                    if (buffer[rBytes - 1] == (byte)FormPpal.finTrama) //si se recibio final de trama
+                    else if (buffer[rBytes - 1] == (byte)FormPpal.finTrama) //si se recibio final de trama
                     {
                         SIUSBXP.SI_FlushBuffers(FormPpal.m_hUSBDevice, 1, 1);
                         return rBytes;
@@ -617,14 +619,16 @@ namespace depthMonitorPC
         }
         public DialogResult showMessageBox()
         {
-            FormMessageBox message = new FormMessageBox("Confirm Operation?", "Yes", "No", 22)
+            using (FormMessageBox message = new FormMessageBox("Confirm Operation?", "Yes", "No", 22)
             {
                 StartPosition = FormStartPosition.Manual,
                 Left = this.Left + 50,
                 Top = this.Top + 50
-            };
-            message.ShowDialog();
-            return message.DialogResult;
+            })
+            {
+                message.ShowDialog();
+                return message.DialogResult;
+            }
         }
         private byte BuscarNumeroDTR()
         {
@@ -669,7 +673,7 @@ namespace depthMonitorPC
             // Here the first ref receives the queued byte count and the second the queue status.
             // Any status other than 0 or 2 flushes the queues, and the method returns 0.
             int status = SIUSBXP.SI_CheckRXQueue(FormPpal.m_hUSBDevice, ref rxC, ref bR1);
-            Byte rx1 = 0, rx2 = 0;
+            Byte rx1 = 1, rx2 = 1;
 
             if (status == SIUSBXP.SI_SUCCESS)
             {
@@ -695,7 +699,7 @@ namespace depthMonitorPC
 
             // Reads into the shared 1000-byte datoEntrante. A result of 0 means either nothing was
             // read or the call failed.
-            status = SIUSBXP.SI_Read(FormPpal.m_hUSBDevice, datoEntrante, numBytes, ref rB, oAux);
+            status = SIUSBXP.SI_Read(FormPpal.m_hUSBDevice, datoEntrante, Math.Min(numBytes, (uint)datoEntrante.Length), ref rB, oAux);
 
             if (status == SIUSBXP.SI_SUCCESS)
                 return rB;

@@ -123,8 +123,8 @@ namespace depthMonitorPC
             // 
             this.numLTA.Font = new System.Drawing.Font("Roboto", 13.8F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
             this.numLTA.Location = new System.Drawing.Point(223, 26);
-            this.numLTA.Maximum = new decimal(new int[] { 99999, 0, 0, 0 });
-            this.numLTA.Minimum = new decimal(new int[] { 99999, 0, 0, -2147483648 });
+            this.numLTA.Maximum = new decimal(new int[] { 32767, 0, 0, 0 });
+            this.numLTA.Minimum = new decimal(new int[] { 32768, 0, 0, -2147483648 });
             this.numLTA.Name = "numLTA";
             this.numLTA.Size = new System.Drawing.Size(129, 35);
             this.numLTA.TabIndex = 7;
@@ -143,8 +143,8 @@ namespace depthMonitorPC
             // 
             this.numHTA.Font = new System.Drawing.Font("Roboto", 13.8F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
             this.numHTA.Location = new System.Drawing.Point(221, 67);
-            this.numHTA.Maximum = new decimal(new int[] { 99999, 0, 0, 0 });
-            this.numHTA.Minimum = new decimal(new int[] { 99999, 0, 0, -2147483648 });
+            this.numHTA.Maximum = new decimal(new int[] { 32767, 0, 0, 0 });
+            this.numHTA.Minimum = new decimal(new int[] { 32768, 0, 0, -2147483648 });
             this.numHTA.Name = "numHTA";
             this.numHTA.Size = new System.Drawing.Size(130, 35);
             this.numHTA.TabIndex = 10;
@@ -153,8 +153,8 @@ namespace depthMonitorPC
             // 
             this.numHDA.Font = new System.Drawing.Font("Roboto", 13.8F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
             this.numHDA.Location = new System.Drawing.Point(221, 48);
-            this.numHDA.Maximum = new decimal(new int[] { 99999, 0, 0, 0 });
-            this.numHDA.Minimum = new decimal(new int[] { 99999, 0, 0, -2147483648 });
+            this.numHDA.Maximum = new decimal(new int[] { 32767, 0, 0, 0 });
+            this.numHDA.Minimum = new decimal(new int[] { 32768, 0, 0, -2147483648 });
             this.numHDA.Name = "numHDA";
             this.numHDA.Size = new System.Drawing.Size(130, 35);
             this.numHDA.TabIndex = 11;
@@ -281,8 +281,8 @@ namespace depthMonitorPC
             // 
             this.numTDW.Font = new System.Drawing.Font("Roboto", 13.8F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
             this.numTDW.Location = new System.Drawing.Point(212, 287);
-            this.numTDW.Maximum = new decimal(new int[] { 99999, 0, 0, 0 });
-            this.numTDW.Minimum = new decimal(new int[] { 99999, 0, 0, -2147483648 });
+            this.numTDW.Maximum = new decimal(new int[] { 32767, 0, 0, 0 });
+            this.numTDW.Minimum = new decimal(new int[] { 32768, 0, 0, -2147483648 });
             this.numTDW.Name = "numTDW";
             this.numTDW.Size = new System.Drawing.Size(130, 35);
             this.numTDW.TabIndex = 19;
@@ -302,8 +302,8 @@ namespace depthMonitorPC
             // 
             this.numBDW.Font = new System.Drawing.Font("Roboto", 13.8F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
             this.numBDW.Location = new System.Drawing.Point(212, 328);
-            this.numBDW.Maximum = new decimal(new int[] { 99999, 0, 0, 0 });
-            this.numBDW.Minimum = new decimal(new int[] { 999999, 0, 0, -2147483648 });
+            this.numBDW.Maximum = new decimal(new int[] { 32767, 0, 0, 0 });
+            this.numBDW.Minimum = new decimal(new int[] { 32768, 0, 0, -2147483648 });
             this.numBDW.Name = "numBDW";
             this.numBDW.Size = new System.Drawing.Size(130, 35);
             this.numBDW.TabIndex = 20;
@@ -332,8 +332,8 @@ namespace depthMonitorPC
             // 
             this.numHDW.Font = new System.Drawing.Font("Roboto", 13.8F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
             this.numHDW.Location = new System.Drawing.Point(212, 172);
-            this.numHDW.Maximum = new decimal(new int[] { 99999, 0, 0, 0 });
-            this.numHDW.Minimum = new decimal(new int[] { 99999, 0, 0, -2147483648 });
+            this.numHDW.Maximum = new decimal(new int[] { 32767, 0, 0, 0 });
+            this.numHDW.Minimum = new decimal(new int[] { 32768, 0, 0, -2147483648 });
             this.numHDW.Name = "numHDW";
             this.numHDW.Size = new System.Drawing.Size(130, 35);
             this.numHDW.TabIndex = 15;
@@ -360,7 +360,7 @@ namespace depthMonitorPC
             // 
             this.numLTW.Font = new System.Drawing.Font("Roboto", 13.8F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
             this.numLTW.Location = new System.Drawing.Point(213, 26);
-            this.numLTW.Maximum = new decimal(new int[] { 99999, 0, 0, 0 });
+            this.numLTW.Maximum = new decimal(new int[] { 32767, 0, 0, 0 });
             this.numLTW.Minimum = new decimal(new int[] { 9999, 0, 0, -2147483648 });
             this.numLTW.Name = "numLTW";
             this.numLTW.Size = new System.Drawing.Size(129, 35);
@@ -370,8 +370,8 @@ namespace depthMonitorPC
             // 
             this.numHTW.Font = new System.Drawing.Font("Roboto", 13.8F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
             this.numHTW.Location = new System.Drawing.Point(212, 67);
-            this.numHTW.Maximum = new decimal(new int[] { 99999, 0, 0, 0 });
-            this.numHTW.Minimum = new decimal(new int[] { 999999, 0, 0, -2147483648 });
+            this.numHTW.Maximum = new decimal(new int[] { 32767, 0, 0, 0 });
+            this.numHTW.Minimum = new decimal(new int[] { 32768, 0, 0, -2147483648 });
             this.numHTW.Name = "numHTW";
             this.numHTW.Size = new System.Drawing.Size(130, 35);
             this.numHTW.TabIndex = 10;

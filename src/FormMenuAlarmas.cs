@@ -62,6 +62,9 @@ namespace depthMonitorPC
             switch (FormPpal.device)
             {
                 case 1://STLC
+                    // The DTR keeps its depth limits as 16-bit values.
+                    numTDA.Minimum = numBDA.Minimum = short.MinValue;
+                    numTDA.Maximum = numBDA.Maximum = short.MaxValue;
                     pedirDatosDTR_3();
                     break;
 
@@ -407,7 +410,7 @@ namespace depthMonitorPC
         }
 
         /*  esperarACK
-         *  Lee los paquetes recibidos; cada lectura consume un intento.
+         *  Lee los paquetes recibidos; cada consulta de la cola consume un intento y, vacía, espera 100 ms.
          *  Si el último byte del paquete es 0xAB se vacían los buffers y retorna true.
          *  Al agotarse los intentos se vacían los buffers y retorna false.
          */
@@ -415,22 +418,20 @@ namespace depthMonitorPC
         {
             uint BytesRecibidos = 0, status = 0, BytesLeidos = 0;
             byte[] ReadBuffer = new byte[100];
-            // Attempts count reads, not polls. While the receive queue stays empty the loop keeps
-            // polling without using one up.
             while (intentos > 0)
             {
                 SIUSBXP.SI_CheckRXQueue(FormPpal.m_hUSBDevice , ref BytesRecibidos, ref status);
+                intentos--;
                 if (BytesRecibidos > 0)
                 {
-                    SIUSBXP.SI_Read(FormPpal.m_hUSBDevice , ReadBuffer, BytesRecibidos, ref BytesLeidos, oAux);
-                    intentos--;
+                    SIUSBXP.SI_Read(FormPpal.m_hUSBDevice , ReadBuffer, Math.Min(BytesRecibidos, (uint)ReadBuffer.Length), ref BytesLeidos, oAux);
                     // An 18-byte packet is never taken as an ACK, even if its last byte is 0xAB,
                     // and it still uses an attempt.
                     if (BytesLeidos >= 1 && BytesLeidos != 18)
                     {
-                        // Guards the index into the 100-byte buffer. When more bytes were reported
-                        // read, the buffers are flushed and the loop goes on to the next attempt.
-                        if (ReadBuffer.Length >= BytesLeidos)
+                        // The read stops at the 100-byte buffer. When more bytes were waiting, the
+                        // buffers are flushed and the loop goes on to the next attempt.
+                        if (ReadBuffer.Length >= BytesRecibidos)
                         {
                             if ((int)ReadBuffer[BytesLeidos - 1] == 0xAB)
                             {
@@ -446,6 +447,8 @@ namespace depthMonitorPC
                         }
                     }
                 }
+                else
+                    System.Threading.Thread.Sleep(100);
             }
             SIUSBXP.SI_FlushBuffers(FormPpal.m_hUSBDevice , 1, 1);
             return false;
@@ -456,14 +459,16 @@ namespace depthMonitorPC
         {
             // Opens 50 px right of and below the form's top-left corner. Callers act only on
             // DialogResult.Yes; any other close sends nothing.
-            FormMessageBox prompt = new FormMessageBox("Confirm Operation?", "Yes", "No", 20)
+            using (FormMessageBox prompt = new FormMessageBox("Confirm Operation?", "Yes", "No", 20)
             {
                 StartPosition = FormStartPosition.Manual,
                 Left = this.Left + 50,
                 Top = this.Top + 50
-            };
-            prompt.ShowDialog();
-            return prompt.DialogResult;
+            })
+            {
+                prompt.ShowDialog();
+                return prompt.DialogResult;
+            }
         }
 
         /* Al ingresar un valor en los Labels se checkea si la respuesta es "yes" (en caso de ser "No" no se hace nada)

@@ -29,6 +29,7 @@ namespace depthMonitorPC
             if (key != null)
             {
                 object registryValue = key.GetValue("Output");
+                key.Close();
                 if (registryValue != null)
                 {
                     // If key is there and there is no null value in it then copy it
@@ -158,7 +159,7 @@ namespace depthMonitorPC
                     if (firmware > 2)
                     {
                         int typeOfUnit;
-                        typeOfUnit = status1 & 12;
+                        typeOfUnit = (status1 & 12) >> 2;
                         switch (typeOfUnit)
                         {
                             case 0:
@@ -423,7 +424,7 @@ namespace depthMonitorPC
                 if (NoOfBytesInRx_RTC > 0)
                 {
                     uint NoOfBytesRead_RTC = 0;
-                    SIUSBXP.SI_Read(m_hUSBDevice, RtcTime_Bytes, NoOfBytesInRx_RTC, ref NoOfBytesRead_RTC, oAux);
+                    SIUSBXP.SI_Read(m_hUSBDevice, RtcTime_Bytes, Math.Min(NoOfBytesInRx_RTC, (uint)RtcTime_Bytes.Length), ref NoOfBytesRead_RTC, oAux);
 
 
                     // A reply is only accepted if it ends in 0xAB and is not 18 bytes long. The
@@ -500,7 +501,7 @@ namespace depthMonitorPC
                 if (NoOfBytesInRx_filetime > 0)
                 {
                     uint NoOfBytesRead_Filetime = 0;
-                    SIUSBXP.SI_Read(m_hUSBDevice, FileTime_Bytes, NoOfBytesInRx_filetime, ref NoOfBytesRead_Filetime, oAux);
+                    SIUSBXP.SI_Read(m_hUSBDevice, FileTime_Bytes, Math.Min(NoOfBytesInRx_filetime, (uint)FileTime_Bytes.Length), ref NoOfBytesRead_Filetime, oAux);
                     // Uses the same reply framing as the RTC request: end byte 0xAB, 18-byte reads
                     // ignored, time in the six bytes before the end byte.
                     if (NoOfBytesRead_Filetime > 2 && NoOfBytesRead_Filetime != 18 && FileTime_Bytes[NoOfBytesRead_Filetime - 1] == 0xAB)
@@ -543,14 +544,21 @@ namespace depthMonitorPC
             nComando4[4] = (byte)filenumber;
 
             fechaArchivo = fechaArchivo.Add(difHoraria);
+            // La fecha va como la devuelve pedirFileTime: año - 2000, mes, día, hora, minutos y segundos.
+            nComando4[5] = (byte)(fechaArchivo.Year - 2000);
+            nComando4[6] = (byte)fechaArchivo.Month;
+            nComando4[7] = (byte)fechaArchivo.Day;
+            nComando4[8] = (byte)fechaArchivo.Hour;
+            nComando4[9] = (byte)fechaArchivo.Minute;
+            nComando4[10] = (byte)fechaArchivo.Second;
 
             aux4 = 0xFF;
             for (int i = 3; i < (3 + lenghtBytes_Filetime); i++)
             {
                 aux4 += nComando4[i];
             }
-            nComando4[5] = (byte)(255 - aux4 + 1);
-            nComando4[6] = 0xBB;
+            nComando4[3 + lenghtBytes_Filetime] = (byte)(255 - aux4 + 1);
+            nComando4[4 + lenghtBytes_Filetime] = 0xBB;
 
 
             SIUSBXP.SI_Write(m_hUSBDevice, nComando4, lenghtBytes_Filetime + (uint)5, ref BytesWritten_Filetime, oAux);
@@ -567,7 +575,7 @@ namespace depthMonitorPC
                 if (NoOfBytesInRx_filetime > 0)
                 {
                     uint NoOfBytesRead_Filetime = 0;
-                    SIUSBXP.SI_Read(m_hUSBDevice, FileTime_Bytes, NoOfBytesInRx_filetime, ref NoOfBytesRead_Filetime, oAux);
+                    SIUSBXP.SI_Read(m_hUSBDevice, FileTime_Bytes, Math.Min(NoOfBytesInRx_filetime, (uint)FileTime_Bytes.Length), ref NoOfBytesRead_Filetime, oAux);
                     if (NoOfBytesRead_Filetime > 2 && NoOfBytesRead_Filetime != 18 && FileTime_Bytes[NoOfBytesRead_Filetime - 1] == 0xAB)
                     {
                         int anio = FileTime_Bytes[NoOfBytesRead_Filetime - 7];

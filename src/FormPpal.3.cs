@@ -43,8 +43,9 @@ namespace depthMonitorPC
                         if ((bytes > 0) && (bytes < 25))
                         {
                             // Cleared before decoding, so whichever branch runs, the link is free
-                            // for the next queued command.
+                            // for the next queued command. A reply resets the timeout retry count.
                             esperandoRespuesta = false;
+                            retryCount = 0;
                             Console.WriteLine("Recibi Una Respuesta de n bytes:" + bytes.ToString());
 
                             // The reply is decoded by the command last sent, not by its content.
@@ -421,9 +422,8 @@ namespace depthMonitorPC
                     else //SI EXPIRO EL TIEMPO, LO VUELVO A PONER EN LA COLA. 
                     {
                         Console.WriteLine("Salio por timeout, intento reenviar el comando. Lo pongo devuelta en cola.");
-                        // retryCount grows on every timeout and is only cleared in the
-                        // flagRespuestaRecibida block below. After three timeouts the command is
-                        // dropped rather than requeued.
+                        // retryCount grows on every timeout and is cleared by a reply. After three
+                        // timeouts the command is dropped rather than requeued.
                         retryCount++;
                         if (retryCount >= 3)
                         {
@@ -863,8 +863,7 @@ namespace depthMonitorPC
         //#################################################--INICIO USB TOOLS--###########################################;
         private void actualizarNumerosDTR()
         {
-            // numDTR stays 0 for unrecognised frame types, so a unit with ID 0 gets listed for
-            // them.
+            // numDTR stays 0 for unrecognised frame types, and no unit is listed for them.
             int numDTR = 0;
             uint[] b = packetXBEE.ToArray();
             // Only registers a unit for a well-formed frame: 0xAA start, length and its complement
@@ -906,7 +905,7 @@ namespace depthMonitorPC
                 }
 
                 // Each ID is added only once.
-                if (ListaDepthDevices.FindIndex(device => device.Id == numDTR) < 0)
+                if (numDTR != 0 && ListaDepthDevices.FindIndex(device => device.Id == numDTR) < 0)
                     ListaDepthDevices.Add(new DepthDevice(numDTR,false));
             }
         }
@@ -921,16 +920,16 @@ namespace depthMonitorPC
             SIUSBXP.SI_CheckRXQueue(m_hUSBDevice, ref txBuffer, ref rxBuffer);
             if (txBuffer > 0)
             {
-                SIUSBXP.SI_Read(m_hUSBDevice, buffer, txBuffer, ref recibidos, oAux);
+                SIUSBXP.SI_Read(m_hUSBDevice, buffer, Math.Min(txBuffer, (uint)buffer.Length), ref recibidos, oAux);
                 if (recibidos >= 2)
                 {
-                    // buffer is 200 bytes, so a count above that is answered by flushing the
-                    // device buffers.
-                    if ((buffer.Length) < recibidos)
+                    // buffer is 200 bytes; the read stops there, and a queue holding more is
+                    // answered by flushing the device buffers.
+                    if ((buffer.Length) < txBuffer)
                     {
                         SIUSBXP.SI_FlushBuffers(m_hUSBDevice, 1, 1);
                     }
-                    if (buffer[recibidos - 1] == 0xAB)
+                    else if (buffer[recibidos - 1] == 0xAB)
                     {
                         // Flushing after the ACK drops any bytes that trail it, so they are not
                         // taken for the next reply.
@@ -946,8 +945,8 @@ namespace depthMonitorPC
             return 0;
         }
         /// <summary>
-        /// intentos counts reads, not elapsed time. With nothing arriving, the loop keeps polling
-        /// with no time limit.
+        /// Every poll uses up one of intentos; an empty receive queue gets 100 ms before the next
+        /// poll.
         /// </summary>
         public bool esperarACK(uint intentos)
         {
@@ -957,15 +956,15 @@ namespace depthMonitorPC
             while (intentos > 0)
             {
                 SIUSBXP.SI_CheckRXQueue(m_hUSBDevice, ref txBuffer, ref rxBuffer);
+                intentos--;
                 if (txBuffer > 0)
                 {
-                    SIUSBXP.SI_Read(m_hUSBDevice, buffer, txBuffer, ref recibidos, oAux);
-                    intentos--;
+                    SIUSBXP.SI_Read(m_hUSBDevice, buffer, Math.Min(txBuffer, (uint)buffer.Length), ref recibidos, oAux);
                     // A read of exactly 0x12 (18) bytes is never taken as an ACK, even if it ends
                     // in 0xAB.
                     if (recibidos >= 1 && recibidos != 0x12)
                     {
-                        if ((buffer.Length) < recibidos)
+                        if ((buffer.Length) < txBuffer)
                         {
                             SIUSBXP.SI_FlushBuffers(m_hUSBDevice, 1, 1);
                         }
@@ -976,8 +975,10 @@ namespace depthMonitorPC
                         }
                     }
                 }
+                else
+                    Thread.Sleep(100);
             }
-            // Reached only after intentos reads without an ACK; the buffers are flushed before
+            // Reached only after intentos polls without an ACK; the buffers are flushed before
             // reporting failure.
             SIUSBXP.SI_FlushBuffers(m_hUSBDevice, 1, 1);
             return false;
@@ -987,14 +988,16 @@ namespace depthMonitorPC
         {
             // Opened modally, 50 px right of and below this form's corner; the call returns only
             // once the operator answers.
-            FormMessageBox messageBox = new FormMessageBox(mensaje, "Yes", "No", fontSize)
+            using (FormMessageBox messageBox = new FormMessageBox(mensaje, "Yes", "No", fontSize)
             {
                 StartPosition = FormStartPosition.Manual,
                 Left = Left + 50,
                 Top = Top + 50,
-            };
-            messageBox.ShowDialog();
-            return messageBox.DialogResult;
+            })
+            {
+                messageBox.ShowDialog();
+                return messageBox.DialogResult;
+            }
         }
         //#################################################--FIN USB TOOLS--###########################################;
 

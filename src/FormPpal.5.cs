@@ -320,7 +320,7 @@ namespace depthMonitorPC
         private bool inicializarXbee()
         {
             int retryCount = 5;
-            while(!enterATmode() && retryCount > 0)
+            while(retryCount > 0 && !enterATmode())
             {
                 retryCount--;
                 Thread.Sleep(100);
@@ -332,7 +332,7 @@ namespace depthMonitorPC
             }
 
             retryCount = 5;
-            while(!sendCommand("ATMYFFE0") && retryCount > 0)
+            while(retryCount > 0 && !sendCommand("ATMYFFE0"))
             {
                 retryCount--;
             }
@@ -343,7 +343,7 @@ namespace depthMonitorPC
             }
 
             retryCount = 5;
-            while(!sendCommand("ATDLFFF0") && retryCount > 0)
+            while(retryCount > 0 && !sendCommand("ATDLFFF0"))
             {
                 retryCount--;
             }
@@ -354,7 +354,7 @@ namespace depthMonitorPC
             }
 
             retryCount = 5;
-            while(!sendCommand("ATCH13") && retryCount > 0)
+            while(retryCount > 0 && !sendCommand("ATCH13"))
             {
                 retryCount--;
             }
@@ -365,7 +365,7 @@ namespace depthMonitorPC
             }
 
             retryCount = 5;
-            while(!sendCommand("ATCN") && retryCount > 0)
+            while(retryCount > 0 && !sendCommand("ATCN"))
             {
                 retryCount--;
             }
@@ -623,13 +623,13 @@ namespace depthMonitorPC
                     voltMin = 3.2f;
                     break;
             };
-            if (fBatteryVoltage > voltMax)
+            if (voltage > voltMax)
                 porcentaje = 100;
             else
-                if (fBatteryVoltage < voltMin)
+                if (voltage < voltMin)
                     porcentaje = 0;
                 else
-                    porcentaje = (float)((fBatteryVoltage - voltMin) / (voltMax - voltMin) * 100);
+                    porcentaje = (float)((voltage - voltMin) / (voltMax - voltMin) * 100);
 
             byte baja = batteryVoltage[1], alta = batteryVoltage[0];
             return porcentaje;

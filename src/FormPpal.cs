@@ -923,6 +923,7 @@ namespace depthMonitorPC
                     if (res == DialogResult.No)
                     {
                         //Si quiere seguir loggeando no me hago el boludo.
+                        selectedDevice = deviceCopy;
                         cbDTRList.SelectedIndex = getIndexFromDTRList(DTRnumber);
                         return;
                     }
@@ -1069,7 +1070,7 @@ namespace depthMonitorPC
                 if (SIUSBXP.SI_CheckRXQueue(m_hUSBDevice, ref RxQueue, ref ResultLength) == 0)
                 {
 
-                    byte littleNumber = 0;
+                    byte littleNumber = 1;
                     // Only result lengths 0 or 2 are accepted. Any other value flushes the buffers
                     // and reports 0 bytes.
                     if ((ResultLength == 2) || (ResultLength == 0))
@@ -1098,7 +1099,7 @@ namespace depthMonitorPC
                 {
                     case 48:
                         //Basic Packet. No name.
-                        if (data[20] == DTRnumber)
+                        if (data[15] == DTRnumber)
                         {
                             for (int i = 0; i < 4; i++)
                             {
@@ -1125,7 +1126,7 @@ namespace depthMonitorPC
                         break;
                     case 49:
                         //Basic Packet. With Name
-                        if (data[20] == DTRnumber)
+                        if (data[15] == DTRnumber)
                         {
                             for (int i = 0; i < 4; i++)
                             {
@@ -1312,7 +1313,7 @@ namespace depthMonitorPC
             uint numBytesRead = 0;
             if (OpenedUSB)
             {
-                int status = SIUSBXP.SI_Read(m_hUSBDevice, dato, numBytes, ref numBytesRead, oAux);
+                int status = SIUSBXP.SI_Read(m_hUSBDevice, dato, Math.Min(numBytes, (uint)dato.Length), ref numBytesRead, oAux);
                 if (status == 0x00)
                     return (numBytesRead);
                 return (0);

@@ -83,7 +83,7 @@ namespace depthMonitorPC
 		private bool iniXbeeDTR()
 		{
 			int attempts = 5;
-			while (!formPpalInstance.enterATmode() && attempts > 0)
+			while (attempts > 0 && !formPpalInstance.enterATmode())
 			{
 				attempts--;
 				System.Threading.Thread.Sleep(100);
@@ -95,7 +95,7 @@ namespace depthMonitorPC
 			}
 			attempts = 5;
 			// Canal al que le ponemos.
-			while (!formPpalInstance.sendCommand("ATCH13") && attempts > 0) { attempts--; }
+			while (attempts > 0 && !formPpalInstance.sendCommand("ATCH13")) { attempts--; }
 
 			if (attempts == 0)
 			{
@@ -103,7 +103,7 @@ namespace depthMonitorPC
 				return false;
 			}
 			attempts = 5;
-			while (!formPpalInstance.sendCommand("ATCN") && attempts > 0) { attempts--; }
+			while (attempts > 0 && !formPpalInstance.sendCommand("ATCN")) { attempts--; }
 
 			if (attempts == 0)
 			{
@@ -120,7 +120,7 @@ namespace depthMonitorPC
 		private bool iniXbeeGIST()
 		{
 			int attempts = 5;
-			while (!formPpalInstance.enterATmode() && attempts > 0)
+			while (attempts > 0 && !formPpalInstance.enterATmode())
 			{
 				attempts--;
 				System.Threading.Thread.Sleep(100);
@@ -132,7 +132,7 @@ namespace depthMonitorPC
 			}
 			attempts = 5;
 			// Canal al que le ponemos.
-			while (!formPpalInstance.sendCommand("ATCH10") && attempts > 0) { attempts--; }
+			while (attempts > 0 && !formPpalInstance.sendCommand("ATCH10")) { attempts--; }
 
 			if (attempts == 0)
 			{
@@ -140,7 +140,7 @@ namespace depthMonitorPC
 				return false;
 			}
 			attempts = 5;
-			while (!formPpalInstance.sendCommand("ATCN") && attempts > 0) { attempts--; }
+			while (attempts > 0 && !formPpalInstance.sendCommand("ATCN")) { attempts--; }
 
 			if (attempts == 0)
 			{

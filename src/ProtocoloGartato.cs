@@ -199,8 +199,8 @@ namespace depthMonitorPC
 			byte[] cdc_buffer_tx = new byte[cantidad];
 
 			cdc_buffer_tx[0] = 0xAA;
-			cdc_buffer_tx[1] = 0x02;
-			cdc_buffer_tx[2] = 0xFD;
+			cdc_buffer_tx[1] = 0x03;
+			cdc_buffer_tx[2] = 0xFC;
 			cdc_buffer_tx[3] = (byte)(FormPpal.DTRnumber >> 8);
 			cdc_buffer_tx[4] = (byte)(FormPpal.DTRnumber >> 0);
 			cdc_buffer_tx[5] = cmd;
@@ -208,6 +208,7 @@ namespace depthMonitorPC
 			byte suma = 0xFF;
 			suma += cdc_buffer_tx[3];
 			suma += cdc_buffer_tx[4];
+			suma += cdc_buffer_tx[5];
 
 			cdc_buffer_tx[6] = (byte)(0xFF - suma + 1);
 			cdc_buffer_tx[7] = 0xBB;

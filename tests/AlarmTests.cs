@@ -87,7 +87,17 @@ namespace depthMonitorPC.Tests
 			for (int i = 0; i < limits.Length; i++)
 				Assert.Equal(50 * (i + 1), GetLimit(unit, limits[i]));
 
-			App.WhenOpen<FormMenuAlarmas>(menu => Assert.True(App.WaitFor(() => App.Field<NumericUpDown>(menu, "numHTA").Value == 100)));
+			App.WhenOpen<FormMenuAlarmas>(menu =>
+			{
+				Assert.True(App.WaitFor(() => App.Field<NumericUpDown>(menu, "numHTA").Value == 100));
+				// Limits typed beyond the unit's 16-bit range go out as its nearest ends.
+				App.Type(App.Field<NumericUpDown>(menu, "numHTA"), "40000");
+				App.Type(App.Field<NumericUpDown>(menu, "numTDA"), "-40000");
+				App.Answer("Yes", "Yes");
+				App.Click(menu, "btnTensionAlarm");
+				App.Click(menu, "btnDepthAlarm");
+				Assert.True(App.WaitFor(() => unit.HTA == short.MaxValue && unit.TDA == short.MinValue));
+			});
 			App.Click(form, "btnMenuAlarmas");
 			App.Rethrow();
 			App.CloseAll();

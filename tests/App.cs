@@ -241,6 +241,13 @@ namespace depthMonitorPC.Tests
 			return (Stubs.StandInUnit)Call(typeof(InTheHand.Bluetooth.BluetoothDevice), "UnitNamed", name);
 		}
 
+		/// <summary>Types text into a number box and leaves it, as the user would.</summary>
+		public static void Type(NumericUpDown box, string text)
+		{
+			box.Text = text;
+			Call(box, "ValidateEditText");
+		}
+
 		/// <summary>Clicks a button of a form, as the user would.</summary>
 		public static void Click(object form, string button)
 		{

@@ -89,6 +89,34 @@ namespace depthMonitorPC.Tests
 		}
 
 		[Fact]
+		public void AnsweringNoToStopTheLogKeepsTheLoggedUnit()
+		{
+			FormPpal form = App.Start("24,25");
+			Assert.True(App.WaitFor(() => App.Field<ComboBox>(form, "cbDTRList").Items.Count == 2));
+			UsbTests.Choose(form, 24);
+			Assert.True(App.WaitFor(() => form.Text.Contains("DTR 24 - Truck 24") && form.firmware > 0));
+			App.Click(form, "btnLogging");
+			Assert.True(App.WaitFor(() => form.loggingPC));
+			App.Answer("No");
+			UsbTests.Choose(form, 25);
+			Assert.True(App.DialogShown("The PC is logging."));
+			App.Pump(500);
+			Assert.Contains("DTR 24 - Truck 24", form.Text);
+			Assert.True(form.loggingPC);
+		}
+
+		[Fact]
+		public void TheHeaderNamesTheUnitsThatStatus1Gives()
+		{
+			FormPpal form = UsbTests.Idle();
+			FormPpal.device = FormPpal.DEVICE_TYPE_DTR;
+			form.firmware = 2.15f;
+			App.SetField(form, "status1", (byte)0x34);
+			App.Call(form, "crearNuevoArchivo");
+			Assert.Contains("DEPT.ft                   :Depth fts\r\nSPEED.f/m", File.ReadAllText(Files("*.LAS").Single()));
+		}
+
+		[Fact]
 		public void ADwmtLogsToAnEncoderFile()
 		{
 			FormPpal form = App.Start(null, "EW-10029");

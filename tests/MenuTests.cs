@@ -58,6 +58,11 @@ namespace depthMonitorPC.Tests
 			menu = OpenMenu(form);
 			Assert.True(App.WaitFor(() => Value(menu, "numGainTension") == 3.25m && App.Field<TextBox>(menu, "txtboxName").Text.StartsWith("Camion Norte")));
 			Assert.Equal(new[] { 20m, 2000m, -15m }, new[] { Value(menu, "numMultiplier"), Value(menu, "numDivider"), Value(menu, "numOffset") });
+			// A multiplier typed beyond one byte goes out as the largest one.
+			App.Type(App.Field<NumericUpDown>(menu, "numMultiplier"), "300");
+			App.Answer("Yes");
+			App.Click(menu, "btnMultiplier");
+			Assert.True(App.WaitFor(() => unit.Multiplier == 255));
 			App.CloseAll();
 
 			App.Start();

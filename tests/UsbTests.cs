@@ -18,9 +18,12 @@ namespace depthMonitorPC.Tests
 		public void InterfaceOpensOnTheDtrChannelAndASingleUnitConnectsByItself()
 		{
 			FormPpal form = App.Start("12");
+			FormPpal.retryCount = 2; // two earlier commands timed out
 			Assert.True(App.WaitFor(() => form.Text.Contains("USB Connected")));
 			Assert.True(App.WaitFor(() => FormPpal.DTRnumber == 12 && Listed(form, "DTR-12")));
 			Assert.True(App.WaitFor(() => form.Text.Contains("DTR 12 - Truck 12")));
+			// The replies to the firmware and name requests start the count again.
+			Assert.True(App.WaitFor(() => FormPpal.retryCount == 0));
 			App.CloseAll();
 		}
 
@@ -53,7 +56,7 @@ namespace depthMonitorPC.Tests
 		/// loop empties its unit list and refills it as frames arrive, and a choice made meanwhile
 		/// finds no unit and asks to try again.
 		/// </summary>
-		static void Choose(FormPpal form, int number)
+		internal static void Choose(FormPpal form, int number)
 		{
 			ComboBox list = App.Field<ComboBox>(form, "cbDTRList");
 			List<DepthDevice> units = App.Field<List<DepthDevice>>(form, "ListaDepthDevices");
