@@ -186,12 +186,12 @@ namespace depthMonitorPC
 
         private void pedirDatos2()
         {
-            FormPpal.AddCommandToQueue(ProtocoloArriba.RN_SECURITYINFO); //Pido el nombre del DTR
-            FormPpal.AddCommandToQueue(ProtocoloArriba.RN_VERSION); //Pido el Firmware
-            FormPpal.AddCommandToQueue(ProtocoloArriba.RN_DIVIDERMULTIPLIER); //Pido el multiplier
-            FormPpal.AddCommandToQueue(ProtocoloArriba.RN_GENERALINFO); //Pido el divider
-            FormPpal.AddCommandToQueue(ProtocoloArriba.RN_OFFSETINFO); //Pido el offset
-            FormPpal.AddCommandToQueue(ProtocoloArriba.RN_CALIBRATEINFO); //Pido el GainTension
+            FormPpal.AddCommandToQueue(ProtocoloGartato.CMD_GET_NAME); //Pido el nombre del DTR
+            FormPpal.AddCommandToQueue(ProtocoloGartato.CMD_GET_FIRMWARE); //Pido el Firmware
+            FormPpal.AddCommandToQueue(ProtocoloGartato.CMD_GET_MULTIPLIER); //Pido el multiplier
+            FormPpal.AddCommandToQueue(ProtocoloGartato.CMD_GET_DIVIDER); //Pido el divider
+            FormPpal.AddCommandToQueue(ProtocoloGartato.CMD_GET_OFFSET); //Pido el offset
+            FormPpal.AddCommandToQueue(ProtocoloGartato.CMD_GET_GAIN_TENSION); //Pido el GainTension
         }
 
         /// <summary>
@@ -201,7 +201,7 @@ namespace depthMonitorPC
         {
             //Pidiendo el nombre del DTR.
             Console.WriteLine("Pido el nombre.");
-            FormPpal.AddCommandToQueue(ProtocoloArriba.RN_SECURITYINFO);
+            FormPpal.AddCommandToQueue(ProtocoloGartato.CMD_GET_NAME);
         }
         /// <summary>
         /// Obtiene el valor del Firmware.
@@ -209,7 +209,7 @@ namespace depthMonitorPC
         /// <returns></returns>
         private bool getFirmware()
         {
-            FormPpal.AddCommandToQueue(ProtocoloArriba.RN_VERSION);
+            FormPpal.AddCommandToQueue(ProtocoloGartato.CMD_GET_FIRMWARE);
             return true;
         }
         /// <summary>
@@ -221,7 +221,7 @@ namespace depthMonitorPC
             uint bAux;
             uint retries = 3;
             byte[] bufferIn = new byte[20];
-            ProtocoloGartato.PA_enviarCMD(ProtocoloArriba.RN_DIVIDERMULTIPLIER);
+            ProtocoloGartato.PA_enviarCMD(ProtocoloGartato.CMD_GET_MULTIPLIER);
             bAux = esperarRespuesta(bufferIn, retries);
             if (bAux > 0)
             {
@@ -244,7 +244,7 @@ namespace depthMonitorPC
             uint bAux;
             uint retries = 3;
             byte[] bufferIn = new byte[20];
-            ProtocoloGartato.PA_enviarCMD(ProtocoloArriba.RN_GENERALINFO);
+            ProtocoloGartato.PA_enviarCMD(ProtocoloGartato.CMD_GET_DIVIDER);
             bAux = esperarRespuesta(bufferIn, retries);
             if (bAux > 0)
             {
@@ -272,7 +272,7 @@ namespace depthMonitorPC
             uint bAux;
             uint retries = 3;
             byte[] bufferIn = new byte[20];
-            ProtocoloGartato.PA_enviarCMD(ProtocoloArriba.RN_OFFSETINFO);
+            ProtocoloGartato.PA_enviarCMD(ProtocoloGartato.CMD_GET_OFFSET);
             bAux = esperarRespuesta(bufferIn, retries);
             if (bAux > 0)
             {
@@ -299,7 +299,7 @@ namespace depthMonitorPC
             uint bAux;
             uint retries = 3;
             byte[] bufferIn = new byte[20];
-            ProtocoloGartato.PA_enviarCMD(ProtocoloArriba.RN_CALIBRATEINFO);
+            ProtocoloGartato.PA_enviarCMD(ProtocoloGartato.CMD_GET_GAIN_TENSION);
             bAux = esperarRespuesta(bufferIn, retries);
             if (bAux > 0)
             {
@@ -359,7 +359,7 @@ namespace depthMonitorPC
                     nombreByte[i] = 0;
                 }
             }
-            FormPpal.AddCommandToQueue(ProtocoloArriba.WB_SECURITYINFO, nombreByte);
+            FormPpal.AddCommandToQueue(ProtocoloGartato.CMD_SET_NAME, nombreByte);
         }
         /// <summary>
         /// Envia la trama para guardar el numero del DTR.
@@ -373,7 +373,7 @@ namespace depthMonitorPC
             FormPpal.newDTRnumber = (ushort)numericDTR.Value;
             Byte[] DTRnumber;
             DTRnumber = BitConverter.GetBytes(FormPpal.newDTRnumber);
-            FormPpal.AddCommandToQueue(ProtocoloArriba.WB_COMPARTMENTINFO, DTRnumber);
+            FormPpal.AddCommandToQueue(ProtocoloGartato.CMD_SET_DTR_NUMBER, DTRnumber);
         }
         /// <summary>
         /// Se pide el nombre del DTR
@@ -382,7 +382,7 @@ namespace depthMonitorPC
         /// <param name="e"></param>
         private void btnGetName_Click(object sender, EventArgs e)
         {
-            FormPpal.AddCommandToQueue(ProtocoloArriba.RN_SECURITYINFO);
+            FormPpal.AddCommandToQueue(ProtocoloGartato.CMD_GET_NAME);
         }
         /// <summary>
         /// Se pide el firmware del DTR
@@ -410,7 +410,7 @@ namespace depthMonitorPC
                         // The DTR multiplier travels as a single byte.
                         byte[] multiplier2 = new byte[1];
                         multiplier2[0] = (byte)numMultiplier.Value;
-                        FormPpal.AddCommandToQueue(ProtocoloArriba.WB_DIVIDERMULTIPLIER, multiplier2);
+                        FormPpal.AddCommandToQueue(ProtocoloGartato.CMD_SET_MULTIPLIER, multiplier2);
                         break;
 
                     case 2: //DXR
@@ -419,7 +419,7 @@ namespace depthMonitorPC
                         float aux = (float)numMultiplier.Value;
                         byte[] multiplier = new byte[4];
                         multiplier = BitConverter.GetBytes(aux);
-                        FormPpal.AddCommandToQueue(ProtocoloArriba.WB_ENCODERORWHEELFACTOR, multiplier);
+                        FormPpal.AddCommandToQueue(ProtocoloGartato.CMD_SET_WHEEL_FACTOR, multiplier);
                         break;
 
                     default:
@@ -440,7 +440,7 @@ namespace depthMonitorPC
                 byte[] divider = new byte[2];
                 // numDivider's range, -32768..32767, matches short.
                 divider = BitConverter.GetBytes((short)numDivider.Value);
-                FormPpal.AddCommandToQueue(ProtocoloArriba.WB_GENERALINFO, divider);
+                FormPpal.AddCommandToQueue(ProtocoloGartato.CMD_SET_DIVIDER, divider);
             }
         }
         /// <summary>
@@ -457,7 +457,7 @@ namespace depthMonitorPC
             FloatIEEE754ToAN575(gainTension);
             if (showMessageBox() == DialogResult.Yes) //Si el operador confirmó la operación
             {
-                FormPpal.AddCommandToQueue(ProtocoloArriba.WB_CALIBRATEINFO, gainTension);
+                FormPpal.AddCommandToQueue(ProtocoloGartato.CMD_SET_GAIN_TENSION, gainTension);
             }
         }
         /// <summary>
@@ -471,7 +471,7 @@ namespace depthMonitorPC
             offset = BitConverter.GetBytes((short)numOffset.Value);
             if (showMessageBox() == DialogResult.Yes) //Si el operador confirmó la operación
             {
-                FormPpal.AddCommandToQueue(ProtocoloArriba.WB_OFFSETINFO, offset);
+                FormPpal.AddCommandToQueue(ProtocoloGartato.CMD_SET_OFFSET, offset);
             }
         }
 
@@ -570,7 +570,7 @@ namespace depthMonitorPC
                         {
                             SIUSBXP.SI_FlushBuffers(FormPpal.m_hUSBDevice, 1, 1);
                         }
-                        else if (buffer[rBytes - 1] == (byte)FormPpal.finTrama) //si se recibio final de trama algo recibi
+                        else if (buffer[rBytes - 1] == ProtocoloGartato.ACK) //si se recibio final de trama algo recibi
                         {
                             SIUSBXP.SI_FlushBuffers(FormPpal.m_hUSBDevice, 1, 1);
                             return rBytes;
@@ -604,13 +604,13 @@ namespace depthMonitorPC
                     {
                         SIUSBXP.SI_FlushBuffers(FormPpal.m_hUSBDevice, 1, 1);
                     }
-                    else if (buffer[rBytes - 1] == (byte)FormPpal.finTrama) //si se recibio final de trama
+                    else if (buffer[rBytes - 1] == ProtocoloGartato.ACK) //si se recibio final de trama
                     {
                         SIUSBXP.SI_FlushBuffers(FormPpal.m_hUSBDevice, 1, 1);
                         return rBytes;
                     }
                 }
-                if ((rBytes == 1) && (buffer[0] == (byte)FormPpal.finTrama)) //si se recibio final de trama algo recibi
+                if ((rBytes == 1) && (buffer[0] == ProtocoloGartato.ACK)) //si se recibio final de trama algo recibi
                 {
                     return 1;
                 }

@@ -131,7 +131,7 @@ namespace depthMonitorPC
             // Same layout FormSyncGist sends the GIST: second, minute, hour, day, month, year - 2000.
             DateTime ahora = DateTime.Now;
             byte[] hora = new byte[] { (byte)ahora.Second, (byte)ahora.Minute, (byte)ahora.Hour, (byte)ahora.Day, (byte)ahora.Month, (byte)(ahora.Year - 2000) };
-            AddCommandToQueue(UsbCommands.USB_CMD_SYNC_GIST, hora);
+            AddCommandToQueue(ProtocoloGartato.CMD_SET_TIME, hora);
         }
 
         /// <summary>

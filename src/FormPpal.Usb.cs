@@ -52,7 +52,7 @@ namespace depthMonitorPC
                             // The reply and cmdEnviado must stay paired one to one.
                             switch (cmdEnviado)
                             {
-                                case UsbCommands.USB_CMD_SEND_FILENUMBER:
+                                case ProtocoloGartato.CMD_GET_FILENUMBER:
                                     // The last byte is the ACK and the file number sits just
                                     // before it. A 1-byte reply would index buffer[-1].
                                     if (buffer[bytes - 1] == 0xAB) { Console.WriteLine("Llego el ACK del fileNumber."); }
@@ -60,19 +60,19 @@ namespace depthMonitorPC
                                     flagPedirFilenumber = false;
                                     Console.WriteLine("Filenumber:" + filenumber.ToString());
                                     break;
-                                case UsbCommands.USB_CMD_SEND_LOGGING:
+                                case ProtocoloGartato.CMD_START_LOGGING:
                                     if (buffer[0] == 0xAB)
                                     {
                                         Console.WriteLine("Llego el ACK del logging, deberia haber reseteado el contador.");
                                     }
                                     break;
-                                case UsbCommands.USB_CMD_SEND_NAME: //Envia Nombre
+                                case ProtocoloGartato.CMD_SET_NAME: //Envia Nombre
                                     // This MessageBox blocks the timer tick until the operator
                                     // closes it. The RTC, GIST and Bluetooth cases below wrap
                                     // theirs in Task.Run instead.
                                     MessageBox.Show("Name changed successfully.", "OK");
                                     break;
-                                case UsbCommands.USB_CMD_SEND_ID: //Envia ID
+                                case ProtocoloGartato.CMD_SET_DTR_NUMBER: //Envia ID
                                     MessageBox.Show("Serial number changed successfully.", "OK");
                                     // The new serial is added before the old one is removed, and
                                     // DTRnumber changes last, because RemoveAll keys on the old
@@ -89,7 +89,7 @@ namespace depthMonitorPC
                                     DTRnumber = newDTRnumber;
 
                                     break;
-                                case UsbCommands.USB_CMD_SET_RTC:
+                                case ProtocoloGartato.CMD_SET_RTC_TIME:
                                     if (buffer[0] == 0xAB)
                                     {
                                         // Shown on a pool thread so the 1 ms loop keeps running
@@ -100,7 +100,7 @@ namespace depthMonitorPC
                                         });
                                     }
                                     break;
-                                case UsbCommands.USB_CMD_SYNC_GIST:
+                                case ProtocoloGartato.CMD_SET_TIME:
                                     if (buffer[0] == 0xAB)
                                     {
                                         // With no GIST-M present there is nothing to offer, so
@@ -131,7 +131,7 @@ namespace depthMonitorPC
                                         }
                                     }
                                     break;
-                                case UsbCommands.USB_CMD_SEND_BLUETOOTH_CONFIG:
+                                case ProtocoloGartato.CMD_SEND_BLUETOOTH_CONFIG:
                                     if (buffer[0] == 0xAB)
                                     {
                                         Task.Run(() =>
@@ -140,7 +140,7 @@ namespace depthMonitorPC
                                         });
                                     }
                                     break;
-                                case UsbCommands.USB_CMD_SEND_FIRMW: //Version de firmw
+                                case ProtocoloGartato.CMD_GET_FIRMWARE: //Version de firmw
                                     // Major and minor come from the two bytes before the trailing
                                     // ACK; e.g. fa = 2, fb = 15 gives 2.15. A minor byte of 100 or
                                     // more carries into the next unit.
@@ -150,12 +150,12 @@ namespace depthMonitorPC
                                     firmware = ((float)fa) + ((float)fb / 100);
                                     Console.WriteLine("firmware:" + firmware.ToString());
                                     break;
-                                case UsbCommands.USB_CMD_GET_MULTIPLIER:
+                                case ProtocoloGartato.CMD_GET_MULTIPLIER:
                                     // The single byte before the ACK; range 0 to 255.
                                     multiplier = (int)buffer[bytes - 2];
                                     Console.WriteLine("Multiplier:" + multiplier.ToString());
                                     break;
-                                case UsbCommands.USB_CMD_GET_DIVIDER:
+                                case ProtocoloGartato.CMD_GET_DIVIDER:
                                     // Little-endian 16-bit: the byte three from the end is the low
                                     // byte. E.g. 0x10 0x27 then ACK gives 0x2710 = 10000. The
                                     // value is signed, so 0x8000 and above read negative.
@@ -165,7 +165,7 @@ namespace depthMonitorPC
                                     divider = System.BitConverter.ToInt16(aux, 0);
                                     Console.WriteLine("LLego Divider:" + divider.ToString());
                                     break;
-                                case UsbCommands.USB_CMD_GET_GAIN_TENSION:
+                                case ProtocoloGartato.CMD_GET_GAIN_TENSION:
                                     //espero  recibe DE02B3C3
                                     byte[] auxb = new byte[4];
                                     // The four bytes before the ACK, in wire order, go to
@@ -177,7 +177,7 @@ namespace depthMonitorPC
                                     gainTension = bytesAN575ToFloat(auxb);
                                     Console.WriteLine("Llego Gain Tension:" + gainTension.ToString());
                                     break;
-                                case UsbCommands.USB_CMD_GET_OFFSET:
+                                case ProtocoloGartato.CMD_GET_OFFSET:
                                     // Same layout as the divider: low byte first, just before the
                                     // ACK, read as signed 16-bit.
                                     byte[] aux2 = new byte[2];
@@ -186,7 +186,7 @@ namespace depthMonitorPC
                                     offset = System.BitConverter.ToInt16(aux2, 0);
                                     Console.WriteLine("Llego Offset:" + offset.ToString());
                                     break;
-                                case UsbCommands.USB_CMD_GET_NAME:
+                                case ProtocoloGartato.CMD_GET_NAME:
                                     string s2 = "";
                                     // Always takes the first 20 bytes, each cast straight to a
                                     // char, so padding bytes stay in the name. A shorter reply
@@ -198,7 +198,7 @@ namespace depthMonitorPC
                                     selectedDevice.Name = s2;
                                     Console.WriteLine("Recibi el nombre");
                                     break;
-                                case UsbCommands.USB_CMD_GET_RTC_DATE:
+                                case ProtocoloGartato.CMD_GET_RTC_TIME:
                                     // Only the six raw bytes are logged; nothing is stored from
                                     // them.
                                     byte[] fecha = new byte[6];
@@ -209,7 +209,7 @@ namespace depthMonitorPC
                                     }
                                     Console.WriteLine("Recibi la fecha del RTC.");
                                     break;
-                                case UsbCommands.USB_CMD_SEND_TDA:
+                                case ProtocoloGartato.CMD_GET_TDA:
                                     // The width and byte order of the value depend on the unit
                                     // type held in device. Any other value leaves TDA as it was.
                                     switch (device)
@@ -242,7 +242,7 @@ namespace depthMonitorPC
                                     }
                                     Console.WriteLine("Recibi el TDA:" + TDA.ToString());
                                     break;
-                                case UsbCommands.USB_CMD_SEND_BDA:
+                                case ProtocoloGartato.CMD_GET_BDA:
                                     switch (device)
                                     {
                                         case 1: //SE Depth
@@ -273,7 +273,7 @@ namespace depthMonitorPC
                                     }
                                     Console.WriteLine("Recibi el BDA:" + BDA.ToString());
                                     break;
-                                case UsbCommands.USB_CMD_SEND_HTA:
+                                case ProtocoloGartato.CMD_GET_HTA:
                                     {
                                         // HTA, LTA, HDA and the *W values below all share one
                                         // layout: a signed 16-bit little-endian value in the first
@@ -290,7 +290,7 @@ namespace depthMonitorPC
                                         Console.WriteLine("Recibi el HTA:" + HTA.ToString());
                                         break;
                                     }
-                                case UsbCommands.USB_CMD_SEND_LTA:
+                                case ProtocoloGartato.CMD_GET_LTA:
                                     {
                                         byte[] LTAb = new byte[2];
                                         for (int i = 0; i < 2; i++)
@@ -303,7 +303,7 @@ namespace depthMonitorPC
                                         Console.WriteLine("Recibi el LTA:" + LTA.ToString());
                                         break;
                                     }
-                                case UsbCommands.USB_CMD_SEND_HDA:
+                                case ProtocoloGartato.CMD_GET_HDA:
                                     {
                                         byte[] HDAb = new byte[2];
                                         for (int i = 0; i < 2; i++)
@@ -316,7 +316,7 @@ namespace depthMonitorPC
                                         Console.WriteLine("Recibi el HDA:" + HDA.ToString());
                                         break;
                                     }
-                                case UsbCommands.USB_CMD_SEND_TDW:
+                                case ProtocoloGartato.CMD_GET_TDW:
                                     {
                                         byte[] TDWb = new byte[2];
                                         for (int i = 0; i < 2; i++)
@@ -329,7 +329,7 @@ namespace depthMonitorPC
                                         Console.WriteLine("Recibi el TDW:" + TDW.ToString());
                                         break;
                                     }
-                                case UsbCommands.USB_CMD_SEND_BDW:
+                                case ProtocoloGartato.CMD_GET_BDW:
                                     {
                                         byte[] BDWb = new byte[2];
                                         for (int i = 0; i < 2; i++)
@@ -342,7 +342,7 @@ namespace depthMonitorPC
                                         Console.WriteLine("Recibi el BDW:" + BDW.ToString());
                                         break;
                                     }
-                                case UsbCommands.USB_CMD_SEND_HTW:
+                                case ProtocoloGartato.CMD_GET_HTW:
                                     {
                                         byte[] HTWb = new byte[2];
                                         for (int i = 0; i < 2; i++)
@@ -355,7 +355,7 @@ namespace depthMonitorPC
                                         Console.WriteLine("Recibi el HTW:" + HTW.ToString());
                                         break;
                                     }
-                                case UsbCommands.USB_CMD_SEND_LTW:
+                                case ProtocoloGartato.CMD_GET_LTW:
                                     {
                                         byte[] LTWb = new byte[2];
                                         for (int i = 0; i < 2; i++)
@@ -368,7 +368,7 @@ namespace depthMonitorPC
                                         Console.WriteLine("Recibi el LTW:" + LTW.ToString());
                                         break;
                                     }
-                                case UsbCommands.USB_CMD_SEND_HDW:
+                                case ProtocoloGartato.CMD_GET_HDW:
                                     {
                                         byte[] HDWb = new byte[2];
                                         for (int i = 0; i < 2; i++)
@@ -381,7 +381,7 @@ namespace depthMonitorPC
                                         Console.WriteLine("Recibi el HDW:" + HDW.ToString());
                                         break;
                                     }
-                                case UsbCommands.USB_CMD_SEND_TDBDA:
+                                case ProtocoloGartato.CMD_GET_ALARM_VALUES:
                                     {
                                         // Two 32-bit little-endian counts, TDA in bytes 0 to 3 and
                                         // BDA in bytes 4 to 7, both scaled to centimetres. Unlike
@@ -549,22 +549,22 @@ namespace depthMonitorPC
                 retryCount = 0;
                 switch (cmdEnviado)
                 {
-                    case UsbCommands.USB_CMD_SEND_FILENUMBER:
+                    case ProtocoloGartato.CMD_GET_FILENUMBER:
                         if (datoRespuesta[lengthRespuesta - 1] == 0xAB) { Console.WriteLine("Llego el ACK del fileNumber."); }
                         filenumber = datoRespuesta[lengthRespuesta - 2];
                         flagPedirFilenumber = false;
                         Console.WriteLine("Filenumber:" + filenumber.ToString());
                         break;
-                    case UsbCommands.USB_CMD_SEND_LOGGING:
+                    case ProtocoloGartato.CMD_START_LOGGING:
                         if (datoRespuesta[0] == 0xAB)
                         {
                             Console.WriteLine("Llego el ACK del logging, deberia haber reseteado el contador.");
                         }
                         break;
-                    case UsbCommands.USB_CMD_SEND_NAME: //Envia Nombre
+                    case ProtocoloGartato.CMD_SET_NAME: //Envia Nombre
                         MessageBox.Show("Name changed successfully.", "OK");
                         break;
-                    case UsbCommands.USB_CMD_SEND_ID: //Envia ID
+                    case ProtocoloGartato.CMD_SET_DTR_NUMBER: //Envia ID
                         MessageBox.Show("Serial number changed successfully.", "OK");
                         // Devices added here are created with true, while the direct-read path
                         // above uses false.
@@ -578,7 +578,7 @@ namespace depthMonitorPC
                         DTRnumber = newDTRnumber;
 
                         break;
-                    case UsbCommands.USB_CMD_SEND_4424E:
+                    case ProtocoloGartato.CMD_START_SIMULACION:
                         // simulandoDepth changes only on an ACK; without one it keeps its old
                         // value.
                         if (datoRespuesta[0] == 0xAB)
@@ -586,14 +586,14 @@ namespace depthMonitorPC
                             simulandoDepth = true;
                         }
                         break;
-                    case UsbCommands.USB_CMD_SEND_4424E_2:
+                    case ProtocoloGartato.CMD_STOP_SIMULACION:
                         if (datoRespuesta[0] == 0xAB)
                         {
                             simulandoDepth = false;
                         }
                         break;
 
-                    case UsbCommands.USB_CMD_SYNC_GIST:
+                    case ProtocoloGartato.CMD_SET_TIME:
                         if (datoRespuesta[0] == 0xAB)
                         {
                             // Unlike the direct-read path, these confirmations block the tick
@@ -601,37 +601,37 @@ namespace depthMonitorPC
                             MessageBox.Show("Command sent successfully.", "OK");
                         }
                         break;
-                    case UsbCommands.USB_CMD_SET_RTC:
+                    case ProtocoloGartato.CMD_SET_RTC_TIME:
                         if (datoRespuesta[0] == 0xAB)
                         {
                             MessageBox.Show("Command sent successfully.", "OK");
                         }
                         break;
-                    case UsbCommands.USB_CMD_SEND_BLUETOOTH_CONFIG:
+                    case ProtocoloGartato.CMD_SEND_BLUETOOTH_CONFIG:
                         if (datoRespuesta[0] == 0xAB)
                         {
                             MessageBox.Show("Command sent successfully.", "OK");
                         }
                         break;
-                    case UsbCommands.USB_CMD_SEND_FIRMW: //Version de firmw
+                    case ProtocoloGartato.CMD_GET_FIRMWARE: //Version de firmw
                         int fa = 0, fb = 0;
                         fa = datoRespuesta[lengthRespuesta - 3];
                         fb = datoRespuesta[lengthRespuesta - 2];
                         firmware = ((float)fa) + ((float)fb / 100);
                         Console.WriteLine("firmware:" + firmware.ToString());
                         break;
-                    case UsbCommands.USB_CMD_GET_MULTIPLIER:
+                    case ProtocoloGartato.CMD_GET_MULTIPLIER:
                         multiplier = datoRespuesta[lengthRespuesta - 2];
                         Console.WriteLine("Multiplier:" + multiplier.ToString());
                         break;
-                    case UsbCommands.USB_CMD_GET_DIVIDER:
+                    case ProtocoloGartato.CMD_GET_DIVIDER:
                         byte[] aux = new byte[2];
                         aux[1] = (datoRespuesta[lengthRespuesta - 2]);
                         aux[0] = (datoRespuesta[lengthRespuesta - 3]);
                         divider = System.BitConverter.ToInt16(aux, 0);
                         Console.WriteLine("LLego Divider:" + divider.ToString());
                         break;
-                    case UsbCommands.USB_CMD_GET_GAIN_TENSION:            //espero  recibe DE02B3C3
+                    case ProtocoloGartato.CMD_GET_GAIN_TENSION:            //espero  recibe DE02B3C3
                         byte[] auxb = new byte[4];
                         
                         auxb[0] = (datoRespuesta[lengthRespuesta - 5]);
@@ -641,14 +641,14 @@ namespace depthMonitorPC
                         gainTension = bytesAN575ToFloat(auxb);
                         Console.WriteLine("Llego Gain Tension:" + gainTension.ToString());
                         break;
-                    case UsbCommands.USB_CMD_GET_OFFSET:
+                    case ProtocoloGartato.CMD_GET_OFFSET:
                         byte[] aux2 = new byte[2];
                         aux2[1] = (datoRespuesta[lengthRespuesta - 2]);
                         aux2[0] = (datoRespuesta[lengthRespuesta - 3]);
                         offset = System.BitConverter.ToInt16(aux2, 0);
                         Console.WriteLine("Llego Offset:" + offset.ToString());
                         break;
-                    case UsbCommands.USB_CMD_GET_NAME:
+                    case ProtocoloGartato.CMD_GET_NAME:
                         string s2 = "";
                         for (int i = 0; i < 20; i++)
                         {
@@ -658,7 +658,7 @@ namespace depthMonitorPC
                         selectedDevice.Name = s2;
                         Console.WriteLine("Recibi el nombre");
                         break;
-                    case UsbCommands.USB_CMD_GET_RTC_DATE:
+                    case ProtocoloGartato.CMD_GET_RTC_TIME:
                         byte[] fecha = new byte[6];
                         for (int i = 0; i < 6; i++)
                         {
@@ -668,7 +668,7 @@ namespace depthMonitorPC
 
                         Console.WriteLine("Recibi la fecha del RTC.");
                         break;
-                    case UsbCommands.USB_CMD_SEND_TDA:
+                    case ProtocoloGartato.CMD_GET_TDA:
                         switch (device)
                         {
                             case 1: //SE Depth
@@ -695,7 +695,7 @@ namespace depthMonitorPC
                         }
                         Console.WriteLine("Recibi el TDA:" + TDA.ToString());
                         break;
-                    case UsbCommands.USB_CMD_SEND_BDA:
+                    case ProtocoloGartato.CMD_GET_BDA:
                         switch (device)
                         {
                             case 1: //SE Depth
@@ -724,7 +724,7 @@ namespace depthMonitorPC
                         Console.WriteLine("Recibi el BDA:" + BDA.ToString());
                         break;
 
-                    case UsbCommands.USB_CMD_SEND_HTA:
+                    case ProtocoloGartato.CMD_GET_HTA:
                         {
                             byte[] HTAb = new byte[2];
                             for (int i = 0; i < 2; i++)
@@ -737,7 +737,7 @@ namespace depthMonitorPC
                             Console.WriteLine("Recibi el HTA:" + HTA.ToString());
                             break;
                         }
-                    case UsbCommands.USB_CMD_SEND_LTA:
+                    case ProtocoloGartato.CMD_GET_LTA:
                         {
                             byte[] LTAb = new byte[2];
                             for (int i = 0; i < 2; i++)
@@ -750,7 +750,7 @@ namespace depthMonitorPC
                             Console.WriteLine("Recibi el LTA:" + LTA.ToString());
                             break;
                         }
-                    case UsbCommands.USB_CMD_SEND_HDA:
+                    case ProtocoloGartato.CMD_GET_HDA:
                         {
                             byte[] HDAb = new byte[2];
                             for (int i = 0; i < 2; i++)
@@ -764,7 +764,7 @@ namespace depthMonitorPC
                             break;
                         }
 
-                    case UsbCommands.USB_CMD_SEND_TDW:
+                    case ProtocoloGartato.CMD_GET_TDW:
                         {
                             byte[] TDWb = new byte[2];
                             for (int i = 0; i < 2; i++)
@@ -777,7 +777,7 @@ namespace depthMonitorPC
                             Console.WriteLine("Recibi el TDW:" + TDW.ToString());
                             break;
                         }
-                    case UsbCommands.USB_CMD_SEND_BDW:
+                    case ProtocoloGartato.CMD_GET_BDW:
                         {
                             byte[] BDWb = new byte[2];
                             for (int i = 0; i < 2; i++)
@@ -790,7 +790,7 @@ namespace depthMonitorPC
                             Console.WriteLine("Recibi el BDW:" + BDW.ToString());
                             break;
                         }
-                    case UsbCommands.USB_CMD_SEND_HTW:
+                    case ProtocoloGartato.CMD_GET_HTW:
                         {
                             byte[] HTWb = new byte[2];
                             for (int i = 0; i < 2; i++)
@@ -803,7 +803,7 @@ namespace depthMonitorPC
                             Console.WriteLine("Recibi el HTW:" + HTW.ToString());
                             break;
                         }
-                    case UsbCommands.USB_CMD_SEND_LTW:
+                    case ProtocoloGartato.CMD_GET_LTW:
                         {
                             byte[] LTWb = new byte[2];
                             for (int i = 0; i < 2; i++)
@@ -816,7 +816,7 @@ namespace depthMonitorPC
                             Console.WriteLine("Recibi el LTW:" + LTW.ToString());
                             break;
                         }
-                    case UsbCommands.USB_CMD_SEND_HDW:
+                    case ProtocoloGartato.CMD_GET_HDW:
                         {
                             byte[] HDWb = new byte[2];
                             for (int i = 0; i < 2; i++)
@@ -829,7 +829,7 @@ namespace depthMonitorPC
                             Console.WriteLine("Recibi el HDW:" + HDW.ToString());
                             break;
                         }
-                    case UsbCommands.USB_CMD_SEND_TDBDA:
+                    case ProtocoloGartato.CMD_GET_ALARM_VALUES:
                         {
                             byte[] TDAb = new byte[4];
                             byte[] BDAb = new byte[4];

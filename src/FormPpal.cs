@@ -22,7 +22,6 @@ namespace depthMonitorPC
         public const int DEVICE_TYPE_DWMT = 2;
         public const int BLE_TIEMPO_SIN_ANUNCIO_SEG = 15;
         public const int BLE_TIMEOUT_RESPUESTA_MS = 500;
-        public const byte finTrama = 0xAB;
 
         public static FormPpal instance;
         public static PrecisionTimer Timer1ms = new PrecisionTimer();

@@ -46,6 +46,10 @@ namespace depthMonitorPC
 		public const byte CMD_GET_FILE_TIME = 41;
 		public const byte CMD_GET_RTC_TIME = 48;
 		public const byte CMD_GET_FILENUMBER = 53;
+		// The time-set command: FormSyncGist sends it to the GIST, Send Current Time to the DTR.
+		public const byte CMD_SET_TIME = 0x37;
+		// Nothing sends it; its value is one that no other command uses.
+		public const byte CMD_SEND_BLUETOOTH_CONFIG = 0x60;
 
 		public const byte CMD_SET_LTA = 64;
 		public const byte CMD_SET_HTA = 65;

@@ -140,7 +140,7 @@ namespace depthMonitorPC.Tests
 		{
 			FormPpal form = Idle();
 			byte[] reply = { 0x10, 0x27, 0xAB };
-			foreach (byte cmd in new[] { UsbCommands.USB_CMD_GET_DIVIDER, UsbCommands.USB_CMD_GET_MULTIPLIER })
+			foreach (byte cmd in new[] { ProtocoloGartato.CMD_GET_DIVIDER, ProtocoloGartato.CMD_GET_MULTIPLIER })
 			{
 				App.SetField(form, "cmdEnviado", cmd);
 				reply.CopyTo(App.Field<byte[]>(form, "datoRespuesta"), 0);
