@@ -124,10 +124,7 @@ namespace depthMonitorPC
             // 1000, so the boxes are 400 and 600 wide.
             gbDepth.Size = new Size(gbDepthSizeX * 4 / 10 , gbDepthSizeY * 6 / 10);
             gbTension.Size = new Size(gbDepthSizeX * 6 / 10, gbDepthSizeY * 6 / 10);
-            // BLE_TIEMPO_SIN_ANUNCIO_SEG is used here as the horizontal gap in pixels between the
-            // two boxes; the same constant also divides font sizes below, so changing it moves and
-            // resizes the layout.
-            gbTension.Location = new Point(gbDepth.Width + BLE_TIEMPO_SIN_ANUNCIO_SEG, gbDepth.Location.Y);
+            gbTension.Location = new Point(gbDepth.Width + 15, gbDepth.Location.Y);
             // The settings box spans from the left edge of gbDepth to the right edge of gbTension,
             // so its width follows both boxes and the gap.
             gbSettings.Size = new Size(gbTension.Location.X + gbTension.Width - gbDepth.Location.X, gbDepthSizeY * 40 / 100);
@@ -195,7 +192,7 @@ namespace depthMonitorPC
 
             // The gauge font is taken from the gauge size before it is scaled by 3/7 below;
             // changing that order changes the text size.
-            gaugeTension.Font = new Font("Roboto", gaugeTensionSizeY / BLE_TIEMPO_SIN_ANUNCIO_SEG);
+            gaugeTension.Font = new Font("Roboto", gaugeTensionSizeY / 15);
             gaugeDiferencial.Font = gaugeTension.Font;
 
             // The 3/7 factor turns the bounding size into the value that setGaugeTensionSize
@@ -260,9 +257,7 @@ namespace depthMonitorPC
             btnMenuAlarmas.Size = new Size(gbAlarms.Width * 2 / 5, gbAlarms.Height * 4 / 11);
             btnMute.Size = btnMenuAlarmas.Size;
             btnRelay.Size = btnMenuAlarmas.Size;
-            // Button font size is the height × 3 divided by the same pixel-gap constant used
-            // above.
-            btnMenuAlarmas.Font = new Font("Roboto", btnMenuAlarmas.Height*3/BLE_TIEMPO_SIN_ANUNCIO_SEG);
+            btnMenuAlarmas.Font = new Font("Roboto", btnMenuAlarmas.Height*3/15);
             btnMute.Font = btnMenuAlarmas.Font;
             btnRelay.Font = btnMenuAlarmas.Font;
 
@@ -303,8 +298,7 @@ namespace depthMonitorPC
             int gb3SpaceY = gbSettings.Height - lblDTRSelect.Location.Y - lblDTRSelect.Height;
             gb3SpaceY = gb3SpaceY - 4 * pbLowBatteryLed.Height;
             gb3SpaceY = gb3SpaceY / 11;
-            // The LED column X is the DTR label X scaled by the pixel-gap constant over 10.
-            pbLowBatteryLed.Location = new Point(lblDTRSelect.Location.X * BLE_TIEMPO_SIN_ANUNCIO_SEG/10, lblDTRSelect.Location.Y + lblDTRSelect.Height + 4 * gb3SpaceY);
+            pbLowBatteryLed.Location = new Point(lblDTRSelect.Location.X * 15/10, lblDTRSelect.Location.Y + lblDTRSelect.Height + 4 * gb3SpaceY);
             pbAlarmas.Location = new Point(pbLowBatteryLed.Location.X, pbLowBatteryLed.Location.Y + pbLowBatteryLed.Height + gb3SpaceY);
             pbSDLogginLed.Location = new Point(pbAlarmas.Location.X, pbAlarmas.Location.Y + pbAlarmas.Height + gb3SpaceY);
             pbPCLoggingLed.Location = new Point(pbSDLogginLed.Location.X, pbSDLogginLed.Location.Y + pbSDLogginLed.Height + gb3SpaceY);
@@ -358,7 +352,7 @@ namespace depthMonitorPC
             gbDepth.Location = new Point(10, 30);
             gbDepth.Size = new Size(ancho * 4/10, tamHGroupDepth);
             gbTension.Size = new Size(ancho * 6 / 10, tamHGroupDepth);
-            gbTension.Location = new Point(gbDepth.Width + BLE_TIEMPO_SIN_ANUNCIO_SEG, gbDepth.Location.Y);
+            gbTension.Location = new Point(gbDepth.Width + 15, gbDepth.Location.Y);
             gbSettings.Size = new Size(gbTension.Location.X + gbTension.Width - gbDepth.Location.X, tamHGroupSettings);
             gbSettings.Location = new Point(gbDepth.Location.X, gbDepth.Height + gbDepth.Location.Y);
             
@@ -411,7 +405,7 @@ namespace depthMonitorPC
             if (gbTension.Height * 5 / 10 < gaugeTensionHeight)
                 gaugeTensionHeight = gbTension.Height * 5 / 10;
 
-            gaugeTension.Font = new Font("Roboto", gaugeTensionHeight/BLE_TIEMPO_SIN_ANUNCIO_SEG);
+            gaugeTension.Font = new Font("Roboto", gaugeTensionHeight/15);
             gaugeDiferencial.Font = gaugeTension.Font;
 
             gaugeTensionHeight = gaugeTensionHeight * 3 / 7;
@@ -471,7 +465,7 @@ namespace depthMonitorPC
             btnMenuAlarmas.Size = new Size(gbAlarms.Width * 2 / 5, gbAlarms.Height * 4 / 11);
             btnMute.Size = btnMenuAlarmas.Size;
             btnRelay.Size = btnMenuAlarmas.Size;
-            btnMenuAlarmas.Font = new Font("Roboto", btnMenuAlarmas.Height*3/BLE_TIEMPO_SIN_ANUNCIO_SEG);
+            btnMenuAlarmas.Font = new Font("Roboto", btnMenuAlarmas.Height*3/15);
             btnMute.Font = btnMenuAlarmas.Font;
             btnRelay.Font = btnMenuAlarmas.Font;
 
@@ -506,7 +500,7 @@ namespace depthMonitorPC
             int gb3SpaceY = gbSettings.Height - lblDTRSelect.Location.Y - lblDTRSelect.Height;
             gb3SpaceY = gb3SpaceY - 4 * pbLowBatteryLed.Height;
             gb3SpaceY = gb3SpaceY/11;
-            pbLowBatteryLed.Location = new Point(lblDTRSelect.Location.X*BLE_TIEMPO_SIN_ANUNCIO_SEG/10, lblDTRSelect.Location.Y + lblDTRSelect.Height+4*gb3SpaceY);
+            pbLowBatteryLed.Location = new Point(lblDTRSelect.Location.X*15/10, lblDTRSelect.Location.Y + lblDTRSelect.Height+4*gb3SpaceY);
             pbAlarmas.Location = new Point(pbLowBatteryLed.Location.X, pbLowBatteryLed.Location.Y + pbLowBatteryLed.Height + gb3SpaceY);
             pbSDLogginLed.Location = new Point(pbAlarmas.Location.X, pbAlarmas.Location.Y + pbAlarmas.Height + gb3SpaceY);
             pbPCLoggingLed.Location = new Point(pbSDLogginLed.Location.X, pbSDLogginLed.Location.Y + pbSDLogginLed.Height + gb3SpaceY);

@@ -239,7 +239,7 @@ namespace depthMonitorPC
             this.lblGaugeTensionUnit.Location = new System.Drawing.Point(216, 282);
             this.lblGaugeTensionUnit.Name = "lblGaugeTensionUnit";
             this.lblGaugeTensionUnit.Size = new System.Drawing.Size(85, 24);
-            this.lblGaugeTensionUnit.TabIndex = BLE_TIEMPO_SIN_ANUNCIO_SEG;
+            this.lblGaugeTensionUnit.TabIndex = 15;
             this.lblGaugeTensionUnit.Text = "Lb x 100";
             // 
             // tmr100ms

@@ -642,7 +642,7 @@ namespace depthMonitorPC
             if (bleWatcher == null || bleWatcher.Status != Windows.Devices.Bluetooth.Advertisement.BluetoothLEAdvertisementWatcherStatus.Started)
                 return;
 
-            var limite = DateTime.Now.AddSeconds(-15);
+            var limite = DateTime.Now.AddSeconds(-BLE_TIEMPO_SIN_ANUNCIO_SEG);
 
             // BLE entries unseen for 15 s are removed. The selected unit (DTRnumber) is always
             // kept even if it stops advertising.

@@ -1338,9 +1338,9 @@ namespace depthMonitorPC
                             AddCommandToQueue(33); //Iniciar log
                             filenumber = 0;
                             fileWithoutFileNumber = false;
-                            // The SD start is given the BLE response timeout before the file
-                            // handling in archivoPC goes ahead.
-                            delaySD_ms = BLE_TIMEOUT_RESPUESTA_MS;
+                            // The SD start is given 500 ms before the file handling in archivoPC
+                            // goes ahead.
+                            delaySD_ms = 500;
                             SD_Ready = true;
                             intentoArchivoSD = true;
                         }
