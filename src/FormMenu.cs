@@ -54,7 +54,7 @@ namespace depthMonitorPC
 
             switch (FormPpal.device)
             {
-                case 1: //DTR
+                case FormPpal.DEVICE_TYPE_DTR:
                     numMultiplier.DecimalPlaces = 0;
                     numMultiplier.Maximum = 255; //El multiplier del DTR viaja en un solo byte
                     numMultiplier.Minimum = 0;
@@ -67,7 +67,7 @@ namespace depthMonitorPC
                     pedirDatos2();
                     break;
 
-                case 2: //DXR
+                case FormPpal.DEVICE_TYPE_DWMT: //DXR
                     numMultiplier.DecimalPlaces = 1;
                     numMultiplier.Maximum = 99999;
                     numMultiplier.Minimum = -99999;
@@ -114,7 +114,7 @@ namespace depthMonitorPC
             else
             {
                 btnSaveDTRNumber.Enabled = false;
-                if (FormPpal.device == 2)
+                if (FormPpal.device == FormPpal.DEVICE_TYPE_DWMT)
                 {
                     btnMultiplier.Enabled = false;
                     btnDivider.Enabled = false;
@@ -406,14 +406,14 @@ namespace depthMonitorPC
             {
                 switch (FormPpal.device) //Si el device es: 
                 {
-                    case 1: //DTR
+                    case FormPpal.DEVICE_TYPE_DTR:
                         // The DTR multiplier travels as a single byte.
                         byte[] multiplier2 = new byte[1];
                         multiplier2[0] = (byte)numMultiplier.Value;
                         FormPpal.AddCommandToQueue(ProtocoloGartato.CMD_SET_MULTIPLIER, multiplier2);
                         break;
 
-                    case 2: //DXR
+                    case FormPpal.DEVICE_TYPE_DWMT: //DXR
                         // The wheel factor goes as a plain IEEE 754 float, four bytes, low byte
                         // first. It does not get the conversion used for the gain.
                         float aux = (float)numMultiplier.Value;

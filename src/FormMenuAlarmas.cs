@@ -61,7 +61,7 @@ namespace depthMonitorPC
             // Dependiendo del dispositivo lo que muestro como máximo, mínimo y deshabilitado
             switch (FormPpal.device)
             {
-                case 1://STLC
+                case FormPpal.DEVICE_TYPE_DTR://STLC
                     // The DTR keeps its depth limits as 16-bit values.
                     numTDA.Minimum = numBDA.Minimum = short.MinValue;
                     numTDA.Maximum = numBDA.Maximum = short.MaxValue;
@@ -487,7 +487,7 @@ namespace depthMonitorPC
                     // 'A' before LTA as '@'. decimal.ToInt16 drops any fraction. The short travels
                     // as 2 bytes in the machine's byte order (little-endian on x86/x64), so 300
                     // becomes 0x2C 0x01.
-                    case 1:
+                    case FormPpal.DEVICE_TYPE_DTR:
                         datoSigned = (short)(decimal.ToInt16(numHTA.Value));
                         FormPpal.AddCommandToQueue((byte)'A', BitConverter.GetBytes(datoSigned));
                         datoSigned = (short)(decimal.ToInt16(numLTA.Value));
@@ -505,7 +505,7 @@ namespace depthMonitorPC
             {           
                 switch (FormPpal.device)
                 {
-                    case 1:
+                    case FormPpal.DEVICE_TYPE_DTR:
                         datoSigned = (short)(decimal.ToInt16(numHDA.Value));
                         FormPpal.AddCommandToQueue((byte)'D', BitConverter.GetBytes(datoSigned));
                         break;
@@ -522,7 +522,7 @@ namespace depthMonitorPC
             {
                 switch (FormPpal.device)
                 {
-                    case 1:
+                    case FormPpal.DEVICE_TYPE_DTR:
                         datoSigned = (short)(decimal.ToInt16(numTDA.Value));
                         FormPpal.AddCommandToQueue((byte)'B', BitConverter.GetBytes(datoSigned));
                         datoSigned = (short)(decimal.ToInt16(numBDA.Value));
@@ -531,7 +531,7 @@ namespace depthMonitorPC
                     // Device 2 sends a 4-byte int count instead of a 2-byte value. The count is
                     // meters × encoderFactor / wheelFactor, truncated toward zero by the int cast.
                     // For example, 12.5 m with encoderFactor 1000 and wheelFactor 2 gives 6250.
-                    case 2:
+                    case FormPpal.DEVICE_TYPE_DWMT:
                         // Calculo la cantidad de cuentas correspondientes al número en metros
                         aux1 = BitConverter.GetBytes((int)((float)numTDA.Value * FormPpal.encoderFactor / FormPpal.wheelFactor)); 
                         FormPpal.AddCommandToQueue((byte)'B',aux1);
@@ -571,7 +571,7 @@ namespace depthMonitorPC
                 // Only device 1 queues 'T'; for any other device the click sends nothing.
                 switch (FormPpal.device)
                 {
-                    case 1:
+                    case FormPpal.DEVICE_TYPE_DTR:
                         datoSigned = (short)(decimal.ToInt16(numHDW.Value));
                         FormPpal.AddCommandToQueue((byte)'T', BitConverter.GetBytes(datoSigned));
                         break;
@@ -590,7 +590,7 @@ namespace depthMonitorPC
                 {
                     // Only device 1 queues 'R' and then 'S'; for any other device the click sends
                     // nothing.
-                    case 1:
+                    case FormPpal.DEVICE_TYPE_DTR:
                         datoSigned = (short)(decimal.ToInt16(numTDW.Value));
                         FormPpal.AddCommandToQueue((byte)'R', BitConverter.GetBytes(datoSigned));
                         datoSigned = (short)(decimal.ToInt16(numBDW.Value));

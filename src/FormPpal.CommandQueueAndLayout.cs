@@ -58,7 +58,7 @@ namespace depthMonitorPC
             {
                 // Only device 1 with the older DTR protocol uses PA_enviarDatos; every other
                 // serial case uses PA_enviarDatos2, so the two framings must not be swapped.
-                if (device == 1 && fg_DTRVersionAnterior) // FM-700 con DTR del protocolo anterior
+                if (device == DEVICE_TYPE_DTR && fg_DTRVersionAnterior) // FM-700 con DTR del protocolo anterior
                 {
                     (byte tmpCMD, byte[] tmpDato, uint tmpLen) = commandQueue.Dequeue();
 

@@ -144,7 +144,7 @@ namespace depthMonitorPC
             string textAux;
             switch (device)
             {
-                case 1:     //DTR
+                case DEVICE_TYPE_DTR:
                     if ((status1 & 1) == 1)
                         loggingDTR = true;
                     else
@@ -213,7 +213,7 @@ namespace depthMonitorPC
                     };
                     break;
 
-                case 2://Memphis
+                case DEVICE_TYPE_DWMT://Memphis
                     // On a Memphis unit, bit 0 is the low-battery flag.
                     flag_LowBattery = ((status1 & 0x01) != 0);
                     if (flag_LowBattery)
@@ -229,7 +229,7 @@ namespace depthMonitorPC
             if (aux == 0)   //mute sonido
             {
                 // A Memphis unit (device 2) is sent no mute command; only the local sound stops.
-                if (device != 2)
+                if (device != DEVICE_TYPE_DWMT)
                     AddCommandToQueue(0x4C);
                 player.Stop();
             }
@@ -422,7 +422,7 @@ namespace depthMonitorPC
 
             switch (device)
             {
-                case 1: //DTR
+                case DEVICE_TYPE_DTR:
                     // The PC-only logging offer fires once per attempt, because intentoArchivoSD
                     // is cleared first, and only after delaySD_ms runs out.
                     if (!loggingPC && !loggingDTR      && intentoArchivoSD && delaySD_ms == 0)
@@ -465,7 +465,7 @@ namespace depthMonitorPC
                     }
                     break;
 
-                case 2: //Memphis
+                case DEVICE_TYPE_DWMT: //Memphis
                     if (!loggingPC && intentoArchivoSD)
                     {
                         getFirmware();
@@ -613,12 +613,12 @@ namespace depthMonitorPC
             float voltMax = 0, voltMin = 0;
             switch (device)
             {
-                case 1: //DTR
+                case DEVICE_TYPE_DTR:
                     voltMax = 7.8f;  //Son 7.8, 2 bateterias 3.9 c/u
                     voltMin = 5.9f;  //Son 5.9, 2 baterias 2.95 c/u
                     break;
 
-                case 2: //Memphis
+                case DEVICE_TYPE_DWMT: //Memphis
                     voltMax = 4.2f;
                     voltMin = 3.2f;
                     break;

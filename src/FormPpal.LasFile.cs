@@ -99,7 +99,7 @@ namespace depthMonitorPC
                 Directory.CreateDirectory(filePath);
             }
 
-            if (device == 2)   //ENCODER WIRELESS
+            if (device == DEVICE_TYPE_DWMT)   //ENCODER WIRELESS
             {
                 fileName = "ENCODER_";
                 fileName += DTRnumber.ToString();
@@ -110,7 +110,7 @@ namespace depthMonitorPC
 
 
 
-            else if (device == 1 && (!fileWithoutFileNumber))   //DEPTHLOGGER
+            else if (device == DEVICE_TYPE_DTR && (!fileWithoutFileNumber))   //DEPTHLOGGER
             {
                 fileName = "DTR_";
                 fileName += DTRnumber.ToString("000");
@@ -118,7 +118,7 @@ namespace depthMonitorPC
                 // name has no time part, so the same job reopens the same file.
                 fileName = fileName + "-Job" + filenumber.ToString("000") + ".LAS";
             }
-            else if (device == 1 && fileWithoutFileNumber)   //DEPTHLOGGER - USING DATE AS NAME
+            else if (device == DEVICE_TYPE_DTR && fileWithoutFileNumber)   //DEPTHLOGGER - USING DATE AS NAME
             {
                 fileName = "DTR_";
                 fileName += DTRnumber.ToString("000");
@@ -133,7 +133,7 @@ namespace depthMonitorPC
                 using (StreamWriter sw = File.CreateText(filePath + fileName))
                 {
                     sw.WriteLine("~Version Information\r\n");
-                    if (device == 1)
+                    if (device == DEVICE_TYPE_DTR)
                     {
                         sw.WriteLine("PROG. Depthlogger " + firmware.ToString("0.0", enEN) + "\t\t:LAS Program name and version");
                     }
@@ -200,7 +200,7 @@ namespace depthMonitorPC
             {
                 // Si el archivo ya existia, es porque volvio a comenzar la herramienta, sin cortar el cable. Entonces tomo la fecha del archivo.
 
-                if (device == 1)
+                if (device == DEVICE_TYPE_DTR)
                 {
 
                     using (StreamReader sr = new StreamReader(filePath + fileName))

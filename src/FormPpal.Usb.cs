@@ -214,7 +214,7 @@ namespace depthMonitorPC
                                     // type held in device. Any other value leaves TDA as it was.
                                     switch (device)
                                     {
-                                        case 1: //SE Depth
+                                        case DEVICE_TYPE_DTR: //SE Depth
                                             // 16-bit little-endian count from the start of the
                                             // reply; e.g. 0xE8 0x03 gives 1000.
                                             byte[] TDAb = new byte[2];
@@ -226,7 +226,7 @@ namespace depthMonitorPC
                                             TDA = System.BitConverter.ToInt16(TDAb, 0);
                                             RespuestaDTR = true;
                                             break;
-                                        case 2: //DP
+                                        case DEVICE_TYPE_DWMT: //DP
                                             byte[] TDA_Buff = new byte[4];
                                             for (int i = 0; i < 4; i++)
                                             {
@@ -245,7 +245,7 @@ namespace depthMonitorPC
                                 case ProtocoloGartato.CMD_GET_BDA:
                                     switch (device)
                                     {
-                                        case 1: //SE Depth
+                                        case DEVICE_TYPE_DTR: //SE Depth
                                             byte[] BDAb = new byte[2];
                                             for (int i = 0; i < 2; i++)
                                             {
@@ -255,7 +255,7 @@ namespace depthMonitorPC
                                             BDA = System.BitConverter.ToInt16(BDAb, 0);
                                             RespuestaDTR = true;
                                             break;
-                                        case 2: //DP
+                                        case DEVICE_TYPE_DWMT: //DP
                                             byte[] BDA_Buff = new byte[4];
                                             for (int i = 0; i < 4; i++)
                                             {
@@ -671,7 +671,7 @@ namespace depthMonitorPC
                     case ProtocoloGartato.CMD_GET_TDA:
                         switch (device)
                         {
-                            case 1: //SE Depth
+                            case DEVICE_TYPE_DTR: //SE Depth
                                 byte[] TDAb = new byte[2];
                                 for (int i = 0; i < 2; i++)
                                 {
@@ -682,7 +682,7 @@ namespace depthMonitorPC
                                 RespuestaDTR = true;
 
                                 break;
-                            case 2: //DP
+                            case DEVICE_TYPE_DWMT: //DP
                                 byte[] TDA_Buff = new byte[4];
                                 for (int i = 0; i < 4; i++)
                                 {
@@ -698,7 +698,7 @@ namespace depthMonitorPC
                     case ProtocoloGartato.CMD_GET_BDA:
                         switch (device)
                         {
-                            case 1: //SE Depth
+                            case DEVICE_TYPE_DTR: //SE Depth
                                 byte[] BDAb = new byte[2];
                                 for (int i = 0; i < 2; i++)
                                 {
@@ -709,7 +709,7 @@ namespace depthMonitorPC
                                 RespuestaDTR = true;
 
                                 break;
-                            case 2: //DP
+                            case DEVICE_TYPE_DWMT: //DP
                                 byte[] BDA_Buff = new byte[4];
                                 for (int i = 0; i < 4; i++)
                                 {

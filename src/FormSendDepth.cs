@@ -26,10 +26,10 @@ namespace depthMonitorPC
 			// encoderFactor / wheelFactor, as FormSimulation sends it.
 			switch (FormPpal.device)
 			{
-				case 1:
+				case FormPpal.DEVICE_TYPE_DTR:
 					buffer = BitConverter.GetBytes(valorLectura);
 					break;
-				case 2:
+				case FormPpal.DEVICE_TYPE_DWMT:
 					buffer = BitConverter.GetBytes((UInt32)((valorLectura * FormPpal.encoderFactor / FormPpal.wheelFactor)));
 					break;
 			}

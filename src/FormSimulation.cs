@@ -82,12 +82,10 @@ namespace depthMonitorPC
 				// encoderFactor / wheelFactor. Any other value sends four zero bytes.
 				switch (FormPpal.device)
 				{
-					//Encoder.
-					case 1:
+					case FormPpal.DEVICE_TYPE_DTR:
 						buffer = BitConverter.GetBytes(valorLectura);
 						break;
-					//DTR.
-					case 2:
+					case FormPpal.DEVICE_TYPE_DWMT:
 						buffer = BitConverter.GetBytes((UInt32)((valorLectura * FormPpal.encoderFactor / FormPpal.wheelFactor)));
 						break;
 				}
