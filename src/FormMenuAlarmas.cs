@@ -81,20 +81,20 @@ namespace depthMonitorPC
 
         /// <summary>
         /// Queues all ten limit reads at once, in the order LTA, HTA, HDA, TDA, BDA, then LTW, HTW,
-        /// HDW, TDW, BDW. Each letter is the one the matching getXXX queues.
+        /// HDW, TDW, BDW. Each command is the one the matching getXXX queues.
         /// </summary>
         private void pedirDatosDTR_3()
         {
-            FormPpal.AddCommandToQueue((byte)'G');
-            FormPpal.AddCommandToQueue((byte)'H');
-            FormPpal.AddCommandToQueue((byte)'K');
-            FormPpal.AddCommandToQueue((byte)'I');
-            FormPpal.AddCommandToQueue((byte)'J');
-            FormPpal.AddCommandToQueue((byte)'U');
-            FormPpal.AddCommandToQueue((byte)'V');
-            FormPpal.AddCommandToQueue((byte)'Y');
-            FormPpal.AddCommandToQueue((byte)'W');
-            FormPpal.AddCommandToQueue((byte)'X');
+            FormPpal.AddCommandToQueue(ProtocoloGartato.CMD_GET_LTA);
+            FormPpal.AddCommandToQueue(ProtocoloGartato.CMD_GET_HTA);
+            FormPpal.AddCommandToQueue(ProtocoloGartato.CMD_GET_HDA);
+            FormPpal.AddCommandToQueue(ProtocoloGartato.CMD_GET_TDA);
+            FormPpal.AddCommandToQueue(ProtocoloGartato.CMD_GET_BDA);
+            FormPpal.AddCommandToQueue(ProtocoloGartato.CMD_GET_LTW);
+            FormPpal.AddCommandToQueue(ProtocoloGartato.CMD_GET_HTW);
+            FormPpal.AddCommandToQueue(ProtocoloGartato.CMD_GET_HDW);
+            FormPpal.AddCommandToQueue(ProtocoloGartato.CMD_GET_TDW);
+            FormPpal.AddCommandToQueue(ProtocoloGartato.CMD_GET_BDW);
         }
 
         /// <summary>
@@ -343,7 +343,7 @@ namespace depthMonitorPC
 
         private void pedirDatosENCODER()
         {
-            FormPpal.AddCommandToQueue((byte)'Z');
+            FormPpal.AddCommandToQueue(ProtocoloGartato.CMD_GET_ALARM_VALUES);
         }
 
         /*  getXXX 
@@ -351,61 +351,61 @@ namespace depthMonitorPC
          */
         private bool getHTA()
         {
-            FormPpal.AddCommandToQueue((byte)'H');
+            FormPpal.AddCommandToQueue(ProtocoloGartato.CMD_GET_HTA);
             return true;
         }
 
         private bool getLTA()
         {
-            FormPpal.AddCommandToQueue((byte)'G');
+            FormPpal.AddCommandToQueue(ProtocoloGartato.CMD_GET_LTA);
             return true;
         }
 
         private bool getHDA()
         {
-            FormPpal.AddCommandToQueue((byte)'K');
+            FormPpal.AddCommandToQueue(ProtocoloGartato.CMD_GET_HDA);
             return true;
         }
 
         private bool getBDA()
         {
-            FormPpal.AddCommandToQueue((byte)'J');
+            FormPpal.AddCommandToQueue(ProtocoloGartato.CMD_GET_BDA);
             return true;
         }
 
         private bool getTDA()
         {
-            FormPpal.AddCommandToQueue((byte)'I');
+            FormPpal.AddCommandToQueue(ProtocoloGartato.CMD_GET_TDA);
             return true;
         }
 
         private bool getLTW()
         {
-            FormPpal.AddCommandToQueue((byte)'U');
+            FormPpal.AddCommandToQueue(ProtocoloGartato.CMD_GET_LTW);
             return true;
         }
 
         private bool getHTW()
         {
-            FormPpal.AddCommandToQueue((byte)'V');
+            FormPpal.AddCommandToQueue(ProtocoloGartato.CMD_GET_HTW);
             return true;
         }
 
         private bool getHDW()
         {
-            FormPpal.AddCommandToQueue((byte)'Y');
+            FormPpal.AddCommandToQueue(ProtocoloGartato.CMD_GET_HDW);
             return true;
         }
 
         private bool getTDW()
         {
-            FormPpal.AddCommandToQueue((byte)'W');
+            FormPpal.AddCommandToQueue(ProtocoloGartato.CMD_GET_TDW);
             return true;
         }
 
         private bool getBDW()
         {
-            FormPpal.AddCommandToQueue((byte)'X');
+            FormPpal.AddCommandToQueue(ProtocoloGartato.CMD_GET_BDW);
             return true;
         }
 
@@ -489,9 +489,9 @@ namespace depthMonitorPC
                     // becomes 0x2C 0x01.
                     case FormPpal.DEVICE_TYPE_DTR:
                         datoSigned = (short)(decimal.ToInt16(numHTA.Value));
-                        FormPpal.AddCommandToQueue((byte)'A', BitConverter.GetBytes(datoSigned));
+                        FormPpal.AddCommandToQueue(ProtocoloGartato.CMD_SET_HTA, BitConverter.GetBytes(datoSigned));
                         datoSigned = (short)(decimal.ToInt16(numLTA.Value));
-                        FormPpal.AddCommandToQueue((byte)'@', BitConverter.GetBytes(datoSigned));
+                        FormPpal.AddCommandToQueue(ProtocoloGartato.CMD_SET_LTA, BitConverter.GetBytes(datoSigned));
                         break;
                 }
             }
@@ -507,7 +507,7 @@ namespace depthMonitorPC
                 {
                     case FormPpal.DEVICE_TYPE_DTR:
                         datoSigned = (short)(decimal.ToInt16(numHDA.Value));
-                        FormPpal.AddCommandToQueue((byte)'D', BitConverter.GetBytes(datoSigned));
+                        FormPpal.AddCommandToQueue(ProtocoloGartato.CMD_SET_HDA, BitConverter.GetBytes(datoSigned));
                         break;
                 }
             }
@@ -524,9 +524,9 @@ namespace depthMonitorPC
                 {
                     case FormPpal.DEVICE_TYPE_DTR:
                         datoSigned = (short)(decimal.ToInt16(numTDA.Value));
-                        FormPpal.AddCommandToQueue((byte)'B', BitConverter.GetBytes(datoSigned));
+                        FormPpal.AddCommandToQueue(ProtocoloGartato.CMD_SET_TDA, BitConverter.GetBytes(datoSigned));
                         datoSigned = (short)(decimal.ToInt16(numBDA.Value));
-                        FormPpal.AddCommandToQueue((byte)'C', BitConverter.GetBytes(datoSigned));
+                        FormPpal.AddCommandToQueue(ProtocoloGartato.CMD_SET_BDA, BitConverter.GetBytes(datoSigned));
                         break;
                     // Device 2 sends a 4-byte int count instead of a 2-byte value. The count is
                     // meters × encoderFactor / wheelFactor, truncated toward zero by the int cast.
@@ -534,10 +534,10 @@ namespace depthMonitorPC
                     case FormPpal.DEVICE_TYPE_DWMT:
                         // Calculo la cantidad de cuentas correspondientes al número en metros
                         aux1 = BitConverter.GetBytes((int)((float)numTDA.Value * FormPpal.encoderFactor / FormPpal.wheelFactor)); 
-                        FormPpal.AddCommandToQueue((byte)'B',aux1);
+                        FormPpal.AddCommandToQueue(ProtocoloGartato.CMD_SET_TDA,aux1);
                         // Calculo la cantidad de cuentas correspondientes al número en metros
                         aux2 = BitConverter.GetBytes((int)((float)numBDA.Value * FormPpal.encoderFactor / FormPpal.wheelFactor)); 
-                        FormPpal.AddCommandToQueue((byte)'C', aux2);
+                        FormPpal.AddCommandToQueue(ProtocoloGartato.CMD_SET_BDA, aux2);
                         break;
                 }
             }
@@ -554,9 +554,9 @@ namespace depthMonitorPC
             if (showMessageBox() == System.Windows.Forms.DialogResult.Yes)
             {               
                 datoSigned = (short)(decimal.ToInt16(numHTW.Value));
-                FormPpal.AddCommandToQueue((byte)'Q',BitConverter.GetBytes(datoSigned));
+                FormPpal.AddCommandToQueue(ProtocoloGartato.CMD_SET_HTW,BitConverter.GetBytes(datoSigned));
                 datoSigned = (short)(decimal.ToInt16(numLTW.Value));
-                FormPpal.AddCommandToQueue((byte)'P', BitConverter.GetBytes(datoSigned));
+                FormPpal.AddCommandToQueue(ProtocoloGartato.CMD_SET_LTW, BitConverter.GetBytes(datoSigned));
 
             }
         }
@@ -573,7 +573,7 @@ namespace depthMonitorPC
                 {
                     case FormPpal.DEVICE_TYPE_DTR:
                         datoSigned = (short)(decimal.ToInt16(numHDW.Value));
-                        FormPpal.AddCommandToQueue((byte)'T', BitConverter.GetBytes(datoSigned));
+                        FormPpal.AddCommandToQueue(ProtocoloGartato.CMD_SET_HDW, BitConverter.GetBytes(datoSigned));
                         break;
                 }
             }
@@ -592,9 +592,9 @@ namespace depthMonitorPC
                     // nothing.
                     case FormPpal.DEVICE_TYPE_DTR:
                         datoSigned = (short)(decimal.ToInt16(numTDW.Value));
-                        FormPpal.AddCommandToQueue((byte)'R', BitConverter.GetBytes(datoSigned));
+                        FormPpal.AddCommandToQueue(ProtocoloGartato.CMD_SET_TDW, BitConverter.GetBytes(datoSigned));
                         datoSigned = (short)(decimal.ToInt16(numBDW.Value));
-                        FormPpal.AddCommandToQueue((byte)'S', BitConverter.GetBytes(datoSigned));
+                        FormPpal.AddCommandToQueue(ProtocoloGartato.CMD_SET_BDW, BitConverter.GetBytes(datoSigned));
                         break;
                 }
 

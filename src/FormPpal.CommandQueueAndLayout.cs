@@ -73,7 +73,7 @@ namespace depthMonitorPC
                     // cleared at once and the next queued command can go out without a timeout
                     // cycle.
                     esperandoRespuesta = true;
-                    if (cmdEnviado == 0x23)
+                    if (cmdEnviado == ProtocoloGartato.CMD_SET_NAME)
                         esperandoRespuesta = false;
 
                     // Resetting the 1 ms counter and the retry count starts a fresh timeout window

@@ -53,14 +53,14 @@ namespace depthMonitorPC
                 {
                     System.Console.WriteLine("Mando Comando Habilitacion.");
                     // 0x45 enables the alarm on the unit and 0x46 disables it.
-                    AddCommandToQueue(0x45);
+                    AddCommandToQueue(ProtocoloGartato.CMD_ENABLE_ALARM);
                     flagCartelAlarma = false;
                     delay_1seg_ALARMAS = 10;
                 }
                 else
                 {
                     System.Console.WriteLine("Mando Comando Inhabilitacion.");
-                    AddCommandToQueue(0x46);
+                    AddCommandToQueue(ProtocoloGartato.CMD_DISABLE_ALARM);
                     delay_1seg_ALARMAS = 10;
                 }
             }
@@ -123,7 +123,7 @@ namespace depthMonitorPC
         {
             // Resets the resend count so this command gets its full number of tries.
             retryCount = 0;
-            AddCommandToQueue(0x4E);            //LE--MANDO LOS COMANDOS PARA CTRL DEL RELE
+            AddCommandToQueue(ProtocoloGartato.CMD_CLOSE_RELE);            //LE--MANDO LOS COMANDOS PARA CTRL DEL RELE
         }
 
         private void btnSendtime_Click(object sender, EventArgs e)
@@ -230,11 +230,11 @@ namespace depthMonitorPC
             {
                 // A Memphis unit (device 2) is sent no mute command; only the local sound stops.
                 if (device != DEVICE_TYPE_DWMT)
-                    AddCommandToQueue(0x4C);
+                    AddCommandToQueue(ProtocoloGartato.CMD_PAUSE_ALARM);
                 player.Stop();
             }
             else        //Unmute sonido
-                AddCommandToQueue(0x4D);
+                AddCommandToQueue(ProtocoloGartato.CMD_RESUME_ALARM);
         }
 
         /// <summary>

@@ -332,7 +332,7 @@ namespace depthMonitorPC
             // The complemented length lets the receiver check the length byte. Length 1 is sent as
             // 1 and 254.
             nComando[2] = (byte)(255 - lenghtBytes);
-            nComando[3] = (byte)(0x28); //Comando para actualizar el filenumber del archivo
+            nComando[3] = ProtocoloGartato.CMD_EDIT_FILE; //Comando para actualizar el filenumber del archivo
 
             aux = 0xFF;
             for (int i = 3; i < (3 + lenghtBytes); i++)
@@ -359,7 +359,7 @@ namespace depthMonitorPC
             if (firmware == 0 && delayComandoFirmware == 0)
             {
                 Console.WriteLine("Comando para pedir firmware.");
-                AddCommandToQueue(0x82);
+                AddCommandToQueue(ProtocoloGartato.CMD_GET_FIRMWARE);
                 delayComandoFirmware = 500;
             }
 
@@ -368,7 +368,7 @@ namespace depthMonitorPC
         public void getName()
         {
             Console.WriteLine("Comando para pedir Name."); 
-            AddCommandToQueue(0x24);
+            AddCommandToQueue(ProtocoloGartato.CMD_GET_NAME);
         }
 
         public void getFilenumber()
@@ -378,7 +378,7 @@ namespace depthMonitorPC
             if (flagPedirFilenumber && delayComandoFilenumber == 0)
             {
                 Console.WriteLine("Comando para pedir filenumber.");
-                AddCommandToQueue(0x35);
+                AddCommandToQueue(ProtocoloGartato.CMD_GET_FILENUMBER);
                 delayComandoFilenumber = 500;
             }
         }
@@ -396,7 +396,7 @@ namespace depthMonitorPC
             nComando2[0] = 0XAA;
             nComando2[1] = lenghtBytes_RTC;
             nComando2[2] = (byte)(255 - lenghtBytes_RTC);
-            nComando2[3] = (byte)(0x30); //Comando para pedir la hora del RTC
+            nComando2[3] = ProtocoloGartato.CMD_GET_RTC_TIME; //Comando para pedir la hora del RTC
 
             aux2 = 0xFF;
             for (int i = 3; i < (3 + lenghtBytes_RTC); i++)
@@ -476,8 +476,8 @@ namespace depthMonitorPC
             nComando4[0] = 0XAA;
             nComando4[1] = lenghtBytes_Filetime;
             nComando4[2] = (byte)(255 - lenghtBytes_Filetime);
-            nComando4[3] = (byte)(0x29);
-            nComando4[4] = (byte)(0x00);
+            nComando4[3] = ProtocoloGartato.CMD_GET_FILE_TIME;
+            nComando4[4] = 0x00;
 
             aux4 = 0xFF;
             for (int i = 3; i < (3 + lenghtBytes_Filetime); i++)
@@ -539,7 +539,7 @@ namespace depthMonitorPC
             nComando4[0] = 0XAA;
             nComando4[1] = lenghtBytes_Filetime;
             nComando4[2] = (byte)(255 - lenghtBytes_Filetime);
-            nComando4[3] = (byte)(0x28);
+            nComando4[3] = ProtocoloGartato.CMD_EDIT_FILE;
             // The file number is truncated to one byte, so only 0 to 255 can be sent.
             nComando4[4] = (byte)filenumber;
 

@@ -299,7 +299,7 @@ namespace depthMonitorPC
                                 // DWMT units are not sent the silence command; their alarm is the
                                 // local sound, stopped below.
                                 if (device != DEVICE_TYPE_DWMT)
-                                    AddCommandToQueue(76); //Silenciar alarmas
+                                    AddCommandToQueue(ProtocoloGartato.CMD_PAUSE_ALARM); //Silenciar alarmas
                                 // This pauses syncing the alarm checkbox from the device flags for
                                 // 10 ticks, so the box does not flicker while the device applies
                                 // the command.
@@ -347,7 +347,7 @@ namespace depthMonitorPC
                             {
                                 delayCartelAlarma = 10;
                                 if(device != DEVICE_TYPE_DWMT)
-                                    AddCommandToQueue(76); //Silenciar alarmas
+                                    AddCommandToQueue(ProtocoloGartato.CMD_PAUSE_ALARM); //Silenciar alarmas
                                 delay_1seg_ALARMAS = 10;
                                 flagCartelAlarmaAbierto = false;
                                 player.Stop();
@@ -388,7 +388,7 @@ namespace depthMonitorPC
                             if (showMessageBox("Relay Open: " + alarmasTexto + "\nDo you want to close Rele?", 14) == System.Windows.Forms.DialogResult.Yes)
                             {
                                 delayCartelAlarma = 10;
-                                AddCommandToQueue(78); //Cerrar relé
+                                AddCommandToQueue(ProtocoloGartato.CMD_CLOSE_RELE); //Cerrar relé
                                 delay_1seg_ALARMAS = 10;
                             }
                         }
@@ -1335,7 +1335,7 @@ namespace depthMonitorPC
                     case DEVICE_TYPE_DTR://DTR device:
                         if (!loggingPC && !loggingDTR)
                         {
-                            AddCommandToQueue(33); //Iniciar log
+                            AddCommandToQueue(ProtocoloGartato.CMD_START_LOGGING); //Iniciar log
                             filenumber = 0;
                             fileWithoutFileNumber = false;
                             // The SD start is given 500 ms before the file handling in archivoPC
@@ -1351,7 +1351,7 @@ namespace depthMonitorPC
                             {
                                 btnLogging.Text = "Start logging";
                                 if(loggingDTR)
-                                    AddCommandToQueue(34); //Detener log
+                                    AddCommandToQueue(ProtocoloGartato.CMD_STOP_LOGGING); //Detener log
                                 loggingPC = false;
                                 // The PC file is closed only after this counts down by 10 per data
                                 // packet, which is 20 packets, so late samples are still written.
@@ -1362,7 +1362,7 @@ namespace depthMonitorPC
                     case DEVICE_TYPE_DWMT://DWMT device
                         if (!loggingPC)
                         {
-                            AddCommandToQueue(33); //Iniciar log
+                            AddCommandToQueue(ProtocoloGartato.CMD_START_LOGGING); //Iniciar log
                             // This blocks the UI thread for 1 s after the start-log command for
                             // the DWMT.
                             Thread.Sleep(1000); //hay tareas en el dispositivo que están esperando este sleep.

@@ -212,7 +212,7 @@ namespace depthMonitorPC
 		// Función para enviar CMD_SET_TIME y verificar la respuesta
 		private bool syncGIST()
 		{
-			byte CMD = 0x37; // 55 en decimal
+			byte CMD = ProtocoloGartato.CMD_SET_TIME;
 			// Payload order is second, minute, hour, day, month, year; the year goes as an offset
 			// from 2000, so it fits a byte only up to 2255.
 			byte year = (byte)(DateTime.Now.Year - 2000);
