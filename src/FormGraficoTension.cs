@@ -368,7 +368,7 @@ namespace depthMonitorPC
                 }
                 // The name has minute resolution, so two saves within the same minute produce the
                 // same file name.
-                chartTension.SaveImage(Path.Combine(carpeta, string.Format($"DTR{FormPpal.DTRnumber}_{fechaHoraActual}.png")), ChartImageFormat.Png);
+                chartTension.SaveImage(Path.Combine(carpeta, $"DTR{FormPpal.DTRnumber}_{fechaHoraActual}.png"), ChartImageFormat.Png);
             }
             catch (Exception ex)
             {

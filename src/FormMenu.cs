@@ -42,7 +42,7 @@ namespace depthMonitorPC
             cbGIST.Checked = FormPpal.flagGISTPresent;
             // The main form's menu button stays disabled until FormMenu_FormClosed enables it
             // again.
-            FormPpal.instance.buttonMenu.Enabled = false;
+            FormPpal.instance.btnMenu.Enabled = false;
             txtboxName.Text = FormPpal.instance.DTRname;
             
             numericDTR.Value = FormPpal.DTRnumber; //Solo se actualiza si FormMenu se creo nuevamente.
@@ -673,13 +673,12 @@ namespace depthMonitorPC
             // Here the first ref receives the queued byte count and the second the queue status.
             // Any status other than 0 or 2 flushes the queues, and the method returns 0.
             int status = SIUSBXP.SI_CheckRXQueue(FormPpal.m_hUSBDevice, ref rxC, ref bR1);
-            Byte rx1 = 1, rx2 = 1;
 
             if (status == SIUSBXP.SI_SUCCESS)
             {
                 if (bR1 != 0 && bR1 != 2) //Ni vacio ni listo
                 {
-                    SIUSBXP.SI_FlushBuffers(FormPpal.m_hUSBDevice, rx1, rx2);
+                    SIUSBXP.SI_FlushBuffers(FormPpal.m_hUSBDevice, 1, 1);
                 }
                 else
                 {
@@ -712,9 +711,9 @@ namespace depthMonitorPC
         private void FormMenu_FormClosed(object sender, FormClosedEventArgs e)
         {
             Timer1msMenu.Stop();
-            FormPpal.instance.buttonMenu.Enabled = true;
-            FormPpal.instance.timer100ms.Enabled = true;
-            FormPpal.instance.timer200ms.Enabled = true;
+            FormPpal.instance.btnMenu.Enabled = true;
+            FormPpal.instance.tmr100ms.Enabled = true;
+            FormPpal.instance.tim200ms.Enabled = true;
             FormPpal.Timer1ms.Start();
         }
         private void tmr500ms_Tick(object sender, EventArgs e)

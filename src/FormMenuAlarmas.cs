@@ -433,7 +433,7 @@ namespace depthMonitorPC
                         // buffers are flushed and the loop goes on to the next attempt.
                         if (ReadBuffer.Length >= BytesRecibidos)
                         {
-                            if ((int)ReadBuffer[BytesLeidos - 1] == 0xAB)
+                            if (ReadBuffer[BytesLeidos - 1] == 0xAB)
                             {
                                 // With both flags set to 1, transmit and receive are flushed, so
                                 // leftover bytes are not read as the next reply.
@@ -488,9 +488,9 @@ namespace depthMonitorPC
                     // as 2 bytes in the machine's byte order (little-endian on x86/x64), so 300
                     // becomes 0x2C 0x01.
                     case FormPpal.DEVICE_TYPE_DTR:
-                        datoSigned = (short)(decimal.ToInt16(numHTA.Value));
+                        datoSigned = decimal.ToInt16(numHTA.Value);
                         FormPpal.AddCommandToQueue(ProtocoloGartato.CMD_SET_HTA, BitConverter.GetBytes(datoSigned));
-                        datoSigned = (short)(decimal.ToInt16(numLTA.Value));
+                        datoSigned = decimal.ToInt16(numLTA.Value);
                         FormPpal.AddCommandToQueue(ProtocoloGartato.CMD_SET_LTA, BitConverter.GetBytes(datoSigned));
                         break;
                 }
@@ -500,13 +500,12 @@ namespace depthMonitorPC
         //Cuadro de confirmación para los planes de alarma
         private void btnDiffAlarm_Click(object sender, EventArgs e)
         {
-            byte[] aux = new byte[2];
             if (showMessageBox() == System.Windows.Forms.DialogResult.Yes)
             {           
                 switch (FormPpal.device)
                 {
                     case FormPpal.DEVICE_TYPE_DTR:
-                        datoSigned = (short)(decimal.ToInt16(numHDA.Value));
+                        datoSigned = decimal.ToInt16(numHDA.Value);
                         FormPpal.AddCommandToQueue(ProtocoloGartato.CMD_SET_HDA, BitConverter.GetBytes(datoSigned));
                         break;
                 }
@@ -523,9 +522,9 @@ namespace depthMonitorPC
                 switch (FormPpal.device)
                 {
                     case FormPpal.DEVICE_TYPE_DTR:
-                        datoSigned = (short)(decimal.ToInt16(numTDA.Value));
+                        datoSigned = decimal.ToInt16(numTDA.Value);
                         FormPpal.AddCommandToQueue(ProtocoloGartato.CMD_SET_TDA, BitConverter.GetBytes(datoSigned));
-                        datoSigned = (short)(decimal.ToInt16(numBDA.Value));
+                        datoSigned = decimal.ToInt16(numBDA.Value);
                         FormPpal.AddCommandToQueue(ProtocoloGartato.CMD_SET_BDA, BitConverter.GetBytes(datoSigned));
                         break;
                     // Device 2 sends a 4-byte int count instead of a 2-byte value. The count is
@@ -546,16 +545,14 @@ namespace depthMonitorPC
         //Cuadro de confirmación para los planes de alarma
         private void btnWinchTension_Click(object sender, EventArgs e)
         {
-            byte[] aux = new byte[2];
-
             // There is no device check here. The constructor disables the group holding this
             // button for every device but 1, so only device 1 reaches it. HTW is queued as 'Q'
             // before LTW as 'P'.
             if (showMessageBox() == System.Windows.Forms.DialogResult.Yes)
             {               
-                datoSigned = (short)(decimal.ToInt16(numHTW.Value));
+                datoSigned = decimal.ToInt16(numHTW.Value);
                 FormPpal.AddCommandToQueue(ProtocoloGartato.CMD_SET_HTW,BitConverter.GetBytes(datoSigned));
-                datoSigned = (short)(decimal.ToInt16(numLTW.Value));
+                datoSigned = decimal.ToInt16(numLTW.Value);
                 FormPpal.AddCommandToQueue(ProtocoloGartato.CMD_SET_LTW, BitConverter.GetBytes(datoSigned));
 
             }
@@ -564,15 +561,13 @@ namespace depthMonitorPC
         //Cuadro de confirmación para los planes de alarma
         private void btnWinchDiff_Click(object sender, EventArgs e)
         {
-            byte[] aux = new byte[2];
-
             if (showMessageBox() == System.Windows.Forms.DialogResult.Yes)
             {
                 // Only device 1 queues 'T'; for any other device the click sends nothing.
                 switch (FormPpal.device)
                 {
                     case FormPpal.DEVICE_TYPE_DTR:
-                        datoSigned = (short)(decimal.ToInt16(numHDW.Value));
+                        datoSigned = decimal.ToInt16(numHDW.Value);
                         FormPpal.AddCommandToQueue(ProtocoloGartato.CMD_SET_HDW, BitConverter.GetBytes(datoSigned));
                         break;
                 }
@@ -582,8 +577,6 @@ namespace depthMonitorPC
         //Cuadro de confirmación para los planes de alarma
         private void btnWinchDepth_Click(object sender, EventArgs e)
         {
-            byte[] aux = new byte[2];
-
             if (showMessageBox() == System.Windows.Forms.DialogResult.Yes)
             {
                 switch (FormPpal.device)
@@ -591,9 +584,9 @@ namespace depthMonitorPC
                     // Only device 1 queues 'R' and then 'S'; for any other device the click sends
                     // nothing.
                     case FormPpal.DEVICE_TYPE_DTR:
-                        datoSigned = (short)(decimal.ToInt16(numTDW.Value));
+                        datoSigned = decimal.ToInt16(numTDW.Value);
                         FormPpal.AddCommandToQueue(ProtocoloGartato.CMD_SET_TDW, BitConverter.GetBytes(datoSigned));
-                        datoSigned = (short)(decimal.ToInt16(numBDW.Value));
+                        datoSigned = decimal.ToInt16(numBDW.Value);
                         FormPpal.AddCommandToQueue(ProtocoloGartato.CMD_SET_BDW, BitConverter.GetBytes(datoSigned));
                         break;
                 }
@@ -621,18 +614,18 @@ namespace depthMonitorPC
                 // Setting Value outside Minimum..Maximum throws ArgumentOutOfRangeException, hence
                 // the check. An out-of-range value leaves previo as it was, so the same value is
                 // tested again on every tick.
-                if ((decimal)FormPpal.TDA >= numTDA.Minimum && (decimal)FormPpal.TDA <= numTDA.Maximum)
+                if (FormPpal.TDA >= numTDA.Minimum && FormPpal.TDA <= numTDA.Maximum)
                 {
-                    numTDA.Value = (decimal)FormPpal.TDA;
+                    numTDA.Value = FormPpal.TDA;
                     TDAprevio = FormPpal.TDA;
                 }
             }
 
             if (FormPpal.BDA != BDAprevio)
             {
-                if ((decimal)FormPpal.BDA >= numBDA.Minimum && (decimal)FormPpal.BDA <= numBDA.Maximum)
+                if (FormPpal.BDA >= numBDA.Minimum && FormPpal.BDA <= numBDA.Maximum)
                 {
-                    numBDA.Value = (decimal)FormPpal.BDA;
+                    numBDA.Value = FormPpal.BDA;
                     BDAprevio = FormPpal.BDA;
                 }
             }
@@ -640,27 +633,27 @@ namespace depthMonitorPC
             if (FormPpal.HTA != HTAprevio)
             {
 
-                if ((decimal)FormPpal.HTA >= numHTA.Minimum && (decimal)FormPpal.HTA <= numHTA.Maximum)
+                if (FormPpal.HTA >= numHTA.Minimum && FormPpal.HTA <= numHTA.Maximum)
                 {
-                    numHTA.Value = (decimal)FormPpal.HTA;
+                    numHTA.Value = FormPpal.HTA;
                     HTAprevio = FormPpal.HTA;
                 }
             }
 
             if (FormPpal.LTA != LTAprevio)
             {
-                if ((decimal)FormPpal.LTA >= numLTA.Minimum && (decimal)FormPpal.LTA <= numLTA.Maximum)
+                if (FormPpal.LTA >= numLTA.Minimum && FormPpal.LTA <= numLTA.Maximum)
                 {
-                    numLTA.Value = (decimal)FormPpal.LTA;
+                    numLTA.Value = FormPpal.LTA;
                     LTAprevio = FormPpal.LTA;
                 }
             }
 
             if (FormPpal.HDA != HDAprevio)
             {
-                if ((decimal)FormPpal.HDA >= numHDA.Minimum && (decimal)FormPpal.HDA <= numHDA.Maximum)
+                if (FormPpal.HDA >= numHDA.Minimum && FormPpal.HDA <= numHDA.Maximum)
                 {
-                    numHDA.Value = (decimal)FormPpal.HDA;
+                    numHDA.Value = FormPpal.HDA;
                     HDAprevio = FormPpal.HDA;
                 }
             }
@@ -670,45 +663,45 @@ namespace depthMonitorPC
             {
                 // Same rule for the winch trigger values. numTDA, numBDA, numBDW and numHTW accept
                 // down to -999999, numLTW only down to -9999, and the rest down to -99999.
-                if ((decimal)FormPpal.TDW >= numTDW.Minimum && (decimal)FormPpal.TDW <= numTDW.Maximum)
+                if (FormPpal.TDW >= numTDW.Minimum && FormPpal.TDW <= numTDW.Maximum)
                 {
-                    numTDW.Value = (decimal)FormPpal.TDW;
+                    numTDW.Value = FormPpal.TDW;
                     TDWprevio = FormPpal.TDW;
                 }
             }
 
             if (FormPpal.BDW != BDWprevio)
             {
-                if ((decimal)FormPpal.BDW >= numBDW.Minimum && (decimal)FormPpal.BDW <= numBDW.Maximum)
+                if (FormPpal.BDW >= numBDW.Minimum && FormPpal.BDW <= numBDW.Maximum)
                 {
-                    numBDW.Value = (decimal)FormPpal.BDW;
+                    numBDW.Value = FormPpal.BDW;
                     BDWprevio = FormPpal.BDW;
                 }
             }
 
             if (FormPpal.HTW != HTWprevio)
             {
-                if ((decimal)FormPpal.HTW >= numHTW.Minimum && (decimal)FormPpal.HTW <= numHTW.Maximum)
+                if (FormPpal.HTW >= numHTW.Minimum && FormPpal.HTW <= numHTW.Maximum)
                 {
-                    numHTW.Value = (decimal)FormPpal.HTW;
+                    numHTW.Value = FormPpal.HTW;
                     HTWprevio = FormPpal.HTW;
                 }
             }
 
             if (FormPpal.LTW != LTWprevio)
             {
-                if ((decimal)FormPpal.LTW >= numLTW.Minimum && (decimal)FormPpal.LTW <= numLTW.Maximum)
+                if (FormPpal.LTW >= numLTW.Minimum && FormPpal.LTW <= numLTW.Maximum)
                 {
-                    numLTW.Value = (decimal)FormPpal.LTW;
+                    numLTW.Value = FormPpal.LTW;
                     LTWprevio = FormPpal.LTW;
                 }
             }
 
             if (FormPpal.HDW != HDWprevio)
             {
-                if ((decimal)FormPpal.HDW >= numHDW.Minimum && (decimal)FormPpal.HDW <= numHDW.Maximum)
+                if (FormPpal.HDW >= numHDW.Minimum && FormPpal.HDW <= numHDW.Maximum)
                 {
-                    numHDW.Value = (decimal)FormPpal.HDW;
+                    numHDW.Value = FormPpal.HDW;
                     HDWprevio = FormPpal.HDW;
                 }
             }

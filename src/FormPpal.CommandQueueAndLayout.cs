@@ -199,7 +199,7 @@ namespace depthMonitorPC
             // receives; the differential gauge gets 80% of that.
             gaugeTensionSizeY = gaugeTensionSizeY * 3 / 7;
             setGaugeTensionSize(gaugeTension, gaugeTensionSizeY);
-            setGaugeTensionSize(gaugeDiferencial, (int)((double)gaugeTensionSizeY * 0.8));
+            setGaugeTensionSize(gaugeDiferencial, (int)(gaugeTensionSizeY * 0.8));
 
             // Three equal gaps: left, between the two gauges, and right.
             int gaugeTensionSpaceX = (gbTension.Width - gaugeTension.Width - gaugeDiferencial.Width) / 3;
@@ -410,7 +410,7 @@ namespace depthMonitorPC
 
             gaugeTensionHeight = gaugeTensionHeight * 3 / 7;
             setGaugeTensionSize(gaugeTension, gaugeTensionHeight);
-            setGaugeTensionSize(gaugeDiferencial, (int)((double)gaugeTensionHeight*0.8));
+            setGaugeTensionSize(gaugeDiferencial, (int)(gaugeTensionHeight * 0.8));
 
             int gaugeTensionSpaceX = (gbTension.Width - gaugeTension.Width - gaugeDiferencial.Width) / 3;
             gaugeTension.Location = new Point(gaugeTensionSpaceX, tamHGroupDepth / 12);

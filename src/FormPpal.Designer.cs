@@ -895,7 +895,7 @@ namespace depthMonitorPC
         }
 
         private System.ComponentModel.IContainer components = null;
-        private System.Windows.Forms.Button btnMenu;
+        internal System.Windows.Forms.Button btnMenu;
         private System.Windows.Forms.Button btnSetDepth;
         private System.Windows.Forms.Label lblDepthValue;
         private System.Windows.Forms.Label lblTensionValue;
@@ -905,7 +905,7 @@ namespace depthMonitorPC
         private System.Windows.Forms.Label lblTensionUnit;
         private System.Windows.Forms.GroupBox gbDepth;
         private System.Windows.Forms.Label lblGaugeTensionUnit;
-        private System.Windows.Forms.Timer tmr100ms;
+        internal System.Windows.Forms.Timer tmr100ms;
         private System.Windows.Forms.GroupBox gbTension;
         private System.Windows.Forms.Label lblDiferencialUnit;
         private System.Windows.Forms.Button btnZoomOut;
@@ -915,7 +915,7 @@ namespace depthMonitorPC
         private System.Windows.Forms.AGauge gaugeDiferencial;
         private System.Windows.Forms.AGauge gaugeTension;
         private System.IO.FileSystemWatcher fileSystemWatcher1;
-        private System.Windows.Forms.Timer tim200ms;
+        internal System.Windows.Forms.Timer tim200ms;
         private System.Windows.Forms.Button btnSendTime;
         private System.Windows.Forms.Button btnTest;
         private System.Windows.Forms.Button btnConnect;

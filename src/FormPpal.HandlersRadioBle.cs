@@ -96,7 +96,7 @@ namespace depthMonitorPC
             }
 
             // Not modal, so the 1 ms loop keeps answering the menu's requests; FormMenu disables
-            // buttonMenu itself and enables it again when it closes.
+            // btnMenu itself and enables it again when it closes.
             Form menu = new FormMenu();
             menu.StartPosition = FormStartPosition.Manual;
             menu.Left = this.Left + 150;
@@ -630,8 +630,6 @@ namespace depthMonitorPC
                     porcentaje = 0;
                 else
                     porcentaje = (float)((voltage - voltMin) / (voltMax - voltMin) * 100);
-
-            byte baja = batteryVoltage[1], alta = batteryVoltage[0];
             return porcentaje;
         }
 
@@ -1122,8 +1120,8 @@ namespace depthMonitorPC
         /// </summary>
         protected override void OnFormClosing(FormClosingEventArgs e)
         {
-            timer100ms?.Stop();
-            timer200ms?.Stop();
+            tmr100ms?.Stop();
+            tim200ms?.Stop();
             Timer1ms.Stop();
             OpenedUSB = false;
             if (m_hUSBDevice != IntPtr.Zero)

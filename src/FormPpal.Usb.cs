@@ -78,7 +78,7 @@ namespace depthMonitorPC
                                     // DTRnumber changes last, because RemoveAll keys on the old
                                     // value still held in DTRnumber.
                                     if (ListaDepthDevices.FindIndex(device => device.Id == newDTRnumber) < 0)
-                                        ListaDepthDevices.Add(new DepthDevice((int)newDTRnumber, false));
+                                        ListaDepthDevices.Add(new DepthDevice(newDTRnumber, false));
                                     ListaDepthDevices.RemoveAll(device => device.Id == DTRnumber);
                                     actualizarListaDTR();
                                    
@@ -147,12 +147,12 @@ namespace depthMonitorPC
                                     int fa = 0, fb = 0;
                                     fa = buffer[bytes - 3];
                                     fb = buffer[bytes - 2];
-                                    firmware = ((float)fa) + ((float)fb / 100);
+                                    firmware = fa + ((float)fb / 100);
                                     Console.WriteLine("firmware:" + firmware.ToString());
                                     break;
                                 case ProtocoloGartato.CMD_GET_MULTIPLIER:
                                     // The single byte before the ACK; range 0 to 255.
-                                    multiplier = (int)buffer[bytes - 2];
+                                    multiplier = buffer[bytes - 2];
                                     Console.WriteLine("Multiplier:" + multiplier.ToString());
                                     break;
                                 case ProtocoloGartato.CMD_GET_DIVIDER:
@@ -204,7 +204,7 @@ namespace depthMonitorPC
                                     byte[] fecha = new byte[6];
                                     for (int i = 0; i < 6; i++)
                                     {
-                                        fecha[i] = (System.Byte)(buffer[i]);
+                                        fecha[i] = buffer[i];
                                         Console.WriteLine(fecha[i]);
                                     }
                                     Console.WriteLine("Recibi la fecha del RTC.");
@@ -221,7 +221,7 @@ namespace depthMonitorPC
                                             for (int i = 0; i < 2; i++)
                                             {
                                                 TDAb[i] = (buffer[i]);
-                                                Console.WriteLine((int)TDAb[i]);
+                                                Console.WriteLine(TDAb[i]);
                                             }
                                             TDA = System.BitConverter.ToInt16(TDAb, 0);
                                             RespuestaDTR = true;
@@ -231,13 +231,13 @@ namespace depthMonitorPC
                                             for (int i = 0; i < 4; i++)
                                             {
                                                 TDA_Buff[i] = (buffer[i]);
-                                                Console.WriteLine((int)TDA_Buff[i]);
+                                                Console.WriteLine(TDA_Buff[i]);
                                             }
                                             // 32-bit little-endian, then scaled by wheelFactor /
                                             // encoderFactor and truncated toward zero to whole
                                             // centimetres.
                                             TDA = System.BitConverter.ToInt32(TDA_Buff, 0);
-                                            TDA = (int)((float)(TDA) * wheelFactor / encoderFactor); //CUENTA PASADA A CM
+                                            TDA = (int)(TDA * wheelFactor / encoderFactor); //CUENTA PASADA A CM
                                             break;
                                     }
                                     Console.WriteLine("Recibi el TDA:" + TDA.ToString());
@@ -250,7 +250,7 @@ namespace depthMonitorPC
                                             for (int i = 0; i < 2; i++)
                                             {
                                                 BDAb[i] = (buffer[i]);
-                                                Console.WriteLine((int)BDAb[i]);
+                                                Console.WriteLine(BDAb[i]);
                                             }
                                             BDA = System.BitConverter.ToInt16(BDAb, 0);
                                             RespuestaDTR = true;
@@ -260,7 +260,7 @@ namespace depthMonitorPC
                                             for (int i = 0; i < 4; i++)
                                             {
                                                 BDA_Buff[i] = (buffer[i]);
-                                                Console.WriteLine((int)BDA_Buff[i]);
+                                                Console.WriteLine(BDA_Buff[i]);
                                             }
                                             // Reversing makes the first received byte the most
                                             // significant before ToInt32 reads little-endian; e.g.
@@ -268,7 +268,7 @@ namespace depthMonitorPC
                                             // reversing.
                                             Array.Reverse(BDA_Buff);
                                             BDA = System.BitConverter.ToInt32(BDA_Buff, 0);
-                                            BDA = (int)((float)(BDA) * wheelFactor / encoderFactor); //CUENTA PASADA A CM
+                                            BDA = (int)(BDA * wheelFactor / encoderFactor); //CUENTA PASADA A CM
                                             break;
                                     }
                                     Console.WriteLine("Recibi el BDA:" + BDA.ToString());
@@ -283,7 +283,7 @@ namespace depthMonitorPC
                                         for (int i = 0; i < 2; i++)
                                         {
                                             HTAb[i] = (buffer[i]);
-                                            Console.WriteLine((int)HTAb[i]);
+                                            Console.WriteLine(HTAb[i]);
                                         }
                                         HTA = System.BitConverter.ToInt16(HTAb, 0);
                                         RespuestaDTR = true;
@@ -296,7 +296,7 @@ namespace depthMonitorPC
                                         for (int i = 0; i < 2; i++)
                                         {
                                             LTAb[i] = (buffer[i]);
-                                            Console.WriteLine((int)LTAb[i]);
+                                            Console.WriteLine(LTAb[i]);
                                         }
                                         LTA = System.BitConverter.ToInt16(LTAb, 0);
                                         RespuestaDTR = true;
@@ -309,7 +309,7 @@ namespace depthMonitorPC
                                         for (int i = 0; i < 2; i++)
                                         {
                                             HDAb[i] = (buffer[i]);
-                                            Console.WriteLine((int)HDAb[i]);
+                                            Console.WriteLine(HDAb[i]);
                                         }
                                         HDA = System.BitConverter.ToInt16(HDAb, 0);
                                         RespuestaDTR = true;
@@ -322,7 +322,7 @@ namespace depthMonitorPC
                                         for (int i = 0; i < 2; i++)
                                         {
                                             TDWb[i] = (buffer[i]);
-                                            Console.WriteLine((int)TDWb[i]);
+                                            Console.WriteLine(TDWb[i]);
                                         }
                                         TDW = System.BitConverter.ToInt16(TDWb, 0);
                                         RespuestaDTR = true;
@@ -335,7 +335,7 @@ namespace depthMonitorPC
                                         for (int i = 0; i < 2; i++)
                                         {
                                             BDWb[i] = (buffer[i]);
-                                            Console.WriteLine((int)BDWb[i]);
+                                            Console.WriteLine(BDWb[i]);
                                         }
                                         BDW = System.BitConverter.ToInt16(BDWb, 0);
                                         RespuestaDTR = true;
@@ -348,7 +348,7 @@ namespace depthMonitorPC
                                         for (int i = 0; i < 2; i++)
                                         {
                                             HTWb[i] = (buffer[i]);
-                                            Console.WriteLine((int)HTWb[i]);
+                                            Console.WriteLine(HTWb[i]);
                                         }
                                         HTW = System.BitConverter.ToInt16(HTWb, 0);
                                         RespuestaDTR = true;
@@ -361,7 +361,7 @@ namespace depthMonitorPC
                                         for (int i = 0; i < 2; i++)
                                         {
                                             LTWb[i] = (buffer[i]);
-                                            Console.WriteLine((int)LTWb[i]);
+                                            Console.WriteLine(LTWb[i]);
                                         }
                                         LTW = System.BitConverter.ToInt16(LTWb, 0);
                                         RespuestaDTR = true;
@@ -374,7 +374,7 @@ namespace depthMonitorPC
                                         for (int i = 0; i < 2; i++)
                                         {
                                             HDWb[i] = (buffer[i]);
-                                            Console.WriteLine((int)HDWb[i]);
+                                            Console.WriteLine(HDWb[i]);
                                         }
                                         HDW = System.BitConverter.ToInt16(HDWb, 0);
                                         RespuestaDTR = true;
@@ -391,17 +391,17 @@ namespace depthMonitorPC
                                         for (int i = 0; i < 4; i++)
                                         {
                                             TDAb[i] = (buffer[i]);
-                                            Console.WriteLine((int)TDAb[i]);
+                                            Console.WriteLine(TDAb[i]);
                                         }
                                         for (int i = 0; i < 4; i++)
                                         {
                                             BDAb[i] = (buffer[i + 4]);
-                                            Console.WriteLine((int)BDAb[i]);
+                                            Console.WriteLine(BDAb[i]);
                                         }
                                         TDA = System.BitConverter.ToInt32(TDAb, 0);
                                         BDA = System.BitConverter.ToInt32(BDAb, 0);
-                                        TDA = (int)((float)(TDA) * wheelFactor / encoderFactor); //CUENTA PASADA A CM
-                                        BDA = (int)((float)(BDA) * wheelFactor / encoderFactor); //CUENTA PASADA A CM
+                                        TDA = (int)(TDA * wheelFactor / encoderFactor); //CUENTA PASADA A CM
+                                        BDA = (int)(BDA * wheelFactor / encoderFactor); //CUENTA PASADA A CM
 
                                         Console.WriteLine("Recibi el TDA:" + TDA.ToString());
                                         Console.WriteLine("Recibi el BDA:" + BDA.ToString());
@@ -569,7 +569,7 @@ namespace depthMonitorPC
                         // Devices added here are created with true, while the direct-read path
                         // above uses false.
                         if (ListaDepthDevices.FindIndex(device => device.Id == newDTRnumber) < 0)
-                            ListaDepthDevices.Add(new DepthDevice((int)newDTRnumber,true));
+                            ListaDepthDevices.Add(new DepthDevice(newDTRnumber,true));
                         ListaDepthDevices.RemoveAll(device => device.Id == DTRnumber);
                         actualizarListaDTR();
 
@@ -617,7 +617,7 @@ namespace depthMonitorPC
                         int fa = 0, fb = 0;
                         fa = datoRespuesta[lengthRespuesta - 3];
                         fb = datoRespuesta[lengthRespuesta - 2];
-                        firmware = ((float)fa) + ((float)fb / 100);
+                        firmware = fa + ((float)fb / 100);
                         Console.WriteLine("firmware:" + firmware.ToString());
                         break;
                     case ProtocoloGartato.CMD_GET_MULTIPLIER:
@@ -662,7 +662,7 @@ namespace depthMonitorPC
                         byte[] fecha = new byte[6];
                         for (int i = 0; i < 6; i++)
                         {
-                            fecha[i] = (System.Byte)(datoRespuesta[i]);
+                            fecha[i] = datoRespuesta[i];
                             Console.WriteLine(fecha[i]);
                         }
 
@@ -676,7 +676,7 @@ namespace depthMonitorPC
                                 for (int i = 0; i < 2; i++)
                                 {
                                     TDAb[i] = (datoRespuesta[i]);
-                                    Console.WriteLine((int)TDAb[i]);
+                                    Console.WriteLine(TDAb[i]);
                                 }
                                 TDA = System.BitConverter.ToInt16(TDAb, 0);
                                 RespuestaDTR = true;
@@ -687,10 +687,10 @@ namespace depthMonitorPC
                                 for (int i = 0; i < 4; i++)
                                 {
                                     TDA_Buff[i] = (datoRespuesta[i]);
-                                    Console.WriteLine((int)TDA_Buff[i]);
+                                    Console.WriteLine(TDA_Buff[i]);
                                 }
                                 TDA = System.BitConverter.ToInt32(TDA_Buff, 0);
-                                TDA = (int)((float)(TDA) * wheelFactor / encoderFactor); //CUENTA PASADA A CM
+                                TDA = (int)(TDA * wheelFactor / encoderFactor); //CUENTA PASADA A CM
                                 break;
                         }
                         Console.WriteLine("Recibi el TDA:" + TDA.ToString());
@@ -703,7 +703,7 @@ namespace depthMonitorPC
                                 for (int i = 0; i < 2; i++)
                                 {
                                     BDAb[i] = (datoRespuesta[i]);
-                                    Console.WriteLine((int)BDAb[i]);
+                                    Console.WriteLine(BDAb[i]);
                                 }
                                 BDA = System.BitConverter.ToInt16(BDAb, 0);
                                 RespuestaDTR = true;
@@ -714,11 +714,11 @@ namespace depthMonitorPC
                                 for (int i = 0; i < 4; i++)
                                 {
                                     BDA_Buff[i] = (datoRespuesta[i]);
-                                    Console.WriteLine((int)BDA_Buff[i]);
+                                    Console.WriteLine(BDA_Buff[i]);
                                 }
                                 Array.Reverse(BDA_Buff);
                                 BDA = System.BitConverter.ToInt32(BDA_Buff, 0);
-                                BDA = (int)((float)(BDA) * wheelFactor / encoderFactor); //CUENTA PASADA A CM
+                                BDA = (int)(BDA * wheelFactor / encoderFactor); //CUENTA PASADA A CM
                                 break;
                         }
                         Console.WriteLine("Recibi el BDA:" + BDA.ToString());
@@ -730,7 +730,7 @@ namespace depthMonitorPC
                             for (int i = 0; i < 2; i++)
                             {
                                 HTAb[i] = (datoRespuesta[i]);
-                                Console.WriteLine((int)HTAb[i]);
+                                Console.WriteLine(HTAb[i]);
                             }
                             HTA = System.BitConverter.ToInt16(HTAb, 0);
                             RespuestaDTR = true;
@@ -743,7 +743,7 @@ namespace depthMonitorPC
                             for (int i = 0; i < 2; i++)
                             {
                                 LTAb[i] = (datoRespuesta[i]);
-                                Console.WriteLine((int)LTAb[i]);
+                                Console.WriteLine(LTAb[i]);
                             }
                             LTA = System.BitConverter.ToInt16(LTAb, 0);
                             RespuestaDTR = true;
@@ -756,7 +756,7 @@ namespace depthMonitorPC
                             for (int i = 0; i < 2; i++)
                             {
                                 HDAb[i] = (datoRespuesta[i]);
-                                Console.WriteLine((int)HDAb[i]);
+                                Console.WriteLine(HDAb[i]);
                             }
                             HDA = System.BitConverter.ToInt16(HDAb, 0);
                             RespuestaDTR = true;
@@ -770,7 +770,7 @@ namespace depthMonitorPC
                             for (int i = 0; i < 2; i++)
                             {
                                 TDWb[i] = (datoRespuesta[i]);
-                                Console.WriteLine((int)TDWb[i]);
+                                Console.WriteLine(TDWb[i]);
                             }
                             TDW = System.BitConverter.ToInt16(TDWb, 0);
                             RespuestaDTR = true;
@@ -783,7 +783,7 @@ namespace depthMonitorPC
                             for (int i = 0; i < 2; i++)
                             {
                                 BDWb[i] = (datoRespuesta[i]);
-                                Console.WriteLine((int)BDWb[i]);
+                                Console.WriteLine(BDWb[i]);
                             }
                             BDW = System.BitConverter.ToInt16(BDWb, 0);
                             RespuestaDTR = true;
@@ -796,7 +796,7 @@ namespace depthMonitorPC
                             for (int i = 0; i < 2; i++)
                             {
                                 HTWb[i] = (datoRespuesta[i]);
-                                Console.WriteLine((int)HTWb[i]);
+                                Console.WriteLine(HTWb[i]);
                             }
                             HTW = System.BitConverter.ToInt16(HTWb, 0);
                             RespuestaDTR = true;
@@ -809,7 +809,7 @@ namespace depthMonitorPC
                             for (int i = 0; i < 2; i++)
                             {
                                 LTWb[i] = (datoRespuesta[i]);
-                                Console.WriteLine((int)LTWb[i]);
+                                Console.WriteLine(LTWb[i]);
                             }
                             LTW = System.BitConverter.ToInt16(LTWb, 0);
                             RespuestaDTR = true;
@@ -822,7 +822,7 @@ namespace depthMonitorPC
                             for (int i = 0; i < 2; i++)
                             {
                                 HDWb[i] = (datoRespuesta[i]);
-                                Console.WriteLine((int)HDWb[i]);
+                                Console.WriteLine(HDWb[i]);
                             }
                             HDW = System.BitConverter.ToInt16(HDWb, 0);
                             RespuestaDTR = true;
@@ -836,17 +836,17 @@ namespace depthMonitorPC
                             for (int i = 0; i < 4; i++)
                             {
                                 TDAb[i] = (datoRespuesta[i]);
-                                Console.WriteLine((int)TDAb[i]);
+                                Console.WriteLine(TDAb[i]);
                             }
                             for (int i = 0; i < 4; i++)
                             {
                                 BDAb[i] = (datoRespuesta[i + 4]);
-                                Console.WriteLine((int)BDAb[i]);
+                                Console.WriteLine(BDAb[i]);
                             }
                             TDA = System.BitConverter.ToInt32(TDAb, 0);
                             BDA = System.BitConverter.ToInt32(BDAb, 0);
-                            TDA = (int)((float)(TDA) * wheelFactor / encoderFactor); //CUENTA PASADA A CM
-                            BDA = (int)((float)(BDA) * wheelFactor / encoderFactor); //CUENTA PASADA A CM
+                            TDA = (int)(TDA * wheelFactor / encoderFactor); //CUENTA PASADA A CM
+                            BDA = (int)(BDA * wheelFactor / encoderFactor); //CUENTA PASADA A CM
                             Console.WriteLine("Recibi el TDA:" + TDA.ToString());
                             Console.WriteLine("Recibi el BDA:" + BDA.ToString());
                             break;

@@ -163,11 +163,6 @@ namespace depthMonitorPC
         private int contadorTiempoMuestras = 0;
         private int timeoutDesconexion = 0;
 
-        // Nombres con que FormMenu y OnFormClosing usan los controles del diseñador.
-        public Button buttonMenu { get { return btnMenu; } }
-        public System.Windows.Forms.Timer timer100ms { get { return tmr100ms; } }
-        public System.Windows.Forms.Timer timer200ms { get { return tim200ms; } }
-
         [StructLayout(LayoutKind.Sequential)]
         public struct FLASHWINFO
         {
@@ -1069,13 +1064,12 @@ namespace depthMonitorPC
                 if (SIUSBXP.SI_CheckRXQueue(m_hUSBDevice, ref RxQueue, ref ResultLength) == 0)
                 {
 
-                    byte littleNumber = 1;
                     // Only result lengths 0 or 2 are accepted. Any other value flushes the buffers
                     // and reports 0 bytes.
                     if ((ResultLength == 2) || (ResultLength == 0))
                         return (RxQueue);
                     else
-                        SIUSBXP.SI_FlushBuffers(m_hUSBDevice, littleNumber, littleNumber);
+                        SIUSBXP.SI_FlushBuffers(m_hUSBDevice, 1, 1);
                 }
                 return (0);
             }

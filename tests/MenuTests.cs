@@ -29,7 +29,7 @@ namespace depthMonitorPC.Tests
 			Assert.True(App.WaitFor(() => form.Text.Contains("DTR 19 - Truck 19")));
 			StandInUnit unit = App.UsbUnit(19);
 			FormMenu menu = OpenMenu(form);
-			Assert.False(form.buttonMenu.Enabled);
+			Assert.False(form.btnMenu.Enabled);
 			Assert.True(App.WaitFor(() => App.Field<Label>(menu, "lblFirmware").Text == "2.15" && Value(menu, "numGainTension") == 2.5m));
 			Assert.StartsWith("Truck 19", App.Field<TextBox>(menu, "txtboxName").Text);
 			Assert.Equal(new[] { 12m, 1000m, 35m }, new[] { Value(menu, "numMultiplier"), Value(menu, "numDivider"), Value(menu, "numOffset") });
@@ -53,7 +53,7 @@ namespace depthMonitorPC.Tests
 			App.Field<CheckBox>(menu, "cbGIST").Checked = !gist;
 			Assert.Equal(!gist, Properties.Settings.Default.GIST);
 			menu.Close();
-			Assert.True(form.buttonMenu.Enabled);
+			Assert.True(form.btnMenu.Enabled);
 
 			menu = OpenMenu(form);
 			Assert.True(App.WaitFor(() => Value(menu, "numGainTension") == 3.25m && App.Field<TextBox>(menu, "txtboxName").Text.StartsWith("Camion Norte")));
