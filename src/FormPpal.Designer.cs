@@ -455,7 +455,7 @@ namespace depthMonitorPC
             this.btnTest.Text = "Test Button";
             this.btnTest.UseVisualStyleBackColor = true;
             this.btnTest.Visible = false;
-            this.btnTest.Click += new System.EventHandler(this.button5_Click);
+            this.btnTest.Click += new System.EventHandler(this.btnTest_Click);
             // 
             // btnConnect
             // 
@@ -542,7 +542,7 @@ namespace depthMonitorPC
             this.cbDTRList.RightToLeft = System.Windows.Forms.RightToLeft.No;
             this.cbDTRList.Size = new System.Drawing.Size(205, 46);
             this.cbDTRList.TabIndex = 30;
-            this.cbDTRList.SelectionChangeCommitted += new System.EventHandler(this.cbDTRLIST_SelectionChangeCommitted);
+            this.cbDTRList.SelectionChangeCommitted += new System.EventHandler(this.cbDTRList_SelectionChangeCommitted);
             // 
             // lblDTRSelect
             // 
@@ -627,7 +627,7 @@ namespace depthMonitorPC
             this.cbEnableAlarm.TabIndex = 36;
             this.cbEnableAlarm.Text = "Enable";
             this.cbEnableAlarm.UseVisualStyleBackColor = true;
-            this.cbEnableAlarm.CheckedChanged += new System.EventHandler(this.checkBox1_CheckedChanged);
+            this.cbEnableAlarm.CheckedChanged += new System.EventHandler(this.cbEnableAlarm_CheckedChanged);
             // 
             // btnMenuAlarmas
             // 
@@ -871,8 +871,8 @@ namespace depthMonitorPC
             this.Name = "FormPpal";
             this.StartPosition = System.Windows.Forms.FormStartPosition.Manual;
             this.Text = " Depth Monitor";
-            this.FormClosed += new System.Windows.Forms.FormClosedEventHandler(this.Form1_FormClosed);
-            this.ResizeBegin += new System.EventHandler(this.Form1_ResizeBegin);
+            this.FormClosed += new System.Windows.Forms.FormClosedEventHandler(this.FormPpal_FormClosed);
+            this.ResizeBegin += new System.EventHandler(this.FormPpal_ResizeBegin);
             this.gbDepth.ResumeLayout(false);
             this.gbDepth.PerformLayout();
             this.gbTension.ResumeLayout(false);

@@ -42,7 +42,7 @@ namespace depthMonitorPC
             gauge.Size = new Size(box_size, box_size);
         }
 
-        private void checkBox1_CheckedChanged(object sender, EventArgs e)
+        private void cbEnableAlarm_CheckedChanged(object sender, EventArgs e)
         {
             // When code sets Checked, the handler sends nothing and clears the flag. So the flag
             // must be set only right before a change that really alters the state, or it stays set
@@ -1155,7 +1155,7 @@ namespace depthMonitorPC
             base.OnFormClosing(e);
         }
 
-        private void Form1_FormClosed(object sender, FormClosedEventArgs e)
+        private void FormPpal_FormClosed(object sender, FormClosedEventArgs e)
         {
             // OnFormClosing already stops the timers and closes the USB and BLE links.
         }

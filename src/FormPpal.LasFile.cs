@@ -596,7 +596,7 @@ namespace depthMonitorPC
         }
 
 
-        private void button5_Click(object sender, EventArgs e)
+        private void btnTest_Click(object sender, EventArgs e)
         {
         }
     }

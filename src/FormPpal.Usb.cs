@@ -1002,7 +1002,7 @@ namespace depthMonitorPC
         //#################################################--FIN USB TOOLS--###########################################;
 
 
-        private void cbDTRLIST_SelectionChangeCommitted(object sender, EventArgs e)
+        private void cbDTRList_SelectionChangeCommitted(object sender, EventArgs e)
         {
             // Connects as soon as the operator commits a choice in the list, without a separate
             // confirm step.

@@ -670,7 +670,7 @@ namespace depthMonitorPC
             lblDate.Text = day.ToString("00") + "/" + month.ToString("00") + "/" + year.ToString() + " " + hours.ToString("00") + ":" + minutes.ToString("00") + ":" + seconds.ToString("00");
 
 
-            string aux = "DepthMonitorPC";
+            string titulo = "DepthMonitorPC";
             // With no USB interface present, the open handle is closed and reset to IntPtr.Zero so
             // that conectarInterfaz reopens cleanly when a device reappears.
             if (contarInterfaces() == 0)
@@ -686,7 +686,7 @@ namespace depthMonitorPC
             }
             else
             {
-                aux += " - USB Connected";
+                titulo += " - USB Connected";
                 if (!OpenedUSB)
                     conectarInterfaz();
             }
@@ -700,32 +700,32 @@ namespace depthMonitorPC
                     // and removed in getIndexFromDTRList.
                     if (selectedDevice.Id > 10000)
                     {
-                        aux = aux + " - DWMT " + selectedDevice.SubId + " - " + selectedDevice.Name;
+                        titulo = titulo + " - DWMT " + selectedDevice.SubId + " - " + selectedDevice.Name;
                     }
                     else
                     {
                         if(receivingData)
-                            aux = aux + " - DTR " + selectedDevice.SubId + " - " + selectedDevice.Name;
+                            titulo = titulo + " - DTR " + selectedDevice.SubId + " - " + selectedDevice.Name;
                     }
                 }
             }
             if (contadorInitBLE > 0)
             {
                 contadorInitBLE--;
-                aux += " - BLE Initializing";
+                titulo += " - BLE Initializing";
             }
             else
             {
-                aux += " - BLE Scanning";
+                titulo += " - BLE Scanning";
             }
-            this.Text = aux; //Cambio el titulo de la app en la barra de titulo
+            this.Text = titulo; //Cambio el titulo de la app en la barra de titulo
 
             // The slider value is rounded down to a multiple of 50 to give a symmetric gauge
             // range. Example: 237 becomes 200, a range of -200..200 with a major step of 50.
-            int decena = sbValueDiferencial.Value / 50;
-            int centena = decena*50; //auxiliar multiplicado por 50 para facilitar la visualización del dato seteado
+            int pasos = sbValueDiferencial.Value / 50;
+            int rango = pasos*50; //auxiliar multiplicado por 50 para facilitar la visualización del dato seteado
 
-            switch (centena)
+            switch (rango)
             {
                 case 100:
                     gaugeDiferencial.ScaleLinesMajorStepValue = 25;
@@ -752,8 +752,8 @@ namespace depthMonitorPC
                     break;
             }
 
-            gaugeDiferencial.MinValue = -decena*50;
-            gaugeDiferencial.MaxValue = decena*50;
+            gaugeDiferencial.MinValue = -pasos*50;
+            gaugeDiferencial.MaxValue = pasos*50;
 
             //Verifico que si coinciden las listas de los devices, sino actualizo la lista.
             contador5seg++;
@@ -1378,7 +1378,7 @@ namespace depthMonitorPC
         }
       
         // Manejo de eventos
-        private void Form1_ResizeBegin(object sender, EventArgs e)
+        private void FormPpal_ResizeBegin(object sender, EventArgs e)
         {
             // Limpia los buffers USB al comenzar el redimensionamiento
             SIUSBXP.SI_FlushBuffers(m_hUSBDevice, 0x01, 0x01);

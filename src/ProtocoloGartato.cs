@@ -90,7 +90,7 @@ namespace depthMonitorPC
 		// NUEVO CABLE.
 		private static IntPtr oAux;
 
-		#region CMD_Sxxxxxxxxxxxx
+		#region Envío de tramas
 
 		/// <summary>
 		/// Fixed 7-byte frame with L = 2: the low byte of DTRnumber, then cmd.

@@ -19,7 +19,7 @@ namespace depthMonitorPC.Tests
 		{
 			ComboBox list = App.Field<ComboBox>(form, "cbDTRList");
 			list.SelectedIndex = list.FindStringExact(item);
-			App.Call(form, "cbDTRLIST_SelectionChangeCommitted", list, EventArgs.Empty);
+			App.Call(form, "cbDTRList_SelectionChangeCommitted", list, EventArgs.Empty);
 		}
 
 		[Fact]

@@ -62,7 +62,7 @@ namespace depthMonitorPC.Tests
 			List<DepthDevice> units = App.Field<List<DepthDevice>>(form, "ListaDepthDevices");
 			Assert.True(App.WaitFor(() => !App.Field<bool>(form, "pasaron5seg") && units.FindIndex(d => d != null && d.Id == number) >= 0));
 			list.SelectedIndex = list.FindStringExact("DTR-" + number);
-			App.Call(form, "cbDTRLIST_SelectionChangeCommitted", list, EventArgs.Empty);
+			App.Call(form, "cbDTRList_SelectionChangeCommitted", list, EventArgs.Empty);
 		}
 
 		[Fact]
@@ -83,7 +83,7 @@ namespace depthMonitorPC.Tests
 			list.Items.Add("DTR");
 			list.SelectedIndex = list.Items.Count - 1;
 			App.Answer("OK");
-			App.Call(form, "cbDTRLIST_SelectionChangeCommitted", list, EventArgs.Empty);
+			App.Call(form, "cbDTRList_SelectionChangeCommitted", list, EventArgs.Empty);
 			Assert.True(App.DialogShown("Error. Please try again."));
 			Assert.Equal(27, FormPpal.DTRnumber);
 			App.CloseAll();
