@@ -1,6 +1,5 @@
 using System;
 using InTheHand.Bluetooth;
-using System.Net.NetworkInformation;
 
 
 namespace depthMonitorPC

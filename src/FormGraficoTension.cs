@@ -1,10 +1,8 @@
 using System;
-using System.ComponentModel;
 using System.Data;
 using System.Drawing;
 using System.Windows.Forms;
 using System.Windows.Forms.DataVisualization.Charting;
-using System.Timers;
 using System.IO;
 using Microsoft.Win32;
 

@@ -1,7 +1,6 @@
 using PrecisionTiming;
 using System;
 using System.Collections.Generic;
-using System.IO.Ports;
 using System.Windows.Forms;
 using depthMonitorPC.Properties;
 

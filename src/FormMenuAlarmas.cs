@@ -1,7 +1,4 @@
 using System;
-using System.Data;
-using System.Security.Cryptography;
-using System.Text;
 using System.Windows.Forms;
 
 /* FormMenu Alarmas:

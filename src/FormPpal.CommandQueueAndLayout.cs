@@ -1,16 +1,6 @@
 using System;
 using System.Windows.Forms;
-using System.IO.Ports;
 using System.Drawing;
-using InTheHand.Bluetooth;
-using System.Threading;
-using System.Media;
-
-using depthMonitorPC.Properties;
-using System.Data.OleDb;
-using System.Windows.Forms.DataVisualization.Charting;
-
-using Timer = System.Timers.Timer;
 
 namespace depthMonitorPC
 {

@@ -3,16 +3,8 @@ using System.Drawing;
 using System.Windows.Forms;
 using System.Threading;
 using System.Threading.Tasks;
-using System.Windows.Forms.DataVisualization.Charting;
-using System.IO;
-using System.IO.Ports;
-using Windows.Devices.Bluetooth;
 using InTheHand.Bluetooth;
-using System.Security.Cryptography;
 using System.Linq;
-using System.Management;
-using PrecisionTiming;
-using System.Media;
 
 namespace depthMonitorPC
 {

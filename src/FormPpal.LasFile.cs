@@ -1,10 +1,7 @@
 using System;
 using System.Windows.Forms;
-using System.IO.Ports;
 using System.IO;
 using Microsoft.Win32;
-using System.Globalization;
-using System.Linq;
 
 namespace depthMonitorPC
 {

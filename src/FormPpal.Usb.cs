@@ -1,12 +1,7 @@
-using InTheHand.Bluetooth;
 using System;
 using System.Windows.Forms;
-using System.Windows.Forms.DataVisualization.Charting;
 using System.Threading.Tasks;
 using System.Threading;
-using System.Linq;
-using System.Management;
-using System.Drawing.Drawing2D;
 
 namespace depthMonitorPC
 {
