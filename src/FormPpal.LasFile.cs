@@ -342,7 +342,7 @@ namespace depthMonitorPC
             nComando[4] = (byte)(255 - aux + 1);
             nComando[5] = 0xBB;
 
-            if (SIUSBXP.SI_Write(m_hUSBDevice, nComando, lenghtBytes + (uint)5, ref bytesWritten, oAux) == 0)
+            if (SIUSBXP.SI_Write(m_hUSBDevice, nComando, lenghtBytes + (uint)5, ref bytesWritten, oAux) == SIUSBXP.SI_SUCCESS)
             {
                 Console.WriteLine("Comando 0x28 enviado con exito.");
             }
@@ -403,7 +403,7 @@ namespace depthMonitorPC
             nComando2[4] = (byte)(255 - aux2 + 1);
             nComando2[5] = 0xBB;
 
-            if (SIUSBXP.SI_Write(m_hUSBDevice, nComando2, lenghtBytes_RTC + (uint)5, ref BytesWritten_RTC, oAux) == 0)
+            if (SIUSBXP.SI_Write(m_hUSBDevice, nComando2, lenghtBytes_RTC + (uint)5, ref BytesWritten_RTC, oAux) == SIUSBXP.SI_SUCCESS)
             {
                 Console.WriteLine("Comando 0x30 (RTC) enviado con exito.");
             }

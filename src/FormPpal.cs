@@ -1016,7 +1016,7 @@ namespace depthMonitorPC
         {
             uint quantity = 0;
             // recorro la cantidad de interfaces SI_USB conectadas a la pc
-            if (SIUSBXP.SI_GetNumDevices(ref quantity) == 0)
+            if (SIUSBXP.SI_GetNumDevices(ref quantity) == SIUSBXP.SI_SUCCESS)
             {
                 return quantity;
             }
@@ -1060,7 +1060,7 @@ namespace depthMonitorPC
 
             if (OpenedUSB)
             {
-                if (SIUSBXP.SI_CheckRXQueue(m_hUSBDevice, ref RxQueue, ref ResultLength) == 0)
+                if (SIUSBXP.SI_CheckRXQueue(m_hUSBDevice, ref RxQueue, ref ResultLength) == SIUSBXP.SI_SUCCESS)
                 {
 
                     // Only result lengths 0 or 2 are accepted. Any other value flushes the buffers
@@ -1306,7 +1306,7 @@ namespace depthMonitorPC
             if (OpenedUSB)
             {
                 int status = SIUSBXP.SI_Read(m_hUSBDevice, dato, Math.Min(numBytes, (uint)dato.Length), ref numBytesRead, oAux);
-                if (status == 0x00)
+                if (status == SIUSBXP.SI_SUCCESS)
                     return (numBytesRead);
                 return (0);
             }

@@ -114,8 +114,7 @@ namespace depthMonitorPC
 			cdc_buffer_tx[5] = (byte)(0xFF - suma + 1);
 			cdc_buffer_tx[6] = 0xBB;
 
-			// SI_Write returning 0 counts as success.
-			if (SIUSBXP.SI_Write(FormPpal.m_hUSBDevice, cdc_buffer_tx, cantidad, ref bytesWritten, oAux) == 0)
+			if (SIUSBXP.SI_Write(FormPpal.m_hUSBDevice, cdc_buffer_tx, cantidad, ref bytesWritten, oAux) == SIUSBXP.SI_SUCCESS)
 			{
 				return true;
 			}
@@ -144,7 +143,7 @@ namespace depthMonitorPC
 			cdc_buffer_tx[4] = (byte)(0xFF - suma + 1);
 			cdc_buffer_tx[5] = 0xBB;
 
-			if (SIUSBXP.SI_Write(FormPpal.m_hUSBDevice, cdc_buffer_tx, cantidad, ref bytesWritten, oAux) == 0)
+			if (SIUSBXP.SI_Write(FormPpal.m_hUSBDevice, cdc_buffer_tx, cantidad, ref bytesWritten, oAux) == SIUSBXP.SI_SUCCESS)
 			{
 				return true;
 			}
@@ -184,7 +183,7 @@ namespace depthMonitorPC
 			cdc_buffer_tx[4 + datos.Length] = (byte)(0xFF - suma + 1);
 			cdc_buffer_tx[5 + datos.Length] = 0xBB;
 
-			if (SIUSBXP.SI_Write(FormPpal.m_hUSBDevice, cdc_buffer_tx, cantidad, ref bytesWritten, oAux) == 0)
+			if (SIUSBXP.SI_Write(FormPpal.m_hUSBDevice, cdc_buffer_tx, cantidad, ref bytesWritten, oAux) == SIUSBXP.SI_SUCCESS)
 			{
 				return true;
 			}
@@ -217,7 +216,7 @@ namespace depthMonitorPC
 			cdc_buffer_tx[7] = 0xBB;
 
 
-			if (SIUSBXP.SI_Write(FormPpal.m_hUSBDevice, cdc_buffer_tx, cantidad, ref bytesWritten, oAux) == 0)
+			if (SIUSBXP.SI_Write(FormPpal.m_hUSBDevice, cdc_buffer_tx, cantidad, ref bytesWritten, oAux) == SIUSBXP.SI_SUCCESS)
 			{
 				return true;
 			}
@@ -252,7 +251,7 @@ namespace depthMonitorPC
 
 			cdc_buffer_tx[5 + (int)cantidad] = (byte)(0xFF - suma + 1);
 			cdc_buffer_tx[6 + (int)cantidad] = 0xBB;
-			if (SIUSBXP.SI_Write(FormPpal.m_hUSBDevice, cdc_buffer_tx, cant, ref bytesWritten, oAux) == 0)
+			if (SIUSBXP.SI_Write(FormPpal.m_hUSBDevice, cdc_buffer_tx, cant, ref bytesWritten, oAux) == SIUSBXP.SI_SUCCESS)
 			{
 				return true;
 			}
@@ -287,7 +286,7 @@ namespace depthMonitorPC
 
 			cdc_buffer_tx[6 + (int)cantidad] = (byte)(0xFF - suma + 1);
 			cdc_buffer_tx[7 + (int)cantidad] = 0xBB;
-			if (SIUSBXP.SI_Write(FormPpal.m_hUSBDevice, cdc_buffer_tx, cant, ref bytesWritten, oAux) == 0)
+			if (SIUSBXP.SI_Write(FormPpal.m_hUSBDevice, cdc_buffer_tx, cant, ref bytesWritten, oAux) == SIUSBXP.SI_SUCCESS)
 			{
 				return true;
 			}
@@ -322,7 +321,7 @@ namespace depthMonitorPC
 
 			cdc_buffer_tx[5 + datos.Length] = (byte)(0xFF - suma + 1);
 			cdc_buffer_tx[6 + datos.Length] = 0xBB;
-			if (SIUSBXP.SI_Write(FormPpal.m_hUSBDevice, cdc_buffer_tx, cant, ref bytesWritten, oAux) == 0)
+			if (SIUSBXP.SI_Write(FormPpal.m_hUSBDevice, cdc_buffer_tx, cant, ref bytesWritten, oAux) == SIUSBXP.SI_SUCCESS)
 			{
 				return true;
 			}
@@ -355,7 +354,7 @@ namespace depthMonitorPC
 			cdc_buffer_tx[6] = (byte)(0xFF - suma + 1);
 			cdc_buffer_tx[7] = 0xBB;
 
-			if (SIUSBXP.SI_Write(FormPpal.m_hUSBDevice, cdc_buffer_tx, cantidad, ref bytesWritten, oAux) == 0)
+			if (SIUSBXP.SI_Write(FormPpal.m_hUSBDevice, cdc_buffer_tx, cantidad, ref bytesWritten, oAux) == SIUSBXP.SI_SUCCESS)
 			{
 				return true;
 			}
