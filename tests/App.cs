@@ -134,7 +134,8 @@ namespace depthMonitorPC.Tests
 					seen[f] = DateTime.Now;
 					lock (answers) Dialogs.Add(DialogText(f));
 				}
-				if (!Buttons(f).Any())
+				// A box takes its answer once a button of it can take a click (see Click).
+				if (!Buttons(f).Any(b => b.CanSelect))
 					continue;
 				string answer = null;
 				lock (answers)
@@ -248,10 +249,17 @@ namespace depthMonitorPC.Tests
 			Call(box, "ValidateEditText");
 		}
 
-		/// <summary>Clicks a button of a form, as the user would.</summary>
+		/// <summary>
+		/// Clicks a button of a form, as the user would, once it can take a click: Mono's PerformClick
+		/// does nothing on a button that can't be selected, and a modal box, on whatever thread, leaves
+		/// every other window disabled until it has closed.
+		/// </summary>
 		public static void Click(object form, string button)
 		{
-			Field<Control>(form, button).Invoke(new Action(() => ((IButtonControl)Field<Control>(form, button)).PerformClick()));
+			Control control = Field<Control>(form, button);
+			if (!control.CanSelect)
+				WaitFor(() => control.CanSelect);
+			control.Invoke(new Action(() => ((IButtonControl)control).PerformClick()));
 		}
 	}
 }
